@@ -20,4 +20,7 @@ internal enum CoverVpAction
     KeepEscaped,
     /// <summary>Rows 3/5: tiles while the alignment is in the DWG, ANSWERED not kept; real DWG.</summary>
     Revert,
+    Cover,
+    RevertToSheet,
+    Cancel,
 }

@@ -46,6 +46,7 @@ namespace JalraTix.Tool
     {
         ReadLeftToRight = 0,
         FollowModelSpace = 1,
+        Unset = 2,
     }
 
     internal enum SheetState
@@ -62,6 +63,8 @@ namespace JalraTix.Tool
         MultiVp = 1,
         Pdf = 2,
         Overview = 3,
+        PLN = 4,
+        MVD = 5,
     }
 
     /// <summary>
@@ -83,6 +86,7 @@ namespace JalraTix.Tool
         LogWarning = 1,
         Propagate = 2,
         Handler = 3,
+        None = 4,
     }
 
     internal enum UnitSystem
@@ -101,5 +105,16 @@ namespace JalraTix.Tool
         PdfDetails = 2,
         Unset = 3,
         Unknown = 4,
+        None = 5,
+        NotStarted = 6,
+        Begin = 7,
+        BoundEdit = 8,
+        Match = 9,
+        AlterCut = 10,
+        Redraw = 11,
+        MultiSheet = 12,
+        SingleSheetFile = 13,
+        TollchangePath = 14,
+        WarlockPath = 15,
     }
 }

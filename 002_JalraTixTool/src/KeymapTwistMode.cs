@@ -1,0 +1,9 @@
+namespace JalraTix.Tool
+{
+    internal enum KeymapTwistMode
+    {
+        NorthUp,
+        FollowModel,
+        Set,
+    }
+}

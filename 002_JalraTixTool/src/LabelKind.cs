@@ -1,0 +1,12 @@
+namespace JalraTix.Tool
+{
+    internal enum LabelKind
+    {
+        CalloutBlock,
+    }
+
+    internal enum LabelFieldRole
+    {
+        None,
+    }
+}

@@ -1,0 +1,7 @@
+namespace JalraTix.Tool
+{
+    internal enum LockedLayerPolicy
+    {
+        None,
+    }
+}

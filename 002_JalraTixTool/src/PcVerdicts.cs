@@ -1,0 +1,14 @@
+namespace JalraTix.Tool
+{
+    internal enum PcTwinCoverageVerdict
+    {
+        Covered,
+        Extended,
+        Unrecorded,
+        Unmeasurable,
+    }
+
+    internal enum PcFitVerdict
+    {
+    }
+}

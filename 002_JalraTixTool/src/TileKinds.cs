@@ -1,0 +1,10 @@
+namespace JalraTix.Tool
+{
+    internal enum KeymapTileSourceKind
+    {
+    }
+
+    internal enum LinkedTileDeltaKind
+    {
+    }
+}
