@@ -1,14 +1,70 @@
 // Stand-in for the CAD host's Autodesk.AutoCAD.ApplicationServices API: only what the plug-in calls.
+using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
 
 namespace Autodesk.AutoCAD.ApplicationServices
 {
     public static class Application
     {
+        private static readonly Dictionary<string, object> SystemVariables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["CMDACTIVE"] = 0, ["FILEDIA"] = 1, ["DYNMODE"] = 3, ["VISRETAIN"] = 1, ["CTAB"] = "Model",
+        };
+
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+
+        public static Version Version { get; } = new Version(25, 0);
+
+        /// <summary>Raised by the host's command line each time it waits for a command.</summary>
+        public static event EventHandler Idle;
+
+        public static event SystemVariableChangedEventHandler SystemVariableChanged;
+
+        public static object GetSystemVariable(string name) => SystemVariables.TryGetValue(name, out object value) ? value : null;
+
+        public static void SetSystemVariable(string name, object value)
+        {
+            SystemVariables[name] = value;
+            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
+        }
+
+        public static DialogResult ShowModalDialog(Form form) => form.ShowDialog();
+
+        internal static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
     }
 
-    public sealed class DocumentCollection
+    public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
+
+    public sealed class SystemVariableChangedEventArgs : EventArgs
+    {
+        public SystemVariableChangedEventArgs(string name, bool changed) { Name = name; Changed = changed; }
+
+        public string Name { get; }
+        public bool Changed { get; }
+    }
+
+    public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
+
+    public sealed class DocumentCollectionEventArgs : EventArgs
+    {
+        public DocumentCollectionEventArgs(Document document) { Document = document; }
+
+        public Document Document { get; }
+    }
+
+    public delegate void CommandEventHandler(object sender, CommandEventArgs e);
+
+    public sealed class CommandEventArgs : EventArgs
+    {
+        public CommandEventArgs(string globalCommandName) { GlobalCommandName = globalCommandName; }
+
+        public string GlobalCommandName { get; }
+    }
+
+    public sealed class DocumentCollection : IEnumerable<Document>
     {
         private readonly List<Document> _documents = new List<Document>();
 
@@ -16,20 +72,68 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public int Count => _documents.Count;
 
+        public event DocumentCollectionEventHandler DocumentCreated;
+
+        public event DocumentCollectionEventHandler DocumentActivated;
+
         /// <summary>Opens a new empty drawing and makes it the active one.</summary>
         public Document Add(string name)
         {
             var doc = new Document(name);
             _documents.Add(doc);
+            DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(doc));
             MdiActiveDocument = doc;
+            DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(doc));
             return doc;
         }
+
+        public IEnumerator<Document> GetEnumerator() => _documents.GetEnumerator();
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
+    /// <summary>An open drawing: its database, its editor (the host's console) and its command events.</summary>
     public sealed class Document
     {
-        internal Document(string name) { Name = name; }
+        internal Document(string name)
+        {
+            Name = name;
+            Database = new Database(true, false) { Filename = name };
+            Editor = new Editor(this);
+        }
 
         public string Name { get; }
+        public Database Database { get; }
+        public Editor Editor { get; }
+        public bool IsDisposed => false;
+        public TransactionManager TransactionManager => Database.TransactionManager;
+
+        public event CommandEventHandler CommandWillStart;
+
+        public event CommandEventHandler CommandEnded;
+
+        public DocumentLock LockDocument() => new DocumentLock();
+
+        internal void RaiseCommandWillStart(string name) => CommandWillStart?.Invoke(this, new CommandEventArgs(name));
+
+        internal void RaiseCommandEnded(string name) => CommandEnded?.Invoke(this, new CommandEventArgs(name));
+    }
+
+    public sealed class DocumentLock : IDisposable
+    {
+        public void Dispose() { }
+    }
+}
+
+namespace Autodesk.AutoCAD.ApplicationServices.Core
+{
+    /// <summary>The same host application, under the name its core library gives it.</summary>
+    public static class Application
+    {
+        public static DocumentCollection DocumentManager => ApplicationServices.Application.DocumentManager;
+
+        public static object GetSystemVariable(string name) => ApplicationServices.Application.GetSystemVariable(name);
+
+        public static void SetSystemVariable(string name, object value) => ApplicationServices.Application.SetSystemVariable(name, value);
     }
 }

@@ -19,4 +19,34 @@ namespace Autodesk.AutoCAD.Runtime
 
         void Terminate();
     }
+
+    public enum ErrorStatus
+    {
+        OK = 0,
+        KeyNotFound = 3,
+        NullObjectId = 5,
+        WasErased = 10,
+        UnknownHandle = 20,
+        NoDatabase = 21,
+        InvalidInput = 22,
+        NotOpenForWrite = 28,
+    }
+
+    /// <summary>The error the host's API throws, with its status.</summary>
+    public class Exception : System.Exception
+    {
+        public Exception(ErrorStatus errorStatus) : base(errorStatus.ToString()) { ErrorStatus = errorStatus; }
+
+        public Exception(ErrorStatus errorStatus, string message) : base(message) { ErrorStatus = errorStatus; }
+
+        public ErrorStatus ErrorStatus { get; }
+    }
+
+    /// <summary>Root of the host's runtime classes.</summary>
+    public abstract class RXObject : IDisposable
+    {
+        public bool IsDisposed { get; private set; }
+
+        public void Dispose() { IsDisposed = true; }
+    }
 }
