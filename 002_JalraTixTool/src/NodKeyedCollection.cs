@@ -20,6 +20,20 @@ namespace JalraTix.Tool
         [MethodImpl(MethodImplOptions.NoInlining)]
         public NodKeyedCollection(string dictName, string memberPrefix, params string[] reservedKeys)
         {
+            _dictName = dictName;
+            _memberPrefix = memberPrefix;
+            _reservedKeys = new HashSet<string>(reservedKeys);
+        }
+
+        /// <summary>
+        /// The short names of the members stored in <paramref name="state"/>, reserved keys left out.
+        /// </summary>
+        public string[] Keys(NodDocumentState state)
+        {
+            var names = new List<string>();
+            foreach (string key in state.Keys(_memberPrefix))
+                if (!_reservedKeys.Contains(key)) names.Add(key.Substring(_memberPrefix.Length));
+            return names.ToArray();
         }
 
         /// <summary>

@@ -42,7 +42,8 @@ namespace JalraTix.Tool
         {
             // Unlike the two create variants, this never adds a dictionary, which suits read
             // paths.
-            return null;
+            var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+            return nod.Contains(dictName) ? tr.GetObject(nod.GetAt(dictName), OpenMode.ForWrite) as DBDictionary : null;
         }
 
         /// <summary>
@@ -52,7 +53,13 @@ namespace JalraTix.Tool
         public static DBDictionary GetOrCreateDict(Database db, Transaction tr,
                                                    string dictName)
         {
-            return null;
+            DBDictionary dict = TryGetDict(db, tr, dictName);
+            if (dict != null) return dict;
+            var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForWrite);
+            dict = new DBDictionary();
+            nod.SetAt(dictName, dict);
+            tr.AddNewlyCreatedDBObject(dict, true);
+            return dict;
         }
 
         /// <summary>
@@ -63,6 +70,37 @@ namespace JalraTix.Tool
         public static void WriteString(Database db, Transaction tr,
                                        string dictName, string recordName, string value)
         {
+            WriteValue(db, tr, dictName, recordName, new TypedValue((int)DxfCode.Text, value ?? ""));
+        }
+
+        /// <summary>Stores one typed value as the record's data, creating the record on first use.</summary>
+        internal static void WriteValue(Database db, Transaction tr, string dictName, string recordName, TypedValue value)
+        {
+            DBDictionary dict = GetOrCreateDict(db, tr, dictName);
+            if (dict.Contains(recordName))
+            {
+                ((Xrecord)tr.GetObject(dict.GetAt(recordName), OpenMode.ForWrite)).Data = new ResultBuffer(value);
+                return;
+            }
+            var rec = new Xrecord { Data = new ResultBuffer(value) };
+            dict.SetAt(recordName, rec);
+            tr.AddNewlyCreatedDBObject(rec, true);
+        }
+
+        /// <summary>The record's first value, or <c>null</c> when the dictionary, record or data is absent.</summary>
+        internal static object ReadValue(Database db, Transaction tr, string dictName, string recordName)
+        {
+            DBDictionary dict = TryGetDict(db, tr, dictName);
+            if (dict == null || !dict.Contains(recordName)) return null;
+            TypedValue[] data = (tr.GetObject(dict.GetAt(recordName), OpenMode.ForRead) as Xrecord)?.Data?.AsArray();
+            return data == null || data.Length == 0 ? null : data[0].Value;
+        }
+
+        /// <summary>Removes the record when present.</summary>
+        internal static void Remove(Database db, Transaction tr, string dictName, string recordName)
+        {
+            DBDictionary dict = TryGetDict(db, tr, dictName);
+            if (dict != null && dict.Contains(recordName)) dict.Remove(recordName);
         }
 
         /// <summary>Reads a string value from a record, or <c>null</c> when absent/invalid.</summary>
@@ -70,7 +108,7 @@ namespace JalraTix.Tool
         public static string ReadString(Database db, Transaction tr,
                                         string dictName, string recordName)
         {
-            return null;
+            return ReadValue(db, tr, dictName, recordName) as string;
         }
 
         // -- integer / double entry points

@@ -194,7 +194,7 @@ namespace JalraTix.Tool
                 nd.TryGet(NodKeys.SheetPrefix, out string? prefix) ? (prefix ?? "") : d.Prefix,
                 nd.TryGet(NodKeys.SheetSeparator, out string? separator) ? (separator ?? "") : d.Separator,
                 nd.TryGet(NodKeys.SheetStartNumber, out string? startNumber) ? (startNumber ?? "") : d.StartNumber,
-                nd.TryGet(NodKeys.SheetCounter, out int n) ? n != 0 : d.CounterEnabled,
+                nd.TryGet(NodKeys.SheetCounter, out int n) ? n != 0 : d.Counter,
                 nd.TryGet(NodKeys.SheetName, out string? sheetName) ? (sheetName ?? "") : "");
         }
 
@@ -737,10 +737,10 @@ namespace JalraTix.Tool
                     string ticket = el.GetString(PropertyKeys.T) ?? "";
                     // An entry with neither a time nor an operation is dropped. An entry with only
                     // one of them is kept.
-                    if (!string.IsNullOrEmpty(at) || !string.IsNullOrEmpty(op)) list.Add(new AuditEntry(at, op, detail, ticket));
+                    if (!string.IsNullOrEmpty(at) || !string.IsNullOrEmpty(op)) list.Add(new AuditEntry { Timestamp = at, Action = op, Detail = detail, SheetGuid = ticket });
                 }
             }
-            catch (Exception ex) { Logger.Warn("NOD", "ReadAuditLog failed: " + ex.Message); }
+            catch (Exception ex) { Logger.Warning("NOD", "ReadAuditLog failed: " + ex.Message); }
             return list;
         }
 
@@ -749,7 +749,7 @@ namespace JalraTix.Tool
             var sb = new System.Text.StringBuilder(); using var w = new JsonSerialization.ArrayWriter(sb);
             // A null list is written the same way as an empty one. Null fields are stored as "" so
             // every entry carries all four properties.
-            foreach (AuditEntry e in entries ?? new List<AuditEntry>()) { w.BeginObject(); w.WriteString(PropertyKeys.A, e.At ?? ""); w.WriteString(PropertyKeys.OP, e.Op ?? ""); w.WriteString(PropertyKeys.D, e.Detail ?? ""); w.WriteString(PropertyKeys.T, e.Ticket ?? ""); w.EndObject(); }
+            foreach (AuditEntry e in entries ?? new List<AuditEntry>()) { w.BeginObject(); w.WriteString(PropertyKeys.A, e.Timestamp ?? ""); w.WriteString(PropertyKeys.OP, e.Action ?? ""); w.WriteString(PropertyKeys.D, e.Detail ?? ""); w.WriteString(PropertyKeys.T, e.SheetGuid ?? ""); w.EndObject(); }
             w.End();
             NodDocumentState.For(db).Set(NodKeys.AuditJson, sb.ToString());
         }

@@ -21,5 +21,14 @@ namespace JalraTix.Tool
         /// Nothing here checks that it is numeric.
         /// </summary>
         public string StartNumber;
+
+        public static PdfNamingSettings Default => new PdfNamingSettings();
+
+        public PdfNamingSettings() { }
+
+        public PdfNamingSettings(string prefix, string separator, string startNumber)
+        {
+            Prefix = prefix; Separator = separator; StartNumber = startNumber;
+        }
     }
 }

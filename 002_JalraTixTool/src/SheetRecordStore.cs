@@ -14,7 +14,7 @@ internal static class SheetRecordStore
 {
     // --- PROFILE_SCAN_RAW_<sheetId> ------------------------------------------
 
-    internal static string ProfileScanKey(string sheetId) => Names.StorageNamespace + "_PROFILE_SCAN_RAW_" + sheetId;
+    internal static string ProfileScanKey(string sheetId) => Standards.StorageNamespace + "_PROFILE_SCAN_RAW_" + sheetId;
 
     /// <summary>
     /// A null db or tr, or an empty sheetId, returns empty without reading. The owner comes from
@@ -41,7 +41,7 @@ internal static class SheetRecordStore
 
     // --- VLB_MATCHLINE_STATIONS_<sheetId> ------------------------------------
 
-    internal static string VlbMatchlineStationsKey(string sheetId) => Names.StorageNamespace + "_VLB_MATCHLINE_STATIONS_" + sheetId;
+    internal static string VlbMatchlineStationsKey(string sheetId) => Standards.StorageNamespace + "_VLB_MATCHLINE_STATIONS_" + sheetId;
 
     internal static string ReadVlbMatchlineStationsRaw(Database db, Transaction tr, string sheetId)
         => db == null || tr == null || sheetId.Length == 0 ? string.Empty

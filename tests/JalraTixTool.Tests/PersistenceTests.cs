@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Xunit;
+
+namespace JalraTix.Tool.Tests
+{
+    /// <summary>Project state and stores written to a stand-in drawing and read back from it.</summary>
+    public class PersistenceTests
+    {
+        private static Database NewDrawing() => Application.DocumentManager.Add("Persist.dwg").Database;
+
+        [Fact]
+        public void ProjectStateRoundTripsThroughTheDrawing()
+        {
+            Database db = NewDrawing();
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var saved = new NodProjectStateRepository();
+                saved.SaveViewportLimits(db, tr, new ViewportLimits(420, 297, 500, 6));
+                saved.SaveMvStackedGap(db, tr, 12.5);
+                saved.SaveProjectSourcePath(db, tr, @"C:\jobs\site.dwg");
+                saved.SaveStandardizeApplied(db, tr, true);
+                saved.SaveStandardizeApplied(db, tr, false);
+                tr.Commit();
+            }
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var read = new NodProjectStateRepository();
+                ViewportLimits limits = read.ReadViewportLimits(db, tr);
+                Assert.Equal(new[] { 420, 297, 500, 6 }, new[] { limits.MaxWidthMm, limits.MaxHeightMm, limits.ScaleReference, limits.MvGridMaxSizePerSheet });
+                Assert.Equal(12.5, read.ReadMvStackedGap(db, tr, 0));
+                Assert.Equal("site.dwg", read.ReadProjectIdentity(db, tr).SourceName);
+                Assert.Null(read.ReadStandardizeApplied(db, tr));
+            }
+        }
+
+        [Fact]
+        public void PerAlignmentRecordsRoundTripAndAnUnparsableOneFallsBack()
+        {
+            Database db = NewDrawing();
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                PerAlignmentStore.WritePlanVpPaperH(db, tr, "g1", 180.25);
+                PerAlignmentStore.StoreAlignmentGuidList(db, tr, new List<string> { "g1", "g2" });
+                PerAlignmentStore.WriteProfileScale(db, tr, "g1", "1:abc");
+                Assert.Equal(180.25, PerAlignmentStore.ReadPlanVpPaperH(db, tr, "g1", -1));
+                Assert.Equal(-1, PerAlignmentStore.ReadPlanVpPaperH(db, tr, "g2", -1));
+                Assert.Equal(new[] { "g1", "g2" }, PerAlignmentStore.ReadAlignmentGuidList(db, tr));
+                Assert.Equal(250, PerAlignmentStore.ReadProfileScale(db, tr, "g1", 250));
+            }
+        }
+    }
+}
