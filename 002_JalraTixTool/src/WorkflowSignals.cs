@@ -16,6 +16,8 @@ internal static partial class WorkflowSignals
     /// untouched.
     /// </summary>
     private const string WarlockDirtyDictName = "AEX_WARLOCK_DIRTY";
+    /// <summary>The workflow dictionary of the update scope, keymap and keyplan flags.</summary>
+    private const string WorkflowDictName = "AEX_WF";
     // globalcheck: AEX_PATH
     // globalcheck: AEX_CHK
     // globalcheck: AEX_MATCH

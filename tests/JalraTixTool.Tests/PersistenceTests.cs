@@ -50,5 +50,36 @@ namespace JalraTix.Tool.Tests
                 Assert.Equal(250, PerAlignmentStore.ReadProfileScale(db, tr, "g1", 250));
             }
         }
+
+        [Fact]
+        public void CoverageRoundTripsThroughTheHostStateFileAndAMalformedFileReadsAsEmpty()
+        {
+            Database db = NewDrawing();
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                CoverageStore.WriteRaw(db, tr, "{ab-cd}", "[0,120.5]");
+                CoverageStore.WriteRaw(db, tr, "ef", "[1]");
+                CoverageStore.WriteRaw(db, tr, "ef", " ");
+                Assert.Equal("[0,120.5]", CoverageStore.ReadRaw(db, tr, "AB-CD"));
+                Assert.Null(CoverageStore.ReadRaw(db, tr, "ef"));
+
+                NodPersistence.WriteString(db, tr, Standards.StorageNamespace, HostStateFileStore.RecordName, "{\"Keymap_Cov_AB_CD\":");
+                Assert.Null(CoverageStore.ReadRaw(db, tr, "AB-CD"));
+            }
+        }
+
+        [Fact]
+        public void SheetListRoundTripsAndAMalformedRecordReadsAsNoSheets()
+        {
+            Database db = NewDrawing();
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                SheetDataStore.ReplaceAll(db, tr, new List<SheetData> { new SheetData { SheetNumber = "C-101", Scale = "1:50" } });
+                Assert.Equal(50, SheetDataStore.ReadAll(db, tr)[0].GetScaleNumber());
+
+                RecordWrites.SetString(db, tr, Standards.StorageNamespace + "_SHEET_DATA", "[{\"SheetNumber\":");
+                Assert.Empty(SheetDataStore.ReadAll(db, tr));
+            }
+        }
     }
 }
