@@ -51,6 +51,8 @@ namespace JalraTix.Tool
             }
         }
 
+        protected ChoiceButtonDialog() { }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ChoiceButtonDialog(string title, string header, IList<(string Title, string Help)> options, int defaultIndex = 0)
         {

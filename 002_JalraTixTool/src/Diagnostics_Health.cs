@@ -35,9 +35,9 @@ namespace JalraTix.Tool
     /// <summary>
     /// Abstract, so it is never shown directly; only derived dialogs are created.
     /// </summary>
-    internal abstract class SheetAgentDialogBase : System.Windows.Forms.Form
+    internal abstract partial class SheetAgentDialogBase : System.Windows.Forms.Form
     {
-        protected SheetAgentDialogBase() { }
+        protected SheetAgentDialogBase() { InitFrame(); }
 
         protected void FinishLayout()
         {

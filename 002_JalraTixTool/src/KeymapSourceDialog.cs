@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.Runtime;
-using JalraTix.Palette;
 using JalraTix.Tool;
 
 namespace JalraTix.Tool;

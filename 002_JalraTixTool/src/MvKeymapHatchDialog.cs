@@ -1,4 +1,3 @@
-using JalraTix.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

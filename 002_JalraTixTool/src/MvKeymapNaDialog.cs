@@ -1,4 +1,3 @@
-using JalraTix.Helpers;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -5,10 +5,6 @@ using System.Linq;
 using System.Text.Json;
 
 #if ZWCAD
-using ZwSoft.ZwCAD.Runtime;
-using ZwSoft.ZwCAD.Geometry;
-using ZwSoft.ZwCAD.EditorInput;
-using ZwSoft.ZwCAD.DatabaseServices;
 #else
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.Geometry;

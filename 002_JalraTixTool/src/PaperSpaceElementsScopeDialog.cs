@@ -17,6 +17,6 @@ namespace JalraTix.Tool
         internal const int AllSheetsExcludingCover = 1;
 
         // Button order is part of the contract: index 0 includes the cover sheet.
-        public bool CoverIncluded => Selected == AllSheets;
+        public bool CoverIncluded => SelectedIndex == AllSheets;
     }
 }

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Internal;
 using Bralelor.SheetAgent.Cloud;

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace JalraTix.Tool
+{
+    /// <summary>
+    /// The layout members the dialogs share: a fixed frame, OK/Cancel buttons, rows and labels.
+    /// </summary>
+    internal abstract partial class SheetAgentDialogBase
+    {
+        protected const int FormMargin = 12;
+        protected const int Pad = 16;
+        protected const int PadX = 16;
+        protected const int Gap = 8;
+        protected const int TextWidth = 360;
+        internal const int ButtonRowZone = 56;
+        internal const int InputLabelGap = 6;
+        internal const int CartoonHeight = 120;
+
+        /// <summary>Default OK button; closes with DialogResult.OK once placed in a row.</summary>
+        protected readonly Button OkButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Width = 90, Height = 28 };
+        protected readonly Button BtnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Width = 90, Height = 28 };
+        protected Button BtnOK => OkButton;
+        /// <summary>Carries the dialog font, for callers that size their own labels.</summary>
+        protected readonly Label Label1 = new Label { Font = SystemFonts.MessageBoxFont };
+        protected int LabelMaxWidth { get; set; } = 480;
+        protected int ClientWidth => ClientSize.Width;
+
+        private readonly List<Button> _accentButtons = new List<Button>();
+        private FlowLayoutPanel _contentColumn;
+
+        protected SheetAgentDialogBase(string title, int width = 0, int height = 0) : this()
+        {
+            Text = title ?? "";
+            if (width > 0 && height > 0) ClientSize = new Size(width, height);
+        }
+
+        protected SheetAgentDialogBase(int width, int height) : this(null, width, height) { }
+
+        protected SheetAgentDialogBase(string title, Size size, bool resizable = false, string iconId = null)
+            : this(title, size.Width, size.Height)
+        {
+            FormBorderStyle = resizable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
+        }
+
+        private void InitFrame()
+        {
+            Font = SystemFonts.MessageBoxFont;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            CancelButton = BtnCancel;
+        }
+
+        /// <summary>A top-down column docked over the form, with OK and Cancel along its foot.</summary>
+        protected FlowLayoutPanel SheetContentColumn
+        {
+            get
+            {
+                if (_contentColumn != null) return _contentColumn;
+                _contentColumn = new FlowLayoutPanel
+                {
+                    Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown,
+                    WrapContents = false, AutoScroll = true, Padding = new Padding(FormMargin)
+                };
+                var row = (Control)ButtonRow(OkButton, BtnCancel);
+                row.Dock = DockStyle.Bottom;
+                Controls.Add(_contentColumn);
+                Controls.Add(row);
+                return _contentColumn;
+            }
+        }
+
+        protected int S(int px) => DP.Scale(px);
+
+        protected int ScaleVertically(int px) => S(px);
+
+        /// <summary>One full-width column whose rows have the given pixel heights.</summary>
+        protected TableLayoutPanel NewRoot(int[] rowHeights)
+        {
+            var root = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = rowHeights.Length, Padding = new Padding(FormMargin, 0, FormMargin, 0) };
+            root.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            foreach (int h in rowHeights) root.RowStyles.Add(new RowStyle(SizeType.Absolute, S(h)));
+            Controls.Add(root);
+            return root;
+        }
+
+        protected Control HeaderBand(string brand, string title)
+        {
+            var band = new Label { Dock = DockStyle.Fill, Text = brand + "  ·  " + title, TextAlign = ContentAlignment.MiddleLeft };
+            band.Font = new Font(Font, FontStyle.Bold);
+            return band;
+        }
+
+        protected Label ValueLabel(string text) => new Label { Dock = DockStyle.Fill, Text = text, TextAlign = ContentAlignment.MiddleLeft };
+
+        protected Label FieldLabel(string text) => new Label { Dock = DockStyle.Fill, Text = text, TextAlign = ContentAlignment.BottomLeft, Font = new Font(Font, FontStyle.Bold) };
+
+        /// <summary>The buttons right-aligned in the given order; the OK button becomes the AcceptButton.</summary>
+        protected Control ButtonRow(params IButtonControl[] buttons)
+        {
+            var row = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, Height = ButtonRowZone, Padding = new Padding(0, Gap, FormMargin, 0) };
+            for (int i = buttons.Length - 1; i >= 0; i--) row.Controls.Add((Control)buttons[i]);
+            if (Array.IndexOf(buttons, OkButton) >= 0) AcceptButton = OkButton;
+            return row;
+        }
+
+        /// <summary>The box filling a row, with a grey hint shown while it is empty.</summary>
+        protected Control WatermarkedRow(TextBox box, string hint)
+        {
+            var row = new Panel { Dock = DockStyle.Fill };
+            var cue = new Label { Text = hint, ForeColor = SystemColors.GrayText, AutoSize = true, Left = 3, Top = 3, BackColor = SystemColors.Window };
+            cue.Click += (s, e) => box.Focus();
+            box.TextChanged += (s, e) => cue.Visible = box.TextLength == 0;
+            cue.Visible = box.TextLength == 0;
+            box.Dock = DockStyle.Top;
+            box.Controls.Add(cue);
+            row.Controls.Add(box);
+            return row;
+        }
+
+        /// <summary>Runs the work with a wait cursor and returns its result.</summary>
+        protected T ShowWorking<T>(Func<T> work)
+        {
+            UseWaitCursor = true;
+            Cursor.Current = Cursors.WaitCursor;
+            try { return work(); }
+            finally { UseWaitCursor = false; Cursor.Current = Cursors.Default; }
+        }
+
+        /// <summary>Shows the dialog modally; true when it closed with OK.</summary>
+        public bool ShowDialogOnMainThread() => ShowDialog() == DialogResult.OK;
+
+        /// <summary>
+        /// A right-aligned row of buttons wired to the three handlers in order; buttons marked true are the
+        /// accent buttons that UpdateAccentButtons enables.
+        /// </summary>
+        internal Control MakeButtonRow(EventHandler first, EventHandler second, EventHandler third, params Tuple<string, bool, EventHandler>[] specs)
+        {
+            var handlers = new[] { first, second, third };
+            var buttons = new IButtonControl[specs.Length];
+            for (int i = 0; i < specs.Length; i++)
+            {
+                var b = new Button { Text = specs[i].Item1, Width = 90, Height = 28 };
+                EventHandler h = specs[i].Item3 ?? (i < handlers.Length ? handlers[i] : null);
+                if (h != null) b.Click += h;
+                if (specs[i].Item2) _accentButtons.Add(b);
+                buttons[i] = b;
+            }
+            var row = ButtonRow(buttons);
+            row.Dock = DockStyle.Bottom;
+            return row;
+        }
+
+        protected void UpdateAccentButtons(bool enabled)
+        {
+            foreach (var b in _accentButtons) b.Enabled = enabled;
+        }
+
+        /// <summary>A text box for a number; the caller places it and reads its text.</summary>
+        protected TextBox NumericUpDown(string text) => new TextBox { Text = text, Width = 90, TextAlign = HorizontalAlignment.Right };
+
+        protected static string UIValueString(double value) => value.ToString("0.###", CultureInfo.InvariantCulture);
+
+        protected string FormatForSys(double value) => value.ToString("F2", CultureInfo.InvariantCulture);
+
+        internal static int ComputeContentHeight(int contentBottom, int buttonRowZone) => contentBottom + FormMargin + buttonRowZone + 40;
+
+        internal static string UnitSuffix(UnitSystem sys) => sys == UnitSystem.Metric ? "mm" : "in";
+
+        /// <summary>Parses a number typed in the invariant or the current culture.</summary>
+        internal static bool TryParseNumber(string text, out double value)
+        {
+            text = (text ?? "").Trim();
+            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value)
+                || double.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out value);
+        }
+    }
+}
