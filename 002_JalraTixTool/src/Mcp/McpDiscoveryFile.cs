@@ -1,9 +1,11 @@
+using System;
+using System.IO;
 using System.Text.Json;
 
 namespace JalraTix.Tool.Mcp;
 
 /// <summary>
-/// Discovery: <c>%LOCALAPPDATA%\cad_agent\mcp\sheet-agent-m6-{pid}.json</c>,
+/// Discovery: <c>%APPDATA%\Bralelor\SheetAgent\mcp\sheet-agent-m6-{pid}.json</c>,
 /// written after the pipe listener starts, deleted on graceful shutdown, and
 /// stale files whose pid is gone are swept on the next start. No user
 /// identity is written.
@@ -23,9 +25,8 @@ internal static class McpDiscoveryFile
             return configured;
         }
         return Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-            "cad_agent",
-            "mcp");
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
+            "Bralelor", "SheetAgent", "mcp");
     }
 
     public static string Write(
@@ -39,49 +40,18 @@ internal static class McpDiscoveryFile
         _ = Directory.CreateDirectory(directory);
         // Same name shape as PipeNameFor and the SweepStale glob, so the sweep finds these files.
         var path = Path.Combine(directory, $"sheet-agent-m6-{pid}.json");
-        var payload = new
+        var payload = new McpDiscovery
         {
-            pluginVersion,
-            product,
-            pid,
-            acadMajorVersion = pluginVersion.Split('.')[0],
-            pipeProtocolVersion = PlanProtocol.PipeProtocolVersion,
-            pipeName,
-            token,
-            startToken = Environment.TickCount64.ToString(System.Globalization.CultureInfo.InvariantCulture),
-            mode = "persistent",
-            capabilities = new
-            {
-                documentTargeting = true,
-                // Cross-file lsp runs in a child AutoCAD only; the single-doc
-                // run-in-place path is retired. VBA is in-place.
-                lsp = new
-                {
-                    runsIn = "child-autocad-process",
-                    runInPlaceEnabled = false,
-                    inPlaceErrorMessage =
-                        "In-place lsp execution is retired since v2.3.0 (measured: transient-status "
-                        + "paths bypass VeryFirstChance). Default placement is the supervised child "
-                        + "AutoCAD process; for detached complex-DWG execution call "
-                        + "plan_export subcommand export_spec V3 plus Export.exe.",
-                    chunkIntake = true,
-                    exportExe = true,
-                    // Large source/input by artifact_path only.
-                    maxInlineBytes = McpLspIntake.MaxInlineBytes,
-                    maxStagingArea = McpLspIntake.MaxStagingArea,
-                    stagingTtlMinutes = (int)McpLspIntake.StagingTtl.TotalMinutes,
-                    chunkMaxBytes = McpLspChunkIntake.ChunkMaxBytes,
-                    chunkTransferInactivityMs = (int)McpLspChunkIntake.InactivityTimeoutMs,
-                    maxChunkTransferBytes = McpLspChunkIntake.MaxTransferBytes,
-                    idempotency = LspChunkIdempotency.Instance,
-                    idempotencyRetentionHours = LspChunkIdempotency.RetentionHours,
-                    portManifest = true
-                },
-                vba = new { runsIn = "autocad-process" }
-            }
+            Protocol = 1,
+            Pid = pid,
+            PipeName = pipeName,
+            Token = token,
+            PluginVersion = pluginVersion,
+            Product = product,
+            StartedUtc = DateTime.UtcNow
         };
         // Overwrites any file already at this path.
-        File.WriteAllText(path, System.Text.Json.JsonSerializer.Serialize(payload));
+        File.WriteAllText(path, System.Text.Json.JsonSerializer.Serialize(payload, new JsonSerializerOptions(JsonSerializerDefaults.Web)));
         return path;
     }
 

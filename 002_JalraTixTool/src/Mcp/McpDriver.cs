@@ -8,6 +8,18 @@ internal sealed class McpLastCommand
 	public string Name { get; set; }
 
 	public long DurationMs { get; set; }
+
+	public string Nonce { get; set; }
+
+	public string ResultCode { get; set; }
+
+	public string Sheet { get; set; }
+
+	public long StartedTick { get; set; }
+
+	public string Outcome { get; set; }
+
+	public string LastCommandLine { get; set; }
 }
 
 internal sealed class McpCommandOutcome

@@ -145,20 +145,20 @@ namespace JalraTix.Tool.Mcp
                     McpPoint a = ModelToPaper(f, corners[0]), b = ModelToPaper(f, corners[2]);
                     list.Add(new McpExclusion { Kind = "matchline-band", Side = side,
                         ModelCorners = corners,
-                        PaperRect = new McpPaperRect(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y),
-                                                     Math.Abs(b.X - a.X), Math.Abs(b.Y - a.Y)) });
+                        PaperRect = new McpPaperRect { X = Math.Min(a.X, b.X), Y = Math.Min(a.Y, b.Y),
+                                                     W = Math.Abs(b.X - a.X), H = Math.Abs(b.Y - a.Y) } });
                 }
             }
             if (f.Reserved != null)
                 foreach (McpPaperRect r in f.Reserved)
                 {
                     // Null reserved rects and rects of zero or negative size are ignored.
-                    if (r == null || r.Width <= 0 || r.Height <= 0) continue;
+                    if (r == null || r.W <= 0 || r.H <= 0) continue;
                     var c = new[] {
                         PaperToModel(f, new McpPoint(r.X, r.Y)),
-                        PaperToModel(f, new McpPoint(r.X + r.Width, r.Y)),
-                        PaperToModel(f, new McpPoint(r.X + r.Width, r.Y + r.Height)),
-                        PaperToModel(f, new McpPoint(r.X, r.Y + r.Height)) };
+                        PaperToModel(f, new McpPoint(r.X + r.W, r.Y)),
+                        PaperToModel(f, new McpPoint(r.X + r.W, r.Y + r.H)),
+                        PaperToModel(f, new McpPoint(r.X, r.Y + r.H)) };
                     list.Add(new McpExclusion { Kind = "frame-margin",
                         ModelCorners = c, PaperRect = r });
                 }

@@ -42,8 +42,8 @@ namespace JalraTix.Tool.Mcp
 
         public static long Tick => Interlocked.Read(ref _tick);
         public static bool Running => _host != null && _host.Running;
-        public static McpPipeHostStatus Status => _host == null ? null : _host.Snapshot();
-        public static int Pending => McpCommandQueue.Pending;
+        public static McpPipeHostStatus Status => _host == null ? null : _host.Status;
+        public static int Pending => _scheduler?.Pending ?? 0;
 
         /// <summary>Diagnostic-only record of the last pumped command and its outcome.</summary>
         public static McpLastCommand LastCommand { get; private set; }
@@ -93,9 +93,12 @@ namespace JalraTix.Tool.Mcp
                     _integrityOk = false;
                     _uiThreadId = Thread.CurrentThread.ManagedThreadId;
                     _scheduler = new McpIdleScheduler();
-                    _scheduler.Start();
-                    _host = new McpPipeHost(McpPipeProtocol.Socket(), new CommandApi());
-                    _host.Start();
+                    _scheduler.Wire();
+                    int pid = Process.GetCurrentProcess().Id;
+                    var facade = new McpDocumentFacade();
+                    _host = new McpPipeHost(McpPipeHost.PipeNameFor(pid), McpPipeHost.NewToken(), _scheduler,
+                        new McpToolDispatcher(facade), m => Trace.TraceInformation("MCP host: " + m));
+                    _host.Start(McpDiscoveryFile.DefaultDirectory(), pid, PluginVersion(), facade.Host);
                     _enabled = true;
                     // Stamping before the first refresh means ticks within the next second skip a
                     // second refresh.
@@ -113,7 +116,7 @@ namespace JalraTix.Tool.Mcp
                     // Each teardown step has its own try, so a failing Dispose still lets Stop
                     // run.
                     try { _scheduler?.Dispose(); } catch { }
-                    try { _host?.Stop(); } catch { }
+                    try { _host?.Dispose(); } catch { }
                     _scheduler = null; _host = null;
                 }
             }
@@ -136,7 +139,7 @@ namespace JalraTix.Tool.Mcp
             }
             UnwireCommandHooks();
             try { scheduler?.Dispose(); } catch { }
-            try { host?.Stop(); } catch { }
+            try { host?.Dispose(); } catch { }
         }
 
         /// <summary>Called by the idle scheduler: refreshes the integrity latch, advances the
@@ -147,7 +150,7 @@ namespace JalraTix.Tool.Mcp
             Interlocked.Increment(ref _tick);
             McpLastCommand last = LastCommand;
             // The deferral is re-armed only while work is queued and a command has been recorded.
-            if (last != null && McpCommandQueue.Pending > 0)
+            if (last != null && Pending > 0)
                 McpCommandQueue.TouchDefer(last.Nonce);
         }
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Concurrent;
+using System.Threading.Tasks;
 
 namespace JalraTix.Tool.Mcp;
 
@@ -127,7 +129,7 @@ internal sealed class McpIdleScheduler : IMcpScheduler, IDisposable
             && System.Windows.Forms.NativeWindow.FromHandle(
                    McpMouseHook.GetForegroundWindow())?.Handle == form.Handle
             && System.Runtime.InteropServices.Marshal
-                   .GetLastPInvokeError() != 31 // ERROR_GEN_FAILURE
+                   .GetLastWin32Error() != 31 // ERROR_GEN_FAILURE
             && !McpMouseHook.IsLeftButtonDown()
             && !System.Windows.Forms.Control.IsKeyLocked(
                 System.Windows.Forms.Keys.Scroll);

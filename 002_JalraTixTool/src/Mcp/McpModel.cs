@@ -16,7 +16,7 @@ namespace JalraTix.Tool.Mcp
         public string Label { get; set; }                // short name for the option
         public string Purpose { get; set; }              // when it was built and why
         public string WhenToUse { get; set; }            // the situation it captures
-        public List<string> SetupOrder { get; set; }     // what to set up, in order
+        public List<string> SetupOrder { get; set; } = new List<string>();     // what to set up, in order
     }
 
     // One command the catalog describes - what it drives, what it needs and what it
@@ -28,9 +28,9 @@ namespace JalraTix.Tool.Mcp
         public string Button { get; set; }       // the ribbon button, path-joined - empty when there isn't one
         public string Tab { get; set; }
         public string Does { get; set; }         // what it changes in the drawing
-        public List<string> Needs { get; set; }  // the picks/entries the dialog contract takes, in order; empty = needs no picks
-        public List<string> Effects { get; set; } // what the run leaves in the drawing, as produced - one phrase each
-        public List<string> Never { get; set; }  // what no run of it does - one phrase each
+        public List<string> Needs { get; set; } = new List<string>();  // the picks/entries the dialog contract takes, in order; empty = needs no picks
+        public List<string> Effects { get; set; } = new List<string>(); // what the run leaves in the drawing, as produced - one phrase each
+        public List<string> Never { get; set; } = new List<string>();  // what no run of it does - one phrase each
         public bool NeedsPicks { get; set; }     // whether the command takes picks
         public string ActionId { get; set; }     // the ActionId this command resolves to once coded
     }

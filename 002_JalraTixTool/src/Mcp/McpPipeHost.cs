@@ -1,8 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.IO.Pipes;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.DatabaseServices;
 
 namespace JalraTix.Tool.Mcp;
 
@@ -85,7 +89,7 @@ internal sealed class McpPipeHost : IDisposable
         PipeName = _pipeName,
         DiscoveryPath = _discoveryPath ?? string.Empty,
         // First 16 hex digits of the token's hash; never the full token.
-        TokenFingerprint = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(_token)))[..16],
+        TokenFingerprint = BitConverter.ToString(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(_token))).Replace("-", "")[..16],
         Served = Interlocked.Read(ref _served),
         Rejected = Interlocked.Read(ref _rejected),
         InFlight = Interlocked.CompareExchange(ref _inFlight, 0, 0) != 0,
@@ -157,7 +161,8 @@ internal sealed class McpPipeHost : IDisposable
                 if (req.Token is null || !FixedTimeEquals(req.Token, _token))
                 {
                     _ = Interlocked.Increment(ref _rejected);
-                    return; // missing or wrong token: silent drop
+                    try { McpTransport.WriteFrame(pipe, McpWire.Serialize(new McpResponse { Id = req.Id ?? string.Empty, Error = new McpError { Code = ErrorCodes.Unauthorized, Kind = "Unauthorized", Message = ErrorCodes.ErrorMessages[ErrorCodes.Unauthorized] } })); } catch (IOException) { }
+                    return; // missing or wrong token: refused as unauthorized
                 }
 
                 // Bound every request within ConfirmDeadline and respond
@@ -176,15 +181,15 @@ internal sealed class McpPipeHost : IDisposable
                     // becomes a DispatchFault response with no message.
                     if (Interlocked.Exchange(ref _inFlight, 1) == 1)
                     {
-                        try { _ = await _dispatcher.RejectBusyAsync(req).ConfigureAwait(false); }
+                        try { _ = _dispatcher.PreCheck(req); }
                         catch { }
                         _ = tcs.TrySetResult(null!);
                         return;
                     }
                     try
                     {
-                        var resolved = await _dispatcher.ResolveAsync(req).ConfigureAwait(false);
-                        tcs.TrySetResult(resolved.Response!);
+                        var resolved = await _dispatcher.ExecuteAsync(req).ConfigureAwait(false);
+                        tcs.TrySetResult(resolved);
                     }
                     catch (Exception ex)
                     {
@@ -198,7 +203,7 @@ internal sealed class McpPipeHost : IDisposable
                     }
                 }
 
-                _ = RunAsync();
+                _scheduler.Post(RunAsync, req.Tool is "run_action" or "apply_matchlines");
                 McpResponse? res;
                 try
                 {
@@ -206,13 +211,12 @@ internal sealed class McpPipeHost : IDisposable
                     {
                         // Blocks this pool thread. The deadline bounds the wait, not the work: on
                         // timeout the dispatch keeps running and _inFlight stays set.
-                        res = tcs.Task.WaitAsync(
-                            McpToolApis.ConfirmDeadline).GetAwaiter().GetResult();
+                        res = (tcs.Task.Wait(McpToolApis.ConfirmDeadline) ? tcs.Task : throw new TimeoutException()).GetAwaiter().GetResult();
                     }
                     catch (TimeoutException)
                     {
                         _ = Interlocked.Increment(ref _rejected);
-                        try { _ = _dispatcher.RejectBusyAsync(req).GetAwaiter().GetResult(); }
+                        try { _ = _dispatcher.PreCheck(req); }
                         catch
                         {
                             /* still emit a deterministic timed-out response */
@@ -271,15 +275,15 @@ internal sealed class McpPipeHost : IDisposable
                 // Message.
                 McpResponse final = res is null
                     ? new McpResponse { Id = req.Id ?? string.Empty,
-                        Error = new McpError { Code = ErrorCodes.PluginCrash, Kind = "DispatchFault" } }
-                    : res;
+                        Error = new McpError { Code = ErrorCodes.SheetLockContention, Kind = "DispatchFault" } }
+                    : res with { Id = req.Id ?? string.Empty };
                 _ = Interlocked.Increment(ref _served);
                 // Plain writes from pool threads, so Status may show fields from different
                 // requests.
-                _lastClient = $"{req.ClientPid}:{req.Problem}";
+                _lastClient = req.Client;
                 _lastTool = req.Tool;
                 _lastUtc = DateTime.UtcNow;
-                _log($"served {req.Tool} from problem {req.Problem} (pid {req.ClientPid}) -> {(res is null ? "timeout" : "response")}");
+                _log($"served {req.Tool} from {req.Client} -> {(res is null ? "timeout" : "response")}");
                 try
                 {
                     McpTransport.WriteFrame(pipe, McpWire.Serialize(final));
@@ -308,11 +312,11 @@ internal sealed class McpPipeHost : IDisposable
         return diff == 0;
     }
 
-    private sealed class PayloadTooLargeException : Exception { }
+    internal sealed class PayloadTooLargeException : Exception { }
 
-    /// <summary>First CR-terminated pipe line (at most <paramref name="max"/>
+    /// <summary>First LF-terminated pipe line (at most <paramref name="max"/>
     /// bytes), or null on EOF.</summary>
-    private static string? ReadLine(Stream s, int max)
+    internal static string? ReadLine(Stream s, int max)
     {
         var buf = new List<byte>();
         while (true)
@@ -322,14 +326,9 @@ internal sealed class McpPipeHost : IDisposable
             {
                 return buf.Count == 0 ? null : Encoding.UTF8.GetString([.. buf]);
             }
-            if (b == (int)'\r')
+            if (b == (int)'\n')
             {
-                var n = s.ReadByte(); // '\n'
-                if (n < 0)
-                {
-                    return buf.Count == 0 ? null : Encoding.UTF8.GetString([.. buf]);
-                }
-                return Encoding.UTF8.GetString([.. buf]);
+                return Encoding.UTF8.GetString([.. buf]).TrimEnd('\r');
             }
             if (buf.Count >= max)
             {

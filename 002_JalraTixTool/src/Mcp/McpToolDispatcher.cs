@@ -1,10 +1,11 @@
+using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Diagnostics;
 using System.Text;
 using System.Text.Json;
-using JalraTix.Tool.App.Matchline;
-using JalraTix.Tool.App.Recovery;
-using JalraTix.Tool.App.Reset;
 
 namespace JalraTix.Tool.Mcp;
 
