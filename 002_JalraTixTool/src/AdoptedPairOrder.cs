@@ -2,7 +2,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using JalraTix.Commands;
 
 namespace JalraTix.Tool
 {

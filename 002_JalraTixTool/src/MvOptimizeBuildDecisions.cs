@@ -8,8 +8,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using JalraTix.Commands;
-using JalraTix.Utils;
 
 namespace JalraTix.Tool
 {

@@ -5,7 +5,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
-using JalraTix.Tool.Dependencies;
 using Bralelor.SheetAgent.Cloud;
 using Autodesk.AutoCAD.GraphicsSystem;
 using JalraTix.i18n;

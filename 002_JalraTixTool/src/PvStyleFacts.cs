@@ -1,4 +1,3 @@
-using JalraTix.Utils;
 using Arc = Autodesk.AutoCAD.DatabaseServices.Arc;
 namespace JalraTix.Tool
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.IO.Compression;
-using System.Windows.Media;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -21,7 +20,6 @@ using Autodesk.Civil.DatabaseServices;
 #if TestNETfw || Civil2020 || Civil2021 || Civil2022 || Civil2023 || Civil2024
     using Autodesk.AutoCAD.AcadSmComponents;
 #endif
-using GV = JalraTix.Graphics.DrawingGraphicsVerifier;
 #if !(Civil2020 || Civil2021 || Civil2022 || Civil2023 || Civil2024 || Civil2025 || Civil2026 || Civil2027)
     using System.Net.NetworkInformation;
 #endif

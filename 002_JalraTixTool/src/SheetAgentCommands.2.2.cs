@@ -8,7 +8,7 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.Colors;
 using AcApp = Autodesk.AutoCAD.ApplicationServices.Application;
-using BoundaryShapeCache = System.Collections.Generic.List<(Autodesk.AutoCAD.DatabaseServices.ObjectId Id, string Name, Autodesk.AutoCAD.Geometry.Extents3d? Extent)>;
+using BoundaryShapeCache = System.Collections.Generic.List<(Autodesk.AutoCAD.DatabaseServices.ObjectId Id, string Name, Autodesk.AutoCAD.DatabaseServices.Extents3d? Extent)>;
 using SAEntity = Autodesk.AutoCAD.DatabaseServices.Entity;
 
 namespace JalraTix.Tool

@@ -7,7 +7,6 @@ using Autodesk.AutoCAD.Runtime;
 using Autodesk.Aec.DatabaseServices;
 using Autodesk.Civil.ApplicationServices;
 using Autodesk.Civil.DatabaseServices;
-using JalraTix.Tool.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;

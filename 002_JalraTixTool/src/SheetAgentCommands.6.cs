@@ -6,7 +6,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using JalraTix.UI.Sidebar;
 namespace JalraTix.Tool {
   public partial class SheetAgentCommands {
     /// <summary>

@@ -1,6 +1,5 @@
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using JalraTix.Models;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

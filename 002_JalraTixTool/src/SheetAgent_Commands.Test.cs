@@ -3,8 +3,6 @@ using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
-using JalraTix.Utils;
-using JalraTix.Commands;
 
 namespace JalraTix.Tool
 {

@@ -1,0 +1,5 @@
+namespace JalraTix.Tool;
+
+internal interface IWorkflowStatusService
+{
+}

@@ -1,0 +1,7 @@
+namespace JalraTix.Tool
+{
+    /// <summary>The host a drawing is built in when it is not the open document.</summary>
+    internal sealed class OfflineBuildHost
+    {
+    }
+}
