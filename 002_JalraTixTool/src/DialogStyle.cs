@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -67,6 +69,49 @@ namespace JalraTix.Tool
             bool negative = t.StartsWith("-", StringComparison.Ordinal);
             double value = Math.Abs(hundreds) * 100 + rest;
             return negative ? -value : value;
+        }
+    }
+}
+
+namespace JalraTix.Tool
+{
+    internal static class DialogUtil
+    {
+        /// <summary>The widest of the texts in the font, and at least the given width.</summary>
+        public static int MaxTextWidth(IEnumerable<string> texts, Font font, int atLeast)
+        {
+            int w = atLeast;
+            foreach (var t in texts) w = Math.Max(w, TextRenderer.MeasureText(t, font).Width);
+            return w;
+        }
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, string lParam);
+
+        /// <summary>The grey hint an empty box shows (EM_SETCUEBANNER; Windows only).</summary>
+        public static void SetCue(TextBox box, string cue)
+        {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
+            box.HandleCreated += (s, e) => SendMessage(box.Handle, 0x1501, IntPtr.Zero, cue);
+        }
+    }
+
+    internal static class DpiAutoScale
+    {
+        /// <summary>Gives the form the host's UI font, which its children inherit.</summary>
+        public static void ApplyUiFont(Control root) => root.Font = SystemFonts.MessageBoxFont;
+
+        /// <summary>Scales the form's font, and every font set on a control of it, by the screen's dpi factor.</summary>
+        public static void AutoScaleFonts(Control root)
+        {
+            float f = DP.Scale(1000) / 1000f;
+            if (Math.Abs(f - 1f) >= 0.01f) ScaleFonts(root, f, null);
+        }
+
+        private static void ScaleFonts(Control c, float f, Font inherited)
+        {
+            foreach (Control child in c.Controls) ScaleFonts(child, f, c.Font);
+            if (!ReferenceEquals(c.Font, inherited)) c.Font = new Font(c.Font.FontFamily, c.Font.Size * f, c.Font.Style);
         }
     }
 }

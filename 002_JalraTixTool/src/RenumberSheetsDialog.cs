@@ -229,7 +229,7 @@ namespace JalraTix.Tool
             // An empty box, non-digit text or an int overflow parses as 0, which is clamped to 1.
             // For example, "0" becomes 1 and "12000" becomes 9999.
             int v = int.TryParse(_txtStart.Text, out int val) ? val : 0;
-            return Math.Clamp(v, 1, 9999);
+            return Math.Max(1, Math.Min(v, 9999));
         }
 
         private void UpdatePreview()

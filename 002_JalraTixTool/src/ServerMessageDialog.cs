@@ -1,4 +1,6 @@
+using System;
 using System.Diagnostics;
+using System.Threading;
 using System.Drawing;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
@@ -16,6 +18,7 @@ internal sealed class ServerMessageDialog : SheetAgentDialogBase
     private readonly string _linkUrl;
 
     private static readonly object _oneAtATime = new();
+    private static bool _shownOnce;
 
     public ServerMessageDialog() { }
 
@@ -55,7 +58,6 @@ internal sealed class ServerMessageDialog : SheetAgentDialogBase
         _body = new TextBox
         {
             Text = SheetLayout.JoinParagraphs(text),
-            PlaceholderText = "No details were provided.",
             AccessibleName = "Server message",
             WordWrap = true,
             Multiline = true,
@@ -67,6 +69,8 @@ internal sealed class ServerMessageDialog : SheetAgentDialogBase
             Size = new Size(TextWidth, 54),
             BackColor = Color.White
         };
+
+        DialogUtil.SetCue(_body, "No details were provided.");
 
         // Link under the body, below the divider, in the same gray as the settings hint line.
         Control linkControl;
@@ -199,6 +203,6 @@ internal sealed class ServerMessageDialog : SheetAgentDialogBase
     // Show a banner from a server message: text and link come from the message, never from
     // runtime data.
     public static bool ShowBox(ServerMessage m) =>
-        ShowBox(SheetLayout.SentenceFor(m.Title), SheetLayout.JoinParagraphs(m.Body),
+        ShowBox(SheetLayout.SentenceFor(m.Title), SheetLayout.JoinParagraphs(m.Text),
             m.Warning, SheetLayout.SentenceFor(m.LinkLabel), m.LinkUrl);
 }

@@ -40,10 +40,36 @@ namespace JalraTix.Tool
 
         protected SheetAgentDialogBase(int width, int height) : this(null, width, height) { }
 
+        /// <summary>The styled frame: ContentPanel over ActionsPanel; an empty size is fitted to the content on load.</summary>
         protected SheetAgentDialogBase(string title, Size size, bool resizable = false, string iconId = null)
             : this(title, size.Width, size.Height)
         {
             FormBorderStyle = resizable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
+            BackColor = C_Body;
+            ContentPanel = new Panel { Dock = DockStyle.Fill, BackColor = C_Body };
+            ActionsPanel = new Panel { Dock = DockStyle.Bottom, Height = S(ButtonRowZone + 8), BackColor = C_Panel };
+            ContentPanel.SuspendLayout();
+            Controls.Add(ContentPanel);
+            Controls.Add(ActionsPanel);
+        }
+
+        protected static readonly Color C_Body = Color.FromArgb(245, 246, 248);
+        protected static readonly Color C_Panel = Color.White;
+        protected static readonly Color C_Primary = SheetAgentUi.Accent;
+
+        protected Panel ContentPanel { get; }
+        protected Panel ActionsPanel { get; }
+
+        protected Color PrimaryColor() => C_Primary;
+
+        /// <summary>Fits the client area to the content's preferred size, within the screen's working area.</summary>
+        protected void AutoSizeToScreen()
+        {
+            var area = Screen.FromControl(this).WorkingArea;
+            var want = ContentPanel.GetPreferredSize(Size.Empty);
+            int w = Math.Min(Math.Max(want.Width, MinimumSize.Width), area.Width);
+            int h = Math.Min(want.Height + ActionsPanel.Height, area.Height - (Height - ClientSize.Height));
+            ClientSize = new Size(w, h);
         }
 
         private void InitFrame()
@@ -75,9 +101,36 @@ namespace JalraTix.Tool
             }
         }
 
-        protected int S(int px) => DP.Scale(px);
+        protected static int S(int px) => DP.Scale(px);
 
         protected int ScaleVertically(int px) => S(px);
+
+        private Panel _body;
+
+        /// <summary>The panel over the whole client area that holds placed content and buttons.</summary>
+        protected Panel pnlButtons
+        {
+            get
+            {
+                if (_body == null) Controls.Add(_body = new Panel { Dock = DockStyle.Fill });
+                return _body;
+            }
+        }
+
+        protected void AddContent(Control content) => pnlButtons.Controls.Add(content);
+
+        protected static Font SegoeUISemibold(float pixels) => new Font("Segoe UI Semibold", pixels, GraphicsUnit.Pixel);
+
+        protected static Font Consolas(float pixels) => new Font("Consolas", pixels, GraphicsUnit.Pixel);
+
+        /// <summary>A wrapping label in the font, put in the grid's cell and spanning the rest of its row.</summary>
+        protected static Label TextCell(Font font, string text, TableLayoutPanel grid, int column, int row)
+        {
+            var cell = new Label { Text = text, Font = font, AutoSize = true, Dock = DockStyle.Fill };
+            grid.Controls.Add(cell, column, row);
+            grid.SetColumnSpan(cell, Math.Max(1, grid.ColumnCount - column));
+            return cell;
+        }
 
         /// <summary>One full-width column whose rows have the given pixel heights.</summary>
         protected TableLayoutPanel NewRoot(int[] rowHeights)
@@ -132,6 +185,27 @@ namespace JalraTix.Tool
             finally { UseWaitCursor = false; Cursor.Current = Cursors.Default; }
         }
 
+        /// <summary>
+        /// Shows the dialog modally, centred on the application window, under the given caption;
+        /// marks shownOnce and returns true once it has been shown.
+        /// </summary>
+        public bool ShowInAppCenter(string caption, ref bool shownOnce)
+        {
+            Text = string.IsNullOrEmpty(Text) ? caption : Text;
+            StartPosition = FormStartPosition.CenterScreen;
+            ShowDialog();
+            shownOnce = true;
+            return true;
+        }
+
+        /// <summary>Raises the window above the application's other windows.</summary>
+        protected void BringFront()
+        {
+            TopMost = true;
+            Activate();
+            TopMost = false;
+        }
+
         /// <summary>Shows the dialog modally; true when it closed with OK.</summary>
         public bool ShowDialogOnMainThread() => ShowDialog() == DialogResult.OK;
 
@@ -159,6 +233,67 @@ namespace JalraTix.Tool
         protected void UpdateAccentButtons(bool enabled)
         {
             foreach (var b in _accentButtons) b.Enabled = enabled;
+        }
+
+        protected Button _btnOk => OkButton;
+        protected Button _btnCancel => BtnCancel;
+
+        /// <summary>OK and Cancel along the foot of the form.</summary>
+        protected Control BuildOkCancelRow()
+        {
+            var row = ButtonRow(OkButton, BtnCancel);
+            row.Dock = DockStyle.Bottom;
+            return row;
+        }
+
+        protected Button MakeButton(string text, int width, int height) => new Button { Text = text, Width = S(width), Height = S(height), UseVisualStyleBackColor = true };
+
+        /// <summary>A button of the given width; the primary one is drawn in the accent colour.</summary>
+        protected Button MakeButton(string text, bool primary, int width)
+        {
+            var b = MakeButton(text, width, DialogMetrics.ControlHeight + 10);
+            if (primary) { b.BackColor = SheetAgentUi.Accent; b.ForeColor = Color.White; b.FlatStyle = FlatStyle.Flat; }
+            return b;
+        }
+
+        protected GroupBox MakeGroup(string title) => new GroupBox { Text = title, Padding = new Padding(Gap) };
+
+        protected TextBox MakeInput(string text) => new TextBox { Text = text, BorderStyle = BorderStyle.FixedSingle };
+
+        protected Label MakeLabel(string text) => new Label { Text = text, AutoSize = true, Location = new Point(16, 34) };
+
+        protected Label MakeMuted(string text) => new Label { Text = text, AutoSize = false, ForeColor = DialogMetrics.MutedInk };
+
+        protected RadioButton MakeRadio(string text, bool isChecked) => new RadioButton { Text = text, Checked = isChecked, AutoSize = false };
+
+        protected ComboBox MakeCombo() => new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+
+        /// <summary>Shows the whole list when it drops, so no item hides behind a scroll bar.</summary>
+        protected void PopOpenUp(object sender, EventArgs e)
+        {
+            var combo = (ComboBox)sender;
+            combo.MaxDropDownItems = Math.Max(1, combo.Items.Count);
+        }
+
+        /// <summary>
+        /// Puts the input on row y of the parent, after the label added just before it; gap is the
+        /// space between the label and the input, which runs to the right edge.
+        /// </summary>
+        protected void FlowPair(Control parent, int y, int gap, Control input)
+        {
+            int i = parent.Controls.GetChildIndex(input);
+            var label = parent.Controls[i - 1];
+            label.Location = new Point(14, y + 3);
+            input.SetBounds(label.Left + label.PreferredSize.Width + gap, y, 0, DialogMetrics.ControlHeight);
+            input.Width = Math.Max(S(80), parent.ClientSize.Width - input.Left - 14);
+            input.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
+        }
+
+        /// <summary>The host's dark palette on the form; children without colours of their own inherit it.</summary>
+        protected void ApplyDarkTheme(Control root)
+        {
+            root.BackColor = SheetAgentUi.Surface;
+            root.ForeColor = Color.Gainsboro;
         }
 
         /// <summary>A text box for a number; the caller places it and reads its text.</summary>

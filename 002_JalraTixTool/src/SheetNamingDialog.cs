@@ -396,8 +396,8 @@ namespace JalraTix.Tool
                 Width = 320,
                 Margin = new Padding(0, 0, 0, 6),
                 Text = _initSheetName,
-                PlaceholderText = "Placement Sheet"
             };
+            DialogUtil.SetCue(_txtSheetName, "Placement Sheet");
             _chkSheetNameCounter = new CheckBox
             {
                 Text = "Append sheet name counter",

@@ -76,6 +76,13 @@ namespace JalraTix.Tool
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public VpLabelCartoonPanel() { }
 
+        public VpLabelCartoonPanel(MvVpLabelDialog.StationFormatChoice format, string stationRange, string scaleText) : this()
+        {
+            IsInline = format == MvVpLabelDialog.StationFormatChoice.Inline; StationRange = stationRange; ScaleText = scaleText;
+        }
+
+        public void Highlight(bool on) => IsSelected = on;
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void OnPaint(PaintEventArgs e) { }
     }
