@@ -256,7 +256,13 @@ namespace JalraTix.Tool
             return b;
         }
 
-        protected GroupBox MakeGroup(string title) => new GroupBox { Text = title, Padding = new Padding(Gap) };
+        /// <summary>A group box with its window already made, so it can defer work with BeginInvoke before the form shows.</summary>
+        protected GroupBox MakeGroup(string title)
+        {
+            var group = new GroupBox { Text = title, Padding = new Padding(Gap) };
+            group.CreateControl();
+            return group;
+        }
 
         protected TextBox MakeInput(string text) => new TextBox { Text = text, BorderStyle = BorderStyle.FixedSingle };
 
