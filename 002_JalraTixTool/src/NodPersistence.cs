@@ -75,8 +75,11 @@ namespace JalraTix.Tool
 
         /// <summary>Stores one typed value as the record's data, creating the record on first use.</summary>
         internal static void WriteValue(Database db, Transaction tr, string dictName, string recordName, TypedValue value)
+            => WriteValue(GetOrCreateDict(db, tr, dictName), tr, recordName, value);
+
+        /// <summary>Stores one typed value as the data of the record in <paramref name="dict"/>.</summary>
+        internal static void WriteValue(DBDictionary dict, Transaction tr, string recordName, TypedValue value)
         {
-            DBDictionary dict = GetOrCreateDict(db, tr, dictName);
             if (dict.Contains(recordName))
             {
                 ((Xrecord)tr.GetObject(dict.GetAt(recordName), OpenMode.ForWrite)).Data = new ResultBuffer(value);

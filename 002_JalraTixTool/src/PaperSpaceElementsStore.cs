@@ -11,7 +11,7 @@ internal static class PaperSpaceElementsStore
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static PaperSpaceElementsRecord Read(Database db, Transaction tr)
-        => PaperSpaceElementsRecord.Decode(RecordReads.ReadString(db, tr,
+        => PaperSpaceElementsRecord.Parse(RecordReads.ReadString(db, tr,
             Standards.StorageNamespace + "_PAPER_ELEMENTS", ownerParameter: ObjectId.Null));
 
     /// <summary>
@@ -20,17 +20,17 @@ internal static class PaperSpaceElementsStore
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void Write(Database db, Transaction tr, PaperSpaceElementsRecord record)
         => RecordWrites.SetString(db, tr, Standards.StorageNamespace + "_PAPER_ELEMENTS",
-            record.Encode(), record.WrittenOn);
+            record.Serialize(), record.WrittenOn);
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static PaperElementsCarried ReadCarried(Database db, Transaction tr)
-        => PaperElementsCarried.Decode(RecordReads.ReadString(db, tr,
+        => PaperElementsCarried.Parse(RecordReads.ReadString(db, tr,
             Standards.StorageNamespace + "_PAPER_ELEMENTS_CARRIED"));
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static void WriteCarried(Database db, Transaction tr, PaperElementsCarried carried)
         => RecordWrites.SetString(db, tr, Standards.StorageNamespace + "_PAPER_ELEMENTS_CARRIED",
-            carried.Encode(), ownerParameter: null);
+            carried.Serialize(), ownerParameter: null);
 
     /// <summary>
     /// Only "0" reads as false. A missing or empty record reads as owned.

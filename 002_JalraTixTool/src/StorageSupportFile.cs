@@ -313,7 +313,7 @@ internal sealed class SupportVpCarried
                     // "1:a" is ignored. For a repeated index, the last value is compared.
                     if (int.TryParse(entry.Substring(0, value), out int index)
                         && index >= 0 && index < allowed.Length
-                        && string.Equals(byIndex.GetValueOrDefault(index),
+                        && string.Equals((byIndex.TryGetValue(index, out string atIndex) ? atIndex : null),
                             allowed[index], StringComparison.Ordinal))
                         c.Fingerprints[parts[0]] = allowed[index];
                 }

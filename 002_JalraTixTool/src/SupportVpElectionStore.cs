@@ -10,14 +10,14 @@ internal static class SupportVpElectionStore
         new NodKeyedCollection("JALRATIX", "SUP_VP_SHEETS_", Array.Empty<string>());
 
     internal static SheetElection Read(Database db, Transaction tr, string name)
-        => SheetElection.Decode(Elections.Read(db, tr, name));
+        => SheetElection.Parse(Elections.Read(db, tr, name));
 
     /// <summary>
     /// A null election is stored as an empty string. Each name has its own record under the
     /// SUP_VP_SHEETS_ prefix.
     /// </summary>
     internal static void Write(Database db, Transaction tr, string name, SheetElection election)
-        => Elections.Write(db, tr, name, election?.Encode() ?? string.Empty);
+        => Elections.Write(db, tr, name, election?.Serialize() ?? string.Empty);
 
     internal static void Remove(Database db, Transaction tr, string name)
         => Elections.Remove(db, tr, name);

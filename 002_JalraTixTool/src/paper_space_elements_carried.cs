@@ -53,6 +53,9 @@ namespace JalraTix.Tool
         /// <summary>记录是否已创建（区分「key 不存在」与「解析归空」，PC-05）。</summary>
         public bool Exists;
 
+        /// <summary>The object the record is written on (its owner); ObjectId.Null for the global record.</summary>
+        public Autodesk.AutoCAD.DatabaseServices.ObjectId WrittenOn;
+
         /// <summary>Election 是否存在（创建 key 的判据）。</summary>
         public bool HasElements
         {
