@@ -43,7 +43,7 @@ namespace JalraTix.Tool
             // Unlike the two create variants, this never adds a dictionary, which suits read
             // paths.
             var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-            return nod.Contains(dictName) ? tr.GetObject(nod.GetAt(dictName), OpenMode.ForWrite) as DBDictionary : null;
+            return nod.Contains(dictName) ? tr.GetObject(nod.GetAt(dictName), OpenMode.ForRead) as DBDictionary : null;
         }
 
         /// <summary>
@@ -54,7 +54,11 @@ namespace JalraTix.Tool
                                                    string dictName)
         {
             DBDictionary dict = TryGetDict(db, tr, dictName);
-            if (dict != null) return dict;
+            if (dict != null)
+            {
+                dict.UpgradeOpen();
+                return dict;
+            }
             var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForWrite);
             dict = new DBDictionary();
             nod.SetAt(dictName, dict);
@@ -103,7 +107,9 @@ namespace JalraTix.Tool
         internal static void Remove(Database db, Transaction tr, string dictName, string recordName)
         {
             DBDictionary dict = TryGetDict(db, tr, dictName);
-            if (dict != null && dict.Contains(recordName)) dict.Remove(recordName);
+            if (dict == null || !dict.Contains(recordName)) return;
+            dict.UpgradeOpen();
+            dict.Remove(recordName);
         }
 
         /// <summary>Reads a string value from a record, or <c>null</c> when absent/invalid.</summary>
