@@ -2,14 +2,14 @@ using System;
 
 namespace JalraTix.Tool
 {
-    /// <summary>MV tile mode; record values DUP / SINGLE / SINGLE_1ST / CUSTOM (MvTileModeRecord).</summary>
-    internal enum MvTileMode { Dup, Single, Single1st, Custom }
+    /// <summary>MV tile mode; the member name is the record value, Custom is written CUSTOM (MvTileModeRecord).</summary>
+    internal enum MvTileMode { DUP, SINGLE, SINGLE_1ST, Custom }
 
-    /// <summary>Project-control viewport mode; record values ELEC / MECH / FIRE / FPM / ELSU (PcVpModeRecord).</summary>
-    internal enum PcVpMode { Elec, Mech, Fire, Fpm, Elsu }
+    /// <summary>Project-control viewport mode; the member name is the record value (PcVpModeRecord).</summary>
+    internal enum PcVpMode { ELEC, MECH, FIRE, FPM, ELSU }
 
-    /// <summary>DUP viewport array base; record values MAIN / TILT / CRISS_CROSS (MvDupBasePatternRecord).</summary>
-    internal enum MvDupBasePattern { Main, Tilt, CrissCross }
+    /// <summary>DUP viewport array base; the member name is the record value (MvDupBasePatternRecord).</summary>
+    internal enum MvDupBasePattern { MAIN, TILT, CRISS_CROSS }
 
     /// <summary>Viewport arrangement; NOD words grid / parallel / center (MvArrangementSerde).</summary>
     internal enum MvArrangement { Grid, Parallel, Center }
