@@ -26,13 +26,12 @@ namespace JalraTix.Tool
     internal sealed class PaperSpaceElementsRecord
     {
         /// <summary>选取的图纸板（拾取顺序即副本放置顺序）。</summary>
-        public readonly List<PaperSpaceElementEntry> Elements = new List<PaperSpaceElementEntry>();
+        public List<PaperSpaceElementEntry> Entries = new List<PaperSpaceElementEntry>();
 
         /// <summary>
-        /// Readonly, so it can be assigned only in an initializer or constructor. The reference
-        /// cannot be swapped after construction.
+        /// Null until the policy first elects (PaperSpaceElementsPolicy assigns it).
         /// </summary>
-        public readonly SheetElection Election;
+        public SheetElection Election;
 
         /// <summary>穿透点选显式排除的板 Id（旧图纸集跨越的未选板，过滤不会剔除它们）。</summary>
         public HashSet<string> ExcludedSheetIds
