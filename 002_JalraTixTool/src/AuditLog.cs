@@ -79,10 +79,10 @@ namespace JalraTix.Tool
         // ── Private persistence helpers ────────────────────────────────────
 
         private static List<AuditEntry> LoadEntries(Database db, Transaction tr)
-            => NativeSchemaManager.ReadAuditLog(db, tr);
+            => new NodProjectStateRepository().ReadAuditLog(db, tr);
 
         private static void SaveEntries(Database db, Transaction tr, List<AuditEntry> entries)
-            => NativeSchemaManager.WriteAuditLog(db, tr, entries);
+            => new NodProjectStateRepository().SaveAuditLog(db, tr, entries);
 
         private static string GetCurrentUser()
         {

@@ -22,6 +22,7 @@ namespace JalraTix.Tool.Tests
                 saved.SaveProjectSourcePath(db, tr, @"C:\jobs\site.dwg");
                 saved.SaveStandardizeApplied(db, tr, true);
                 saved.SaveStandardizeApplied(db, tr, false);
+                AuditLog.LogHardBlock(db, tr, "publish", "locked");
                 tr.Commit();
             }
             using (Transaction tr = db.TransactionManager.StartTransaction())
@@ -32,6 +33,8 @@ namespace JalraTix.Tool.Tests
                 Assert.Equal(12.5, read.ReadMvStackedGap(db, tr, 0));
                 Assert.Equal("site.dwg", read.ReadProjectIdentity(db, tr).SourceName);
                 Assert.Null(read.ReadStandardizeApplied(db, tr));
+                AuditEntry logged = Assert.Single(AuditLog.ReadAll(db, tr));
+                Assert.Equal(("HARD_BLOCK", "operation=publish; reason=locked"), (logged.Action, logged.Detail));
             }
         }
 
