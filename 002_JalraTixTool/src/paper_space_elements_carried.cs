@@ -26,13 +26,12 @@ namespace JalraTix.Tool
     internal sealed class PaperSpaceElementsRecord
     {
         /// <summary>选取的图纸板（拾取顺序即副本放置顺序）。</summary>
-        public readonly List<PaperSpaceElementEntry> Elements = new List<PaperSpaceElementEntry>();
+        public List<PaperSpaceElementEntry> Entries = new List<PaperSpaceElementEntry>();
 
         /// <summary>
-        /// Readonly, so it can be assigned only in an initializer or constructor. The reference
-        /// cannot be swapped after construction.
+        /// Null until the policy first elects (PaperSpaceElementsPolicy assigns it).
         /// </summary>
-        public readonly SheetElection Election;
+        public SheetElection Election;
 
         /// <summary>穿透点选显式排除的板 Id（旧图纸集跨越的未选板，过滤不会剔除它们）。</summary>
         public HashSet<string> ExcludedSheetIds
@@ -52,6 +51,9 @@ namespace JalraTix.Tool
 
         /// <summary>记录是否已创建（区分「key 不存在」与「解析归空」，PC-05）。</summary>
         public bool Exists;
+
+        /// <summary>The object the record is written on (its owner); ObjectId.Null for the global record.</summary>
+        public Autodesk.AutoCAD.DatabaseServices.ObjectId WrittenOn;
 
         /// <summary>Election 是否存在（创建 key 的判据）。</summary>
         public bool HasElements
