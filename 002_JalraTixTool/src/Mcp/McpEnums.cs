@@ -20,6 +20,9 @@ namespace JalraTix.Tool.Mcp
         Classic = 1,
         Mv = 2,
         Pdf = 3,
+        /// <summary>The dispatcher's names for the single- and multi-viewport lanes.</summary>
+        Sheet = Classic,
+        Matchline = Mv,
     }
 
     /// <summary>

@@ -74,5 +74,9 @@ internal enum MultiViewportPlacement { Unknown = 0, OnSingleSheet = 1, OnMultipl
 
 internal sealed class McpWorkflowInfo
 {
+    /// <summary>The workflow key: a lane id of McpCapabilities.Lanes (PLAN_SHEETS, MULTI_VP, …).</summary>
+    public string Lane { get; set; }
+    public bool IsControlDrawing { get; set; }
+    public bool IsProjectControl { get; set; }
     public MultiViewportPlacement PlacementMode { get; set; }
 }

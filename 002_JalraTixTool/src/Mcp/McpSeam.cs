@@ -28,6 +28,13 @@ internal sealed class McpSeamInfo
 
     /// <summary>Whether this seam also carries a top-level keyline cutter.</summary>
     public bool Pinned { get; set; }
+
+    /// <summary>The window as the solver reads it.</summary>
+    public (double Lo, double Hi)? Knife => (WindowLo, WindowHi);
+
+    public double ChainWidth { get; set; }
+    public double Edge { get; set; }
+    public bool? Closed { get; set; }
 }
 
 /// <summary>
@@ -50,4 +57,6 @@ internal sealed class McpAvoidStation
     /// <summary>The existing marker's own note text when present,
     /// "DEV ENDPOINT @n" otherwise. Open drawing content.</summary>
     public string Label { get; set; } = string.Empty;
+
+    public string Id => Station.ToString("0.####");
 }

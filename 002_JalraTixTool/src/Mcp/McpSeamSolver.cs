@@ -73,27 +73,27 @@ internal static class McpSeamSolver
             return plan;
         }
         if (c is null) { plan.Notes.Add("ln[constraint] missing: solving with no constraints"); c = new McpSeamConstraints(); }
-        double? lattice = c.Lattice.HasValue && double.IsFinite(c.Lattice.Value) && c.Lattice.Value > 0
+        double? lattice = c.Lattice.HasValue && (!double.IsNaN(c.Lattice.Value) && !double.IsInfinity(c.Lattice.Value)) && c.Lattice.Value > 0
             ? c.Lattice.Value : (double?)null;
         // A non-finite origin falls back to the first seam's station, so the lattice is then
         // anchored at the chain start.
-        double origin = double.IsFinite(c.LatticeOrigin) ? c.LatticeOrigin : seams.First().Sta;
+        double origin = (!double.IsNaN(c.LatticeOrigin) && !double.IsInfinity(c.LatticeOrigin)) ? c.LatticeOrigin : seams.First().Station;
         // Missing, zero, negative or non-finite lengths become 0, which leaves the envelope alone
         // to set lo.
-        double minLen = c.MinSheetLength is { } m && double.IsFinite(m) && m > 0 ? m : 0;
+        double minLen = c.MinSheetLength is { } m && (!double.IsNaN(m) && !double.IsInfinity(m)) && m > 0 ? m : 0;
         if (lattice is null) plan.Notes.Add("ln[constraint] has no number: LATTICE has nothing to snap to, moves become AVOID-safe only");
 
         bool keepAll = c.Keep.Contains("all");
-        double? previous = seams.First().Sta; // a seam knows its length, never where the chain starts
+        double? previous = seams.First().Station; // a seam knows its length, never where the chain starts
 
         foreach (var s in seams)
         {
-            double current = s.Sta;
+            double current = s.Station;
             var p = new McpSeamProposal
             {
                 Id = s.Id,
-                SheetBefore = s.BeforePage,
-                SheetAfter = s.AfterPage,
+                SheetBefore = s.SheetBefore,
+                SheetAfter = s.SheetAfter,
                 Current = current,
             };
 
@@ -101,7 +101,7 @@ internal static class McpSeamSolver
             // or the width or edge is unbounded.
             bool flush = s.ChainWidth is double.PositiveInfinity
                 || s.Edge is double.NegativeInfinity
-                || Math.Abs(s.Sta - (s.Edge + s.ChainWidth / 2)) <= 1.0;
+                || Math.Abs(s.Station - (s.Edge + s.ChainWidth / 2)) <= 1.0;
 
             // Every kept branch still goes through Commit, so a kept station below the previous
             // seam is raised to it.
@@ -136,14 +136,14 @@ internal static class McpSeamSolver
                 Commit(plan, p, ref previous);
                 continue;
             }
-            if (s.Fixed is true)
+            if (s.Pinned)
             {
                 p.Proposed = current;
                 p.Why = "fixed: already sits on a constraint";
                 Commit(plan, p, ref previous);
                 continue;
             }
-            if (s.Knife is { } k && double.IsFinite(k.Lo) && double.IsFinite(k.Hi) && k.Hi > k.Lo + 0.5)
+            if (s.Knife is { } k && (!double.IsNaN(k.Lo) && !double.IsInfinity(k.Lo)) && (!double.IsNaN(k.Hi) && !double.IsInfinity(k.Hi)) && k.Hi > k.Lo + 0.5)
             {
                 // Clamping lo to the previous seam keeps the chain in order before any candidate
                 // is drawn.
@@ -151,7 +151,7 @@ internal static class McpSeamSolver
                 hi = k.Hi;
                 p.Why = $"free within ave [{Fmt(k.Lo, stationUnit)}..{Fmt(k.Hi, stationUnit)}]";
             }
-            else if (s.ChainWidth is double width2 && double.IsFinite(width2) && width2 > 0 && edge is double e)
+            else if (s.ChainWidth is double width2 && (!double.IsNaN(width2) && !double.IsInfinity(width2)) && width2 > 0 && edge is double e)
             {
                 // Both bounds reduce to edge + width/2 ± 2 unless minLen pushes lo higher.
                 // Example: edge 100, width 50, minLen 10 gives lo = max(110, 123) = 123 and hi =
@@ -206,7 +206,7 @@ internal static class McpSeamSolver
     {
         if (p is null) return;
         // The first seam is compared with its own station, so it can move later but never earlier.
-        if (previous is { } prior && double.IsFinite(prior) && double.IsFinite(p.Proposed)) p.Proposed = Math.Max(prior, p.Proposed);
+        if (previous is { } prior && (!double.IsNaN(prior) && !double.IsInfinity(prior)) && (!double.IsNaN(p.Proposed) && !double.IsInfinity(p.Proposed))) p.Proposed = Math.Max(prior, p.Proposed);
         plan.Seams.Add(p);
         previous = p.Proposed;
     }
@@ -234,10 +234,10 @@ internal static class McpSeamSolver
             if (a.Kind is "LINE" or "TITLE") continue;
             // Bands without a usable clearance give no edge point here, though Hits treats a
             // missing or non-finite clearance as blocking everything.
-            if (a.MinClearance is not { } g || !double.IsFinite(g) || g < 0) continue;
+            if (a.Clearance is var g && (!(!double.IsNaN(g) && !double.IsInfinity(g)) || g < 0)) continue;
             // Hits uses a strict < test, so exactly Sta ± clearance clears this band.
-            if (a.Sta - a.MinClearance.Value > lo && a.Sta - a.MinClearance.Value < hi) yield return a.Sta - a.MinClearance.Value;
-            if (a.Sta + a.MinClearance.Value > lo && a.Sta + a.MinClearance.Value < hi) yield return a.Sta + a.MinClearance.Value;
+            if (a.Station - a.Clearance > lo && a.Station - a.Clearance < hi) yield return a.Station - a.Clearance;
+            if (a.Station + a.Clearance > lo && a.Station + a.Clearance < hi) yield return a.Station + a.Clearance;
         }
     }
 
@@ -260,7 +260,7 @@ internal static class McpSeamSolver
                 // fallback. Example: target 100, candidate 90 inside a band at 95 with clearance 8
                 // gives room 103; 103 − 100 = 3 ≤ 10, so 103 becomes cross.
                 double room = Room(avoid, cand);
-                if ((room <= target || (double.IsFinite(room) && room - target <= target - cand)) && (cross is null || room < cross.Value)) cross = room;
+                if ((room <= target || ((!double.IsNaN(room) && !double.IsInfinity(room)) && room - target <= target - cand)) && (cross is null || room < cross.Value)) cross = room;
             }
         }
         return best ?? cross;
@@ -272,16 +272,16 @@ internal static class McpSeamSolver
         var hit = Hits(avoid, station).FirstOrDefault();
         if (hit is null) return station;
         // No finite clearance means the band never ends, and Choose then never takes it as cross.
-        return hit.MinClearance is { } g && double.IsFinite(g) ? hit.Sta + g : double.PositiveInfinity;
+        return hit.Clearance is { } g && (!double.IsNaN(g) && !double.IsInfinity(g)) ? hit.Station + g : double.PositiveInfinity;
     }
 
     static IEnumerable<McpAvoidStation> Hits(IEnumerable<McpAvoidStation> avoid, double station)
         => avoid.Where(a => a.Kind is not ("LINE" or "TITLE")
-                         && Math.Abs(a.Sta - station) < (a.MinClearance is { } g && double.IsFinite(g) ? g : double.PositiveInfinity));
+                         && Math.Abs(a.Station - station) < (a.Clearance is { } g && (!double.IsNaN(g) && !double.IsInfinity(g)) ? g : double.PositiveInfinity));
 
     static string Describe(double chosen, double current, McpSeamConstraints c, double lo, double hi, string unit)
     {
-        double? lattice = c.Lattice is { } l && double.IsFinite(l) && l > 0 ? l : (double?)null;
+        double? lattice = c.Lattice is { } l && (!double.IsNaN(l) && !double.IsInfinity(l)) && l > 0 ? l : (double?)null;
         double origin = c.LatticeOrigin;
         // Uses c.LatticeOrigin as given, with the same 1e-6 tolerance that Moved uses.
         bool onLattice = lattice is { } step
@@ -295,12 +295,12 @@ internal static class McpSeamSolver
             : $"every-{Fmt(lattice.Value, unit)} (origin {Fmt(origin, unit)})";
         string detail = onLattice || lattice is null ? "on lattice" : "off lattice";
         string stations = c.Avoid.Any(a => c.Keep.Contains(a.Id)) ? ", multi-sheet view"
-            : c.Avoid.Count > 0 && lo + 0.5 > c.Avoid.Max(a => a.Sta) ? ", page grew down through the title strip" : "";
+            : c.Avoid.Count > 0 && lo + 0.5 > c.Avoid.Max(a => a.Station) ? ", page grew down through the title strip" : "";
         return $"ave [{Fmt(lo, unit)}..{Fmt(hi, unit)}]; {rule}; nearest {detail}{stations}";
     }
 
     static string Name(McpAvoidStation a)
-        => a.Id + (string.IsNullOrWhiteSpace(a.Text) ? "" : "(\"" + a.Text + "\")") + (a.Kind == "--" ? "" : a.Kind);
+        => a.Id + (string.IsNullOrWhiteSpace(a.Label) ? "" : "(\"" + a.Label + "\")") + (a.Kind == "--" ? "" : a.Kind);
     /// <summary>
     /// No format provider is passed, so the decimal separator follows the current culture; at most
     /// four decimals are shown.
