@@ -43,7 +43,7 @@ namespace JalraTix.Tool
             // Unlike the two create variants, this never adds a dictionary, which suits read
             // paths.
             var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
-            return nod.Contains(dictName) ? tr.GetObject(nod.GetAt(dictName), OpenMode.ForWrite) as DBDictionary : null;
+            return nod.Contains(dictName) ? tr.GetObject(nod.GetAt(dictName), OpenMode.ForRead) as DBDictionary : null;
         }
 
         /// <summary>
@@ -54,7 +54,11 @@ namespace JalraTix.Tool
                                                    string dictName)
         {
             DBDictionary dict = TryGetDict(db, tr, dictName);
-            if (dict != null) return dict;
+            if (dict != null)
+            {
+                dict.UpgradeOpen();
+                return dict;
+            }
             var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForWrite);
             dict = new DBDictionary();
             nod.SetAt(dictName, dict);
@@ -75,8 +79,11 @@ namespace JalraTix.Tool
 
         /// <summary>Stores one typed value as the record's data, creating the record on first use.</summary>
         internal static void WriteValue(Database db, Transaction tr, string dictName, string recordName, TypedValue value)
+            => WriteValue(GetOrCreateDict(db, tr, dictName), tr, recordName, value);
+
+        /// <summary>Stores one typed value as the data of the record in <paramref name="dict"/>.</summary>
+        internal static void WriteValue(DBDictionary dict, Transaction tr, string recordName, TypedValue value)
         {
-            DBDictionary dict = GetOrCreateDict(db, tr, dictName);
             if (dict.Contains(recordName))
             {
                 ((Xrecord)tr.GetObject(dict.GetAt(recordName), OpenMode.ForWrite)).Data = new ResultBuffer(value);
@@ -100,7 +107,9 @@ namespace JalraTix.Tool
         internal static void Remove(Database db, Transaction tr, string dictName, string recordName)
         {
             DBDictionary dict = TryGetDict(db, tr, dictName);
-            if (dict != null && dict.Contains(recordName)) dict.Remove(recordName);
+            if (dict == null || !dict.Contains(recordName)) return;
+            dict.UpgradeOpen();
+            dict.Remove(recordName);
         }
 
         /// <summary>Reads a string value from a record, or <c>null</c> when absent/invalid.</summary>
