@@ -1,7 +1,9 @@
+using System.Windows.Forms;
+
 namespace JalraTix.Tool
 {
-    /// <summary>The control the health palette hosts.</summary>
-    internal sealed class HealthPaletteControl : System.Windows.Forms.UserControl
+    /// <summary>The control the health palette shows.</summary>
+    internal class HealthPaletteControl : UserControl
     {
     }
 }
