@@ -83,7 +83,7 @@ internal static class PcRunLedgerStore
             // either the old receipt or the new one, not a half-written file.
             string tmp = path + ".tmp";
             File.WriteAllText(tmp, JsonSerializer.Serialize(ledger, JsonOpts));
-            File.Move(tmp, path, overwrite: true);
+            if (File.Exists(path)) File.Replace(tmp, path, null); else File.Move(tmp, path);
             return true;
         }
         catch { return false; }

@@ -331,6 +331,7 @@ namespace JalraTix.Tool
             // is recorded here so SHEETAGENT CREATE BASIC Profile can build from
             // it with plain OR-departure sheet overlaps.
             public string SplitSheetId;
+            public double LabelsLeftPad, LabelsRightPad;
             public bool IsRow => true; // back-compat: every cached record is a profile-view row
 
             public string Serialize()
@@ -471,6 +472,10 @@ namespace JalraTix.Tool
                     return null;
                 }
             }
+
+            // An absent optional key reads as 0; a present one must parse, like the required ones.
+            private static double GetOptionalDouble(Dictionary<string, string> d, string key)
+                => d.TryGetValue(key, out string v) ? double.Parse(v, CultureInfo.InvariantCulture) : 0.0;
         }
 
         internal readonly struct SplitOwnedSheet
@@ -638,6 +643,8 @@ namespace JalraTix.Tool
         // close button = Cancel (decline the whole split). No matching
         // X button — SheetAgentDialogBase hides the title bar's X box
         // (file header).
+        private static readonly Font StageUiFont = new Font("Segoe UI", 10F);
+
         private sealed class ProfileSplitSyncDialog : SheetAgentDialogBase
         {
             internal ProfileSplitSyncChoice Choice { get; private set; } =

@@ -237,6 +237,15 @@ namespace JalraTix.Tool
             public string ErrorLogCategory;
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string RefuseViewportLayerSource(string source) => null;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string RefuseProfileLayerSource(string source) => null;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string RefuseKeymapLayerSource(string source) => null;
+
         private class VpCheckEntry
         {
             public ObjectId VpId;

@@ -213,6 +213,9 @@ namespace JalraTix.Tool
             Manual,
             AssignToSheetAgent,
             Escaped,
+            Confirm,
+            NoSync,
+            Cancel,
         }
 
         internal enum ProfileTileEnsureResult

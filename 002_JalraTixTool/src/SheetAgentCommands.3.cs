@@ -11,7 +11,7 @@ namespace JalraTix.Tool
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static HealthCheckResult PerformHealthCheck(Database db, Transaction tr, Editor? ed = null)
         {
-            return null!;
+            return default;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

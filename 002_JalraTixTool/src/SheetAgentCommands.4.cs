@@ -477,7 +477,7 @@ namespace JalraTix.Tool
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static OneOrderMark ReadOneOrderMark(Entity ent) => null;
+        internal static OneOrderMark ReadOneOrderMark(Entity ent) => default;
 
         // 2.0.16 OneOrder tile handling
 
@@ -539,7 +539,7 @@ namespace JalraTix.Tool
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool TryOneOrderTileInfo(Polyline tpl, string sheetId, string sheetName,
             int scale, out TileInfo info, bool isForeign = false)
-        { info = null; return false; }
+        { info = default; return false; }
 
         [System.Runtime.CompilerServices.MethodImpl(
             System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
