@@ -23,12 +23,12 @@ namespace JalraTix.Tool
             // Null or blank input cancels.
             if (string.IsNullOrWhiteSpace(answer)) return CoverVpAction.Cancel;
             // Revert is tested first, so an answer containing both '1' and '2' reverts.
-            if (answer.Contains('1', StringComparison.Ordinal) ||
-                answer.Contains("还原", StringComparison.Ordinal) ||
-                answer.Contains("标准", StringComparison.Ordinal))
+            if (answer.IndexOf('1') >= 0 ||
+                answer.IndexOf("还原", StringComparison.Ordinal) >= 0 ||
+                answer.IndexOf("标准", StringComparison.Ordinal) >= 0)
                 return CoverVpAction.RevertToSheet;
-            if (answer.Contains('2', StringComparison.Ordinal) ||
-                answer.Contains("保持", StringComparison.Ordinal))
+            if (answer.IndexOf('2') >= 0 ||
+                answer.IndexOf("保持", StringComparison.Ordinal) >= 0)
                 return CoverVpAction.Keep;
             return CoverVpAction.Cancel;
         }

@@ -25,4 +25,7 @@ internal enum DatumCutReason
     MarginShifted,    // a cut was pushed off a bridge or embankment
     Reach,            // SynthesizeReachCut ran at least once
     Forced,           // the girder-supports-forbid fallback injected this datum (vertical cut)
+    ContentEnds,
+    Matchline,
+    Potential,
 }

@@ -45,6 +45,9 @@ namespace JalraTix.Tool
         public IReadOnlyList<double> GradeBreakStations = Array.Empty<double>();
         public double StationRound;
         public double MinSegmentLength;
+        public int RequestedSegments;
+        public double BandHeight, BandsBelow, BandsAbove, BottomMargin, WindowH, ProfileMargin, SeamSnapFeet;
+        public IReadOnlyList<double> Matchlines, GradeBreaks;
     }
 
     internal sealed class DatumSplitResult
@@ -57,5 +60,17 @@ namespace JalraTix.Tool
         /// Zero segments also count as needing no split.
         /// </summary>
         public bool NeedsSplit => Segments.Count > 1;
+
+        public double[] Seams, Datums;
+        public int PortionCount, OverlapIndex;
+        public string Warning;
+        public bool Fitted;
+        public List<DatumSplitBoundary> Boundaries;
+        public DatumCutReason[] CutReasons;
+        public List<double[]> LinePortions;
+    }
+
+    internal sealed class DatumSplitBoundary
+    {
     }
 }
