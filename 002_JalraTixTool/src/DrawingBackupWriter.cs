@@ -225,7 +225,7 @@ namespace JalraTix.Tool
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static long runTimeTicks() => Environment.TickCount64;
+        private static long runTimeTicks() => System.Diagnostics.Stopwatch.GetTimestamp() / (System.Diagnostics.Stopwatch.Frequency / 1000);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string NormalizeOrSelf(string path)
