@@ -349,6 +349,10 @@ namespace JalraTix.Tool
                 || u.Contains("COMPASS") || u == "NA" || u == "ARROWN";
         }
 
+        /// <summary>The entity's layer name, read in the caller's transaction; null when it is not an entity.</summary>
+        private static string ReadEntityLayerNameHeadless(DBTransaction tr, ObjectId id)
+            => (tr.GetObject(id, OpenMode.ForRead) as Entity)?.Layer;
+
         // --- Layout matching + sheet-number extraction ---
 
         /// <summary>
