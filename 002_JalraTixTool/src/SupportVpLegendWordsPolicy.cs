@@ -53,6 +53,22 @@ namespace JalraTix.Tool
 
             public bool DisciplineOffer;
             public bool Built;
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            internal Drawing(bool big, bool little) { }
+
+            /// <summary>The fix the legend words need; null when none is decided.</summary>
+            internal FixAction? Fix
+            {
+                [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+                get { return null; }
+            }
+        }
+
+        internal enum FixAction
+        {
+            EnableHiddenWord,
+            FullInitialize,
         }
     }
 }
