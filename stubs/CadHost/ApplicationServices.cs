@@ -11,7 +11,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
     {
         private static readonly Dictionary<string, object> SystemVariables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
         {
-            ["CMDACTIVE"] = 0, ["FILEDIA"] = 1, ["DYNMODE"] = 3, ["VISRETAIN"] = 1, ["CTAB"] = "Model",
+            ["CMDACTIVE"] = 0,
         };
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
@@ -21,15 +21,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
         /// <summary>Raised by the host's command line each time it waits for a command.</summary>
         public static event EventHandler Idle;
 
-        public static event SystemVariableChangedEventHandler SystemVariableChanged;
+        /// <summary>Nothing sets a system variable here, so this is never raised.</summary>
+        public static event SystemVariableChangedEventHandler SystemVariableChanged { add { } remove { } }
 
         public static object GetSystemVariable(string name) => SystemVariables.TryGetValue(name, out object value) ? value : null;
-
-        public static void SetSystemVariable(string name, object value)
-        {
-            SystemVariables[name] = value;
-            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name, true));
-        }
 
         public static DialogResult ShowModalDialog(Form form) => form.ShowDialog();
 
@@ -38,13 +33,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
     public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
 
-    public sealed class SystemVariableChangedEventArgs : EventArgs
-    {
-        public SystemVariableChangedEventArgs(string name, bool changed) { Name = name; Changed = changed; }
-
-        public string Name { get; }
-        public bool Changed { get; }
-    }
+    public sealed class SystemVariableChangedEventArgs : EventArgs { }
 
     public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
 
@@ -64,7 +53,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public string GlobalCommandName { get; }
     }
 
-    public sealed class DocumentCollection : IEnumerable<Document>
+    public sealed class DocumentCollection
     {
         private readonly List<Document> _documents = new List<Document>();
 
@@ -86,10 +75,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
             DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(doc));
             return doc;
         }
-
-        public IEnumerator<Document> GetEnumerator() => _documents.GetEnumerator();
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     /// <summary>An open drawing: its database, its editor (the host's console) and its command events.</summary>
@@ -106,7 +91,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Database Database { get; }
         public Editor Editor { get; }
         public bool IsDisposed => false;
-        public TransactionManager TransactionManager => Database.TransactionManager;
 
         public event CommandEventHandler CommandWillStart;
 
@@ -127,13 +111,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
 namespace Autodesk.AutoCAD.ApplicationServices.Core
 {
-    /// <summary>The same host application, under the name its core library gives it.</summary>
-    public static class Application
-    {
-        public static DocumentCollection DocumentManager => ApplicationServices.Application.DocumentManager;
-
-        public static object GetSystemVariable(string name) => ApplicationServices.Application.GetSystemVariable(name);
-
-        public static void SetSystemVariable(string name, object value) => ApplicationServices.Application.SetSystemVariable(name, value);
-    }
+    /// <summary>The host application under its core library's name; the plug-in only names it.</summary>
+    public static class Application { }
 }

@@ -13,8 +13,6 @@ namespace Autodesk.Civil.DatabaseServices
         public double StartingStation { get; set; }
         public Polyline Path { get; } = new Polyline();
 
-        public double EndingStation => StartingStation + Path.Length;
-
         /// <summary>Station and offset (positive to the right) of a point projected on the path;
         /// a point that projects before the start or past the end is not on the alignment.</summary>
         public void StationOffset(double easting, double northing, ref double station, ref double offset)

@@ -1,30 +1,23 @@
 // Stand-in for the CAD host's Autodesk.AutoCAD.Colors API: only what the plug-in calls.
 namespace Autodesk.AutoCAD.Colors
 {
-    public enum ColorMethod { ByLayer = 192, ByBlock = 193, ByColor = 194, ByAci = 195, None = 200 }
+    public enum ColorMethod { ByColor = 194, ByAci = 195 }
 
     public sealed class Color
     {
-        private Color(ColorMethod method, System.Drawing.Color value, short index)
-        {
-            ColorMethod = method;
-            ColorValue = value;
-            ColorIndex = index;
-        }
+        private Color(System.Drawing.Color value) { ColorValue = value; }
 
-        public ColorMethod ColorMethod { get; }
         public System.Drawing.Color ColorValue { get; }
-        public short ColorIndex { get; }
 
         /// <summary>Index colours 1-7 map to their fixed RGB values; any other index reads as black.</summary>
         public static Color FromColorIndex(ColorMethod method, short index)
         {
             System.Drawing.Color[] basic = { System.Drawing.Color.Black, System.Drawing.Color.Red, System.Drawing.Color.Yellow,
                 System.Drawing.Color.Lime, System.Drawing.Color.Cyan, System.Drawing.Color.Blue, System.Drawing.Color.Magenta, System.Drawing.Color.White };
-            return new Color(method, index >= 0 && index < basic.Length ? basic[index] : System.Drawing.Color.Black, index);
+            return new Color(index >= 0 && index < basic.Length ? basic[index] : System.Drawing.Color.Black);
         }
 
         public static Color FromRgb(byte red, byte green, byte blue) =>
-            new Color(ColorMethod.ByColor, System.Drawing.Color.FromArgb(red, green, blue), 0);
+            new Color(System.Drawing.Color.FromArgb(red, green, blue));
     }
 }

@@ -74,40 +74,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
         protected virtual void Dispose(bool disposing) { }
     }
 
-    public struct Extents3d
-    {
-        public Extents3d(Point3d min, Point3d max) { MinPoint = min; MaxPoint = max; }
+    public struct Extents3d { }
 
-        public Point3d MinPoint { get; }
-        public Point3d MaxPoint { get; }
-    }
+    public struct Extents2d { }
 
-    public struct Extents2d
-    {
-        public Extents2d(Point2d min, Point2d max) { MinPoint = min; MaxPoint = max; }
+    public enum LineWeight { ByLayer = -1 }
 
-        public Point2d MinPoint { get; }
-        public Point2d MaxPoint { get; }
-    }
+    public enum TextHorizontalMode { TextLeft = 0 }
 
-    public enum LineWeight { ByLineWeightDefault = -3, ByBlock = -2, ByLayer = -1, LineWeight000 = 0 }
+    public enum TextVerticalMode { TextBase = 0 }
 
-    public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextMid = 4 }
-
-    public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
-
-    public struct Transparency
-    {
-        public Transparency(byte alpha) { Alpha = alpha; }
-
-        public byte Alpha { get; }
-    }
+    public struct Transparency { }
 
     public abstract class Entity : DBObject
     {
         public string Layer { get; set; } = "0";
-        public ObjectId BlockId { get; internal set; }
-        public virtual Extents3d GeometricExtents => new Extents3d();
 
         internal override void FileOut(DwgFiler filer)
         {
@@ -138,16 +119,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public Point3d Center { get; set; }
         public double Radius { get; set; }
-        public double StartAngle { get; set; }
-        public double EndAngle { get; set; }
 
         internal override void FileOut(DwgFiler filer)
         {
             base.FileOut(filer);
             filer.WritePoint3d(Center);
             filer.WriteDouble(Radius);
-            filer.WriteDouble(StartAngle);
-            filer.WriteDouble(EndAngle);
         }
     }
 
@@ -158,40 +135,27 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public int NumberOfVertices => _vertices.Count;
         public bool Closed { get; set; }
-        public double Elevation { get; set; }
 
         public void AddVertexAt(int index, Point2d point, double bulge, double startWidth, double endWidth) => _vertices.Insert(index, point);
         public Point2d GetPoint2dAt(int index) => _vertices[index];
-        public Point3d GetPoint3dAt(int index) => new Point3d(_vertices[index].X, _vertices[index].Y, Elevation);
 
         public override Point3d StartPoint
         {
-            get => _vertices.Count == 0 ? new Point3d() : GetPoint3dAt(0);
+            get => _vertices.Count == 0 ? new Point3d() : At(0);
             set { }
         }
 
         public override Point3d EndPoint
         {
-            get => _vertices.Count == 0 ? new Point3d() : Closed ? GetPoint3dAt(0) : GetPoint3dAt(_vertices.Count - 1);
+            get => _vertices.Count == 0 ? new Point3d() : Closed ? At(0) : At(_vertices.Count - 1);
             set { }
         }
 
-        public double Length
-        {
-            get
-            {
-                double length = 0;
-                for (int i = 1; i < Segments.Count; i++) length += Distance(Segments[i - 1], Segments[i]);
-                return length;
-            }
-        }
-
-        public override Extents3d GeometricExtents => _vertices.Count == 0 ? new Extents3d() : new Extents3d(
-            new Point3d(_vertices.Min(p => p.X), _vertices.Min(p => p.Y), Elevation),
-            new Point3d(_vertices.Max(p => p.X), _vertices.Max(p => p.Y), Elevation));
 
         /// <summary>The path's points in order, the first repeated at the end when closed.</summary>
         internal List<Point2d> Segments => Closed && _vertices.Count > 0 ? _vertices.Concat(new[] { _vertices[0] }).ToList() : _vertices;
+
+        private Point3d At(int index) => new Point3d(_vertices[index].X, _vertices[index].Y, 0);
 
         internal static double Distance(Point2d a, Point2d b) => Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y));
 
@@ -199,7 +163,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             base.FileOut(filer);
             filer.WriteBoolean(Closed);
-            filer.WriteDouble(Elevation);
             filer.WriteInt32(_vertices.Count);
             foreach (var p in _vertices) filer.WritePoint2d(p);
         }
@@ -209,14 +172,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public string Contents { get; set; } = "";
         public Point3d Location { get; set; }
-        public double TextHeight { get; set; }
 
         internal override void FileOut(DwgFiler filer)
         {
             base.FileOut(filer);
             filer.WriteString(Contents);
             filer.WritePoint3d(Location);
-            filer.WriteDouble(TextHeight);
         }
     }
 
@@ -237,8 +198,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private readonly List<ObjectId> _ids = new List<ObjectId>();
 
-        public int Count => _ids.Count;
-
         public ObjectId AppendAttribute(AttributeReference attribute)
         {
             _ids.Add(attribute.ObjectId);
@@ -250,8 +209,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class BlockReference : Entity
     {
-        private ObjectId _block;
-
         public BlockReference(Point3d position, ObjectId blockTableRecord)
         {
             Position = position;
@@ -259,31 +216,17 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public Point3d Position { get; set; }
-        public double Rotation { get; set; }
-        public Scale3d ScaleFactors { get; set; } = new Scale3d(1, 1, 1);
+        public ObjectId BlockTableRecord { get; set; }
         public AttributeCollection AttributeCollection { get; } = new AttributeCollection();
         public bool IsDynamicBlock => false;
         public ObjectId DynamicBlockTableRecord => BlockTableRecord;
-        public string Name => _block.IsNull ? "" : ((BlockTableRecord)_block.Object).Name;
-
-        public ObjectId BlockTableRecord
-        {
-            get => _block;
-            set
-            {
-                (_block.Object as BlockTableRecord)?.References.Remove(ObjectId);
-                _block = value;
-                if (!IsNewObject) (_block.Object as BlockTableRecord)?.References.Add(ObjectId);
-            }
-        }
+        public string Name => BlockTableRecord.IsNull ? "" : ((BlockTableRecord)BlockTableRecord.Object).Name;
 
         internal override void FileOut(DwgFiler filer)
         {
             base.FileOut(filer);
             filer.WriteHardPointerId(BlockTableRecord);
             filer.WritePoint3d(Position);
-            filer.WriteDouble(Rotation);
-            filer.WriteScale3d(ScaleFactors);
         }
     }
 
@@ -296,8 +239,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double ViewHeight { get; set; }
         public double TwistAngle { get; set; }
         public double CustomScale { get; set; } = 1;
-        public bool On { get; set; } = true;
-        public bool Locked { get; set; }
 
         internal override void FileOut(DwgFiler filer)
         {
@@ -309,8 +250,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             filer.WriteDouble(ViewHeight);
             filer.WriteDouble(TwistAngle);
             filer.WriteDouble(CustomScale);
-            filer.WriteBoolean(On);
-            filer.WriteBoolean(Locked);
         }
     }
 
@@ -321,15 +260,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Layout : DBObject
     {
         public string LayoutName { get; set; }
-        public int TabOrder { get; set; }
         public ObjectId BlockTableRecordId { get; internal set; }
     }
 
-    /// <summary>The layouts of the active drawing.</summary>
-    public sealed class LayoutManager
-    {
-        public static LayoutManager Current { get; } = new LayoutManager();
-
-        public string CurrentLayout { get; set; } = "Model";
-    }
+    public sealed class LayoutManager { }
 }

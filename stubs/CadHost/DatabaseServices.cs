@@ -8,21 +8,19 @@ using Autodesk.AutoCAD.Runtime;
 
 namespace Autodesk.AutoCAD.DatabaseServices
 {
-    public enum OpenMode { ForRead = 0, ForWrite = 1, ForNotify = 2 }
+    public enum OpenMode { ForRead = 0, ForWrite = 1 }
 
-    public enum DxfCode { Text = 1, XRefPath = 1, SymbolTableName = 2, ExtendedDataAsciiString = 1000, Real = 40, Int16 = 70, Int32 = 90, Bool = 290, Handle = 5, SoftPointerId = 330 }
+    public enum DxfCode { Text = 1 }
 
     public struct Handle
     {
         public Handle(long value) { Value = value; }
 
         public long Value { get; }
-
-        public override string ToString() => Value.ToString("X");
     }
 
     /// <summary>An id that resolves to its object in memory; the null id resolves to nothing.</summary>
-    public struct ObjectId : IComparable<ObjectId>
+    public struct ObjectId
     {
         internal ObjectId(DBObject obj) { Object = obj; }
 
@@ -33,9 +31,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsValid => Object != null;
         public bool IsErased => Object != null && Object.IsErased;
         public Handle Handle => Object?.Handle ?? default;
-        public Database Database => Object?.Database;
 
-        public int CompareTo(ObjectId other) => Handle.Value.CompareTo(other.Handle.Value);
         public static bool operator ==(ObjectId a, ObjectId b) => ReferenceEquals(a.Object, b.Object);
         public static bool operator !=(ObjectId a, ObjectId b) => !(a == b);
         public override bool Equals(object obj) => obj is ObjectId o && o == this;
@@ -47,13 +43,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private readonly List<ObjectId> _ids = new List<ObjectId>();
 
-        public ObjectIdCollection() { }
-        public ObjectIdCollection(ObjectId[] ids) { _ids.AddRange(ids); }
-
-        public int Count => _ids.Count;
-        public ObjectId this[int index] => _ids[index];
-        public int Add(ObjectId id) { _ids.Add(id); return _ids.Count - 1; }
-        public bool Contains(ObjectId id) => _ids.Contains(id);
         public IEnumerator GetEnumerator() => _ids.GetEnumerator();
     }
 
@@ -65,16 +54,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public object Value { get; }
     }
 
-    public sealed class ResultBuffer : IEnumerable, IDisposable
+    public sealed class ResultBuffer : IDisposable
     {
         private readonly List<TypedValue> _values = new List<TypedValue>();
 
-        public ResultBuffer() { }
         public ResultBuffer(params TypedValue[] values) { _values.AddRange(values); }
 
-        public void Add(TypedValue value) => _values.Add(value);
         public TypedValue[] AsArray() => _values.ToArray();
-        public IEnumerator GetEnumerator() => _values.GetEnumerator();
         public void Dispose() { }
     }
 
@@ -86,14 +72,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Database Database { get; internal set; }
         public Handle Handle { get; internal set; }
         public bool IsErased { get; private set; }
-        public bool IsWriteEnabled { get; internal set; } = true;
-        public bool IsNewObject => Database == null;
         public ObjectId ExtensionDictionary { get; private set; }
 
         public void Erase() => Erase(true);
         public void Erase(bool erasing) { IsErased = erasing; }
-        public void UpgradeOpen() { IsWriteEnabled = true; }
-        public void DowngradeOpen() { IsWriteEnabled = false; }
+
+        /// <summary>Objects are always writable here.</summary>
+        public void UpgradeOpen() { }
 
         public void CreateExtensionDictionary()
         {
@@ -131,10 +116,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private readonly List<DBDictionaryEntry> _entries = new List<DBDictionaryEntry>();
 
-        public int Count => _entries.Count;
-
         public bool Contains(string key) => IndexOf(key) >= 0;
-        public bool Contains(ObjectId id) => _entries.Any(e => e.Value == id);
 
         public ObjectId GetAt(string key)
         {
@@ -176,7 +158,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         private readonly List<ObjectId> _records = new List<ObjectId>();
 
         public bool Has(string name) => Find(name) != null;
-        public bool Has(ObjectId id) => _records.Contains(id);
 
         public ObjectId this[string name] => Find(name)?.ObjectId ?? throw new Runtime.Exception(ErrorStatus.KeyNotFound);
 
@@ -199,13 +180,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public sealed class LinetypeTable : SymbolTable { }
 
-    public sealed class LayerTableRecord : SymbolTableRecord
-    {
-        public bool IsFrozen { get; set; }
-        public bool IsLocked { get; set; }
-        public bool IsOff { get; set; }
-        public bool IsPlottable { get; set; } = true;
-    }
+    public sealed class LayerTableRecord : SymbolTableRecord { }
 
     public enum XrefStatus { NotAnXref = 0, Resolved = 1, Unloaded = 2, Unreferenced = 3, FileNotFound = 4, Unresolved = 5 }
 
@@ -215,27 +190,21 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public const string PaperSpace = "*Paper_Space";
 
         private readonly List<ObjectId> _entities = new List<ObjectId>();
-        internal readonly List<ObjectId> References = new List<ObjectId>();
 
-        public bool IsLayout => !LayoutId.IsNull;
-        public ObjectId LayoutId { get; internal set; }
+        public bool IsLayout { get; internal set; }
         public bool IsFromExternalReference => !string.IsNullOrEmpty(PathName);
         public string PathName { get; set; }
         public XrefStatus XrefStatus { get; set; }
-        public bool IsAnonymous => Name != null && Name.StartsWith("*", StringComparison.Ordinal);
 
         public ObjectId AppendEntity(Entity entity)
         {
             Database.Register(entity, ObjectId);
-            entity.BlockId = ObjectId;
             _entities.Add(entity.ObjectId);
             return entity.ObjectId;
         }
 
+        /// <summary>No dynamic blocks here, so no anonymous copies of them.</summary>
         public ObjectIdCollection GetAnonymousBlockIds() => new ObjectIdCollection();
-
-        public ObjectIdCollection GetBlockReferenceIds(bool directOnly, bool forceValidity) =>
-            new ObjectIdCollection(References.Where(id => !id.IsErased).ToArray());
 
         public IEnumerator GetEnumerator() => _entities.Where(id => !id.IsErased).ToList().GetEnumerator();
     }
@@ -244,18 +213,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         internal TransactionManager() { }
 
-        public Transaction TopTransaction { get; internal set; }
-
-        public Transaction StartTransaction() => TopTransaction = new Transaction(this);
-        public Transaction StartOpenCloseTransaction() => new Transaction(this);
+        public Transaction StartTransaction() => new Transaction();
+        public Transaction StartOpenCloseTransaction() => new Transaction();
     }
 
     /// <summary>Objects are live in memory: Commit and an uncommitted Dispose change nothing.</summary>
     public class Transaction : IDisposable
     {
-        private readonly TransactionManager _manager;
-
-        internal Transaction(TransactionManager manager) { _manager = manager; }
+        internal Transaction() { }
 
         public DBObject GetObject(ObjectId id, OpenMode mode) => GetObject(id, mode, false);
 
@@ -263,22 +228,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             if (id.IsNull) throw new Runtime.Exception(ErrorStatus.NullObjectId);
             if (id.IsErased && !openErased) throw new Runtime.Exception(ErrorStatus.WasErased);
-            id.Object.IsWriteEnabled = mode == OpenMode.ForWrite;
             return id.Object;
         }
-
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased, bool forceOpenOnLockedLayer) => GetObject(id, mode, openErased);
 
         public void AddNewlyCreatedDBObject(DBObject obj, bool add) { }
 
         public void Commit() { }
 
-        public void Abort() { }
-
-        public void Dispose()
-        {
-            if (_manager.TopTransaction == this) _manager.TopTransaction = null;
-        }
+        public void Dispose() { }
     }
 
     /// <summary>One open drawing in memory: block table with model and paper space, layer table,
@@ -301,30 +258,22 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var lt = new LayerTable();
             Register(lt, ObjectId.Null);
             LayerTableId = lt.ObjectId;
-            var ltt = new LinetypeTable();
-            Register(ltt, ObjectId.Null);
-            LinetypeTableId = ltt.ObjectId;
             var layouts = new DBDictionary();
             nod.SetAt("ACAD_LAYOUT", layouts);
             LayoutDictionaryId = layouts.ObjectId;
             lt.Add(new LayerTableRecord { Name = "0" });
-            Clayer = lt["0"];
-            AddLayout(bt, layouts, BlockTableRecord.ModelSpace, "Model", 0);
-            AddLayout(bt, layouts, BlockTableRecord.PaperSpace, "Layout1", 1);
+            AddLayout(bt, layouts, BlockTableRecord.ModelSpace, "Model");
+            AddLayout(bt, layouts, BlockTableRecord.PaperSpace, "Layout1");
         }
 
         public string Filename { get; set; } = "";
         public TransactionManager TransactionManager { get; }
         public ObjectId BlockTableId { get; }
         public ObjectId LayerTableId { get; }
-        public ObjectId LinetypeTableId { get; }
         public ObjectId NamedObjectsDictionaryId { get; }
         public ObjectId LayoutDictionaryId { get; }
-        public ObjectId Clayer { get; set; }
         public bool Visretain { get; set; } = true;
         public IntPtr UnmanagedObject => IntPtr.Zero;
-
-        public ObjectId CurrentSpaceId => ((BlockTable)BlockTableId.Object)[BlockTableRecord.ModelSpace];
 
         /// <summary>Finds an object by its handle, as the command line names objects.</summary>
         public bool TryGetObjectId(Handle handle, out ObjectId id)
@@ -332,9 +281,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             id = handle.Value > 0 && _byHandle.TryGetValue(handle.Value, out DBObject obj) ? obj.ObjectId : ObjectId.Null;
             return !id.IsNull;
         }
-
-        public ObjectId GetObjectId(bool createIfNotFound, Handle handle, int reserved) =>
-            TryGetObjectId(handle, out ObjectId id) ? id : throw new Runtime.Exception(ErrorStatus.UnknownHandle);
 
         public void Dispose() { }
 
@@ -351,13 +297,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             obj.OwnerId = owner;
         }
 
-        private void AddLayout(BlockTable bt, DBDictionary layouts, string blockName, string layoutName, int tabOrder)
+        private void AddLayout(BlockTable bt, DBDictionary layouts, string blockName, string layoutName)
         {
-            var btr = new BlockTableRecord { Name = blockName };
+            var btr = new BlockTableRecord { Name = blockName, IsLayout = true };
             bt.Add(btr);
-            var layout = new Layout { LayoutName = layoutName, TabOrder = tabOrder, BlockTableRecordId = btr.ObjectId };
-            layouts.SetAt(layoutName, layout);
-            btr.LayoutId = layout.ObjectId;
+            layouts.SetAt(layoutName, new Layout { LayoutName = layoutName, BlockTableRecordId = btr.ObjectId });
         }
     }
 }

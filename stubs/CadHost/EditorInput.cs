@@ -9,28 +9,27 @@ using Autodesk.AutoCAD.Geometry;
 
 namespace Autodesk.AutoCAD.EditorInput
 {
-    public enum PromptStatus { Other = 0, None = 5000, Modeless = 5027, Keyword = -5005, OK = 5100, Error = -5001, Cancel = -5002 }
+    public enum PromptStatus { None = 5000, Keyword = -5005, OK = 5100, Error = -5001, Cancel = -5002 }
 
     public enum SamplerStatus { OK = 0, NoChange = 1, Cancel = 2 }
 
     public class PromptResult
     {
-        internal PromptResult(PromptStatus status, string text) { Status = status; StringResult = text; }
+        internal PromptResult(PromptStatus status) { Status = status; }
 
         public PromptStatus Status { get; }
-        public string StringResult { get; }
     }
 
     public sealed class PromptPointResult : PromptResult
     {
-        internal PromptPointResult(PromptStatus status, string text, Point3d value) : base(status, text) { Value = value; }
+        internal PromptPointResult(PromptStatus status, Point3d value) : base(status) { Value = value; }
 
         public Point3d Value { get; }
     }
 
     public sealed class PromptNestedEntityResult : PromptResult
     {
-        internal PromptNestedEntityResult(PromptStatus status, string text, ObjectId id) : base(status, text) { ObjectId = id; }
+        internal PromptNestedEntityResult(PromptStatus status, ObjectId id) : base(status) { ObjectId = id; }
 
         public ObjectId ObjectId { get; }
     }
@@ -64,20 +63,18 @@ namespace Autodesk.AutoCAD.EditorInput
 
         public void WriteMessage(string message) => Console.Write(message);
 
-        public void WriteMessage(string format, params object[] args) => Console.Write(format, args);
-
         public PromptNestedEntityResult GetNestedEntity(PromptNestedEntityOptions options)
         {
             string line = Ask(options.Message, out PromptStatus status);
-            if (status != PromptStatus.OK) return new PromptNestedEntityResult(status, line, ObjectId.Null);
+            if (status != PromptStatus.OK) return new PromptNestedEntityResult(status, ObjectId.Null);
             ObjectId id = ObjectId.Null;
             if (!long.TryParse(line, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out long handle)
                 || !_document.Database.TryGetObjectId(new Handle(handle), out id))
             {
                 WriteMessage("\n*Invalid selection*\n");
-                return new PromptNestedEntityResult(PromptStatus.Error, line, ObjectId.Null);
+                return new PromptNestedEntityResult(PromptStatus.Error, ObjectId.Null);
             }
-            return new PromptNestedEntityResult(PromptStatus.OK, line, id);
+            return new PromptNestedEntityResult(PromptStatus.OK, id);
         }
 
         /// <summary>Prints the prompt and reads one answer line: empty is None, end of input is Cancel.</summary>
@@ -113,10 +110,10 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptPointResult AcquirePoint(JigPromptPointOptions options)
         {
             string line = Editor.Ask(options.Message, out PromptStatus status);
-            if (status != PromptStatus.OK) return new PromptPointResult(status, line, new Point3d());
+            if (status != PromptStatus.OK) return new PromptPointResult(status, new Point3d());
             return Editor.TryParsePoint(line, out Point3d point)
-                ? new PromptPointResult(PromptStatus.OK, line, point)
-                : new PromptPointResult(PromptStatus.Keyword, line, new Point3d());
+                ? new PromptPointResult(PromptStatus.OK, point)
+                : new PromptPointResult(PromptStatus.Keyword, new Point3d());
         }
     }
 

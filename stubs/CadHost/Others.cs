@@ -18,7 +18,7 @@ namespace Autodesk.AutoCAD.GraphicsInterface
 
 namespace Autodesk.AutoCAD.Interop
 {
-    public enum PropertyFlags { EMPTY = 0, CUSTOM_SHEETSET_PROP = 1, CUSTOM_SHEET_PROP = 2, IS_CHILD = 4 }
+    public enum PropertyFlags { EMPTY = 0 }
 
     public interface IAcSmPersist { }
 

@@ -26,10 +26,8 @@ namespace Autodesk.AutoCAD.Runtime
         KeyNotFound = 3,
         NullObjectId = 5,
         WasErased = 10,
-        UnknownHandle = 20,
         NoDatabase = 21,
         InvalidInput = 22,
-        NotOpenForWrite = 28,
     }
 
     /// <summary>The error the host's API throws, with its status.</summary>

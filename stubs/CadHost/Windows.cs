@@ -23,7 +23,6 @@ namespace Autodesk.AutoCAD.Windows
         public PaletteSet(string name, Guid toolId)
         {
             Name = name;
-            Id = toolId;
             _window = new Form { Text = name, ShowInTaskbar = false, FormBorderStyle = FormBorderStyle.SizableToolWindow };
             _window.Controls.Add(_tabs);
             _window.FormClosing += (s, e) =>
@@ -35,12 +34,10 @@ namespace Autodesk.AutoCAD.Windows
         }
 
         public string Name { get; }
-        public Guid Id { get; }
         public bool AutoRollUp { get; set; }
         public DockSides DockEnabled { get; set; }
         public DockSides DockSide { get; set; }
         public PaletteSetStyles Style { get; set; }
-        public int Count => _tabs.TabPages.Count;
 
         public Size Size
         {
@@ -77,27 +74,17 @@ namespace Autodesk.AutoCAD.Windows.Data
 
 namespace Autodesk.Windows
 {
-    public class RibbonItem
-    {
-        public string Id { get; set; }
-        public string Name { get; set; }
-        public string Text { get; set; }
-    }
+    public class RibbonItem { }
 
     public class RibbonButton : RibbonItem { }
 
     public class RibbonRowPanel : RibbonItem { }
 
-    public class RibbonPanel
-    {
-        public string Id { get; set; }
-    }
+    public class RibbonPanel { }
 
     public class RibbonTab
     {
-        public string Id { get; set; }
         public string Name { get; set; }
-        public string Title { get; set; }
         public Collection<RibbonPanel> Panels { get; } = new Collection<RibbonPanel>();
     }
 
@@ -106,10 +93,7 @@ namespace Autodesk.Windows
         public Collection<RibbonTab> Tabs { get; } = new Collection<RibbonTab>();
     }
 
-    public class RibbonItemEventArgs : EventArgs
-    {
-        public RibbonItem Item { get; set; }
-    }
+    public class RibbonItemEventArgs : EventArgs { }
 
     /// <summary>The host's ribbon: there is none here, so ItemInitialized is never raised.</summary>
     public static class ComponentManager
