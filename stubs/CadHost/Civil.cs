@@ -19,8 +19,7 @@ namespace Autodesk.Civil.DatabaseServices
         {
             var pts = Path.Segments;
             if (pts.Count < 2) throw new Autodesk.AutoCAD.Runtime.Exception(ErrorStatus.InvalidInput);
-            double best = double.MaxValue, along = 0;
-            bool found = false;
+            double best = double.MaxValue, along = 0, beyond = 0;
             for (int i = 1; i < pts.Count; i++)
             {
                 Point2d a = pts[i - 1], b = pts[i];
@@ -28,20 +27,18 @@ namespace Autodesk.Civil.DatabaseServices
                 if (len == 0) continue;
                 double ux = (b.X - a.X) / len, uy = (b.Y - a.Y) / len;
                 double t = (easting - a.X) * ux + (northing - a.Y) * uy;
-                bool inside = (t >= 0 || i == 1 && t >= -1e-9) && (t <= len || i == pts.Count - 1 && t <= len + 1e-9);
                 double tc = Math.Max(0, Math.Min(len, t));
-                double off = (easting - a.X) * uy - (northing - a.Y) * ux;
                 double dist = Polyline.Distance(new Point2d(a.X + ux * tc, a.Y + uy * tc), new Point2d(easting, northing));
-                if (inside && dist < best)
+                if (dist < best)
                 {
                     best = dist;
-                    found = true;
-                    station = StartingStation + along + t;
-                    offset = off;
+                    station = StartingStation + along + tc;
+                    offset = (easting - a.X) * uy - (northing - a.Y) * ux;
+                    beyond = i == 1 && t < 0 ? -t : i == pts.Count - 1 && t > len ? t - len : 0;
                 }
                 along += len;
             }
-            if (!found) throw new Autodesk.AutoCAD.Runtime.Exception(ErrorStatus.InvalidInput, "The point is not within the alignment's station range.");
+            if (beyond > 1e-9) throw new Autodesk.AutoCAD.Runtime.Exception(ErrorStatus.InvalidInput, "The point is not within the alignment's station range.");
         }
     }
 

@@ -81,7 +81,7 @@ namespace Autodesk.AutoCAD.EditorInput
         internal static string Ask(string message, out PromptStatus status)
         {
             Console.Write(message);
-            string line = Console.ReadLine();
+            string line = CadHost.HostConsole.ReadLine();
             status = line == null ? PromptStatus.Cancel : line.Trim().Length == 0 ? PromptStatus.None : PromptStatus.OK;
             return line?.Trim();
         }
