@@ -10,7 +10,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum OpenMode { ForRead = 0, ForWrite = 1 }
 
-    public enum DxfCode { Text = 1 }
+    public enum DxfCode { Text = 1, Int16 = 70 }
 
     public struct Handle
     {
