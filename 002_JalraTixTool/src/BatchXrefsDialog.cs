@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using JalraTix.Quantities;
 
 namespace JalraTix.Tool
 {

@@ -63,7 +63,7 @@ internal class LabelBlockMappingDialog : SheetAgentDialogBase
         /// <summary>
         /// A fixed colour rather than a system colour, so it does not follow the Windows theme.
         /// </summary>
-        private static readonly Color Greyed = Color.FromArgb(235, 235, 235);
+        private static readonly System.Drawing.Color Greyed = System.Drawing.Color.FromArgb(235, 235, 235);
 
         public LabelBlockMappingDialog()
         {

@@ -1,4 +1,3 @@
-using JalraTix.Core;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -132,6 +132,73 @@ namespace JalraTix.Tool
             return cell;
         }
 
+        // The absolutely placed layout: content from MarginLeft to MarginLeft + ContentRight, buttons on ButtonTop.
+        protected const int MarginLeft = 20;
+        protected const int RowIndent = 20;
+        protected const int ContentRight = 380;
+        protected const int ButtonTop = 296;
+        protected const int ButtonW = 110;
+        protected const int ButtonH = 34;
+
+        /// <summary>The heading and subheading the dialog is about (its caption stays Text).</summary>
+        protected string TitleText { get; set; }
+        protected string Subtitle { get; set; }
+
+        protected sealed class DialogTheme
+        {
+            public Color Surface = SystemColors.Control;
+            public Color SurfaceAlt = SystemColors.Window;
+            public Color TextPrimary = SystemColors.ControlText;
+            public Color Danger = Color.FromArgb(196, 43, 28);
+        }
+
+        protected DialogTheme Theme { get; } = new DialogTheme();
+
+        /// <summary>The form the placed controls go on.</summary>
+        protected Form Dialog => this;
+
+        private void Place(Control c)
+        {
+            Controls.Add(c);
+            ClientSize = new Size(Math.Max(ClientSize.Width, MarginLeft * 2 + ContentRight), Math.Max(ClientSize.Height, ButtonTop + ButtonH + MarginLeft));
+        }
+
+        protected Label AddSectionLabel(int x, int y, string text)
+        {
+            var label = new Label { Text = text, Location = new Point(x, y), AutoSize = true, Font = new Font(Font, FontStyle.Bold) };
+            Place(label);
+            return label;
+        }
+
+        /// <summary>A radio on row y with its description in grey beneath it.</summary>
+        protected RadioButton AddRadioOption(int x, int y, int width, string text, bool isChecked, string description)
+        {
+            var radio = new RadioButton { Text = text, Checked = isChecked, Bounds = new Rectangle(x, y, width, 18) };
+            Place(radio);
+            Place(new Label { Text = description, Bounds = new Rectangle(x + 18, y + 17, width - 18, 14), ForeColor = SystemColors.GrayText });
+            return radio;
+        }
+
+        protected Button AddActionButton(Rectangle bounds, string text, Font font)
+        {
+            var b = new Button { Text = text, Bounds = bounds, Font = font, FlatStyle = FlatStyle.Flat, BackColor = SheetAgentUi.Accent, ForeColor = Color.White };
+            Place(b);
+            return b;
+        }
+
+        protected Button AddOutlineButton(Rectangle bounds, string text, Font font)
+        {
+            var b = new Button { Text = text, Bounds = bounds, Font = font, FlatStyle = FlatStyle.Flat, ForeColor = SheetAgentUi.Accent };
+            Place(b);
+            return b;
+        }
+
+        protected void CloseModal(DialogResult result)
+        {
+            DialogResult = result;
+            Close();
+        }
+
         /// <summary>One full-width column whose rows have the given pixel heights.</summary>
         protected TableLayoutPanel NewRoot(int[] rowHeights)
         {
@@ -234,6 +301,9 @@ namespace JalraTix.Tool
         {
             foreach (var b in _accentButtons) b.Enabled = enabled;
         }
+
+        /// <summary>An OK button that leaves closing to its click handler.</summary>
+        protected Button MakeOkButton() => new Button { Text = "OK", AutoSize = true, MinimumSize = new Size(90, 30), Anchor = AnchorStyles.Right };
 
         protected Button _btnOk => OkButton;
         protected Button _btnCancel => BtnCancel;
