@@ -24,6 +24,8 @@ namespace JalraTix.Tool
         protected readonly Button OkButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Width = 90, Height = 28 };
         protected readonly Button BtnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Width = 90, Height = 28 };
         protected Button BtnOK => OkButton;
+        /// <summary>The host's UI font, for the small command-stage prompts.</summary>
+        protected static readonly Font StageUiFont = new Font("Segoe UI", 9f);
         /// <summary>Carries the dialog font, for callers that size their own labels.</summary>
         protected readonly Label Label1 = new Label { Font = SystemFonts.MessageBoxFont };
         protected int LabelMaxWidth { get; set; } = 480;
@@ -40,7 +42,7 @@ namespace JalraTix.Tool
 
         protected SheetAgentDialogBase(int width, int height) : this(null, width, height) { }
 
-        /// <summary>The styled frame: ContentPanel over ActionsPanel; an empty size is fitted to the content on load.</summary>
+        /// <summary>The styled frame: ContentPanel over ActionsPanel.</summary>
         protected SheetAgentDialogBase(string title, Size size, bool resizable = false, string iconId = null)
             : this(title, size.Width, size.Height)
         {
@@ -66,10 +68,23 @@ namespace JalraTix.Tool
         protected void AutoSizeToScreen()
         {
             var area = Screen.FromControl(this).WorkingArea;
-            var want = ContentPanel.GetPreferredSize(Size.Empty);
+            var want = Wanted(ContentPanel);
             int w = Math.Min(Math.Max(want.Width, MinimumSize.Width), area.Width);
             int h = Math.Min(want.Height + ActionsPanel.Height, area.Height - (Height - ClientSize.Height));
             ClientSize = new Size(w, h);
+        }
+
+        /// <summary>A plain (or scrolling) panel wants what its largest child wants, plus its padding.</summary>
+        private static Size Wanted(Control c)
+        {
+            if (c.GetType() != typeof(Panel) || c.Controls.Count == 0) return c.GetPreferredSize(Size.Empty);
+            var want = Size.Empty;
+            foreach (Control child in c.Controls)
+            {
+                var p = Wanted(child);
+                want = new Size(Math.Max(want.Width, p.Width + child.Margin.Horizontal), Math.Max(want.Height, p.Height + child.Margin.Vertical));
+            }
+            return want + new Size(c.Padding.Horizontal, c.Padding.Vertical);
         }
 
         private void InitFrame()
