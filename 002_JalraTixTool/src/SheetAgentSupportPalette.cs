@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
-using JalraTix.UI;
 using Autodesk.AutoCAD.Windows;
 using AcRx = Autodesk.AutoCAD.Runtime;
 
