@@ -1,5 +1,4 @@
 using Autodesk.AutoCAD.ApplicationServices;
-using JalraTix.Knowledge;
 
 namespace JalraTix.Tool
 {

@@ -23,8 +23,8 @@ internal static class Active
 {
     public static Document Document => Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
 
-    /// <summary>True while a command runs in the document, so a pick may be under way.</summary>
-    public static bool IsValidSelectionPort(Document d) => d != null && !string.IsNullOrEmpty(d.CommandInProgress);
+    /// <summary>True while a command is active (CMDACTIVE), so a pick may be under way.</summary>
+    public static bool IsValidSelectionPort(Document d) => d != null && Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("CMDACTIVE")) != 0;
 }
 
 internal static class McpMouseHook
