@@ -5,7 +5,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
-using JalraTix.Tool.Dependencies;
 using Bralelor.SheetAgent.Cloud;
 using Autodesk.AutoCAD.GraphicsSystem;
 using JalraTix.i18n;
@@ -36,6 +35,7 @@ public class PluginInitializer : IExtensionApplication
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Initialize()
     {
+        Mcp.McpHostService.Start();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -92,6 +92,7 @@ public class PluginInitializer : IExtensionApplication
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Terminate()
     {
+        Mcp.McpHostService.Stop();
     }
 }
 /// <summary>

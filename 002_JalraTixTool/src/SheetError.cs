@@ -311,7 +311,7 @@ namespace JalraTix.Tool
                 var parts = new System.Collections.Generic.List<string>();
                 // Relies on ProjectState ordering: every state at or after SheetsGenerated must
                 // have a value no smaller than it.
-                if (State >= ProjectState.SheetsGenerated)
+                if (State >= ProjectState.SHEETS_BUILT)
                 {
                     if (ModifiedTileCount > 0) parts.Add($"调整图幅{ModifiedTileCount}");
                     if (NewTileCount > 0) parts.Add($"新建图幅{NewTileCount}");

@@ -23,7 +23,7 @@ namespace JalraTix.Tool.Tests
             Environment.SetEnvironmentVariable(McpDiscoveryFile.DirectoryEnvVar, dir);
             string pipeName = "sa-test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             token = McpPipeHost.NewToken();
-            using (var host = new McpPipeHost(pipeName, token, new Inline(), new McpToolDispatcher(null)))
+            using (var host = new McpPipeHost(pipeName, token, new Inline(), new McpToolDispatcher(new McpDocumentFacade())))
             {
                 host.Start(dir, System.Diagnostics.Process.GetCurrentProcess().Id, "1.0.0", "test");
                 var discovery = JsonDocument.Parse(File.ReadAllText(Directory.GetFiles(dir, "*.json")[0])).RootElement;

@@ -1,4 +1,5 @@
 using Autodesk.AutoCAD.DatabaseServices;
+using System.Linq;
 using JalraTix.Tool;
 namespace JalraTix.Tool.Mcp
 {
@@ -14,6 +15,7 @@ namespace JalraTix.Tool.Mcp
         /// one service. It is created once, in the static constructor.
         /// </summary>
         private static readonly WorkflowStatusService StatusService;
+        private static readonly NodProjectStateRepository Repo = new NodProjectStateRepository();
         /// <summary>
         /// The memo fields are static too, so a stored snapshot and its tick are shared by all
         /// facade instances rather than kept per instance.
@@ -25,25 +27,38 @@ namespace JalraTix.Tool.Mcp
         /// NoInlining keeps each accessor and method a real call. The JIT cannot fold it into
         /// callers, and it keeps its own frame in stack traces.
         /// </summary>
-        public McpDocumentInfo Document { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpDocumentInfo Document { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get { var d = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument; return d == null ? null : Describe(d.Database.Filename, d.Name, SafeExists(d.Database.Filename)); } }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static McpDocumentInfo Describe(string databaseFile, string windowName, bool titled)
         {
-            return default(McpDocumentInfo);
+            return new McpDocumentInfo { DatabaseFile = databaseFile, WindowName = windowName, Titled = titled };
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static bool SafeExists(string path)
         {
-            return true;
+            try { return !string.IsNullOrEmpty(path) && System.IO.File.Exists(path); } catch { return false; }
         }
 
-        public McpWorkflowInfo Workflow { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpWorkflowInfo Workflow { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => new McpWorkflowInfo
+        {
+            Lane = Repo.ReadWorkflow(db, tr) switch { WorkflowMode.SingleViewport => "PLAN_SHEETS", WorkflowMode.MultiViewport => "MULTI_VP", WorkflowMode.PdfDetails => "PDF_DETAILS", _ => "" },
+            IsControlDrawing = Repo.ReadIsControlDrawing(db, tr),
+            IsProjectControl = Repo.ReadIsProjectControl(db, tr)
+        }, null); }
 
-        public McpStatusInfo Status { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpStatusInfo Status { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => new McpStatusInfo
+        {
+            SheetCount = SheetCoreStore.LoadPlanRecords(db, tr).records.Count,
+            MvSheetCount = SheetCoreStore.LoadMvRecords(db, tr).records.Count,
+            MvHasSheets = SheetCoreStore.LoadMvRecords(db, tr).records.Count > 0,
+            UnitSystem = Repo.ReadUnitSystem(db, tr).ToString(),
+            ModelUnit = Repo.ReadModelUnit(db, tr).ToString(),
+            HasTitleBlock = Repo.ReadTitleBlockState(db, tr, Repo.ReadWorkflow(db, tr)) != null
+        }, null); }
 
-        public McpProjectInfo Project { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpProjectInfo Project { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => Repo.ReadProjectIdentity(db, tr) is { } p ? new McpProjectInfo { Name = p.SourceName, Id = p.Guid } : null, null); }
 
         public McpLicenseInfo License { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
 
@@ -57,18 +72,23 @@ namespace JalraTix.Tool.Mcp
 
         public bool IsSafeNow { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => true; }
 
-        public string PluginVersion { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public string PluginVersion { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => typeof(McpDocumentFacade).Assembly.GetName().Version.ToString(); }
 
-        public string Host { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public string Host { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => (System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "unknown") + " " + Autodesk.AutoCAD.ApplicationServices.Application.Version; }
 
-        public string Os { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public string Os { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => System.Environment.OSVersion.ToString(); }
 
         public McpLastCommand LastCommand { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.IReadOnlyList<McpSheetInfo> LoadSheets(McpLane lane)
         {
-            return default(System.Collections.Generic.IReadOnlyList<McpSheetInfo>);
+            if (lane == McpLane.Pdf) return LoadPdfSheets();
+            return Read((db, tr) => (lane == McpLane.Mv ? SheetCoreStore.LoadMvRecords(db, tr) : SheetCoreStore.LoadPlanRecords(db, tr)).records.Values
+                .Select(r => new McpSheetInfo { SheetId = r.SheetGuid, SheetNo = r.SheetNo, LayoutName = r.LayoutName, Title = r.SheetTitle,
+                    Area = r.SheetArea, Scale = r.ScaleText, HasTile = !string.IsNullOrEmpty(r.TileHandle), HasViewport = !string.IsNullOrEmpty(r.ViewportHandle),
+                    Flags = string.IsNullOrEmpty(r.State) ? new System.Collections.Generic.List<string>() : new System.Collections.Generic.List<string> { r.State } })
+                .OrderBy(x => x.SheetNo, System.StringComparer.OrdinalIgnoreCase).ToList(), new System.Collections.Generic.List<McpSheetInfo>());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -102,10 +122,10 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool HasBuiltSheets(McpLane lane)
         {
-            return true;
+            return LoadSheets(lane)?.Count > 0;
         }
 
-        public McpLane BuiltLane { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpLane BuiltLane { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => new[] { McpLane.Classic, McpLane.Mv, McpLane.Pdf }.FirstOrDefault(HasBuiltSheets); }
 
         public bool IsCurrentLayerLocked { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => true; }
 
@@ -168,7 +188,7 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.IReadOnlyList<string> LogTail(string which, int lines)
         {
-            return default(System.Collections.Generic.IReadOnlyList<string>);
+            return TailLines(Logger.LogPath, lines);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -186,7 +206,13 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static T Read<T>(System.Func<Autodesk.AutoCAD.DatabaseServices.Database, Autodesk.AutoCAD.DatabaseServices.Transaction, T> read, T fallback)
         {
-            return default(T);
+            var db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.Database;
+            if (db == null) return fallback;
+            try
+            {
+                using (var tr = db.TransactionManager.StartTransaction()) return read(db, tr);
+            }
+            catch (System.Exception ex) { Logger.Warning("MCP", "drawing read failed: " + ex.Message); return fallback; }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -221,7 +247,8 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static System.Collections.Generic.IReadOnlyList<string> TailLines(string path, int lines)
         {
-            return default(System.Collections.Generic.IReadOnlyList<string>);
+            try { return string.IsNullOrEmpty(path) || !System.IO.File.Exists(path) ? new string[0] : System.IO.File.ReadAllLines(path).Reverse().Take(lines).Reverse().ToArray(); }
+            catch (System.IO.IOException) { return new string[0]; }
         }
 
         /// <summary>
