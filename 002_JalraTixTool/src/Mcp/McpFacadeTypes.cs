@@ -4,9 +4,4 @@ namespace JalraTix.Tool
     internal sealed class SupportTopic
     {
     }
-
-    /// <summary>The reader of workflow state the facade keeps (WorkflowStatusService).</summary>
-    internal interface IWorkflowStatusService
-    {
-    }
 }
