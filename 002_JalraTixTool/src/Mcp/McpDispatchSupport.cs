@@ -44,8 +44,17 @@ internal static class McpFacadeJoins
         => Task.FromResult(new McpProjectState
         {
             DrawingOpen = f.Document != null,
-            ClaimedArtifactType = f.BuiltLane == McpLane.None ? null : f.BuiltLane.ToString()
+            ClaimedArtifactType = f.ClaimedLane() == McpLane.None ? null : f.ClaimedLane().ToString()
         });
+
+    /// <summary>The lane the drawing's workflow record names, else the lane its built sheets are in.</summary>
+    public static McpLane ClaimedLane(this IMcpDocumentFacade f) => f.Workflow?.Lane switch
+    {
+        "PLAN_SHEETS" => McpLane.Classic,
+        "MULTI_VP" => McpLane.Mv,
+        "PDF_DETAILS" => McpLane.Pdf,
+        _ => f.BuiltLane
+    };
 
     public static McpLaneProbe ProbeLane(this IMcpDocumentFacade f, McpLane lane)
         => f.HasBuiltSheets(lane) ? new McpLaneProbe() : new McpLaneProbe { State = McpLaneState.Absent };

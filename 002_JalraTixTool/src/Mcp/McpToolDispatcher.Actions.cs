@@ -10,13 +10,13 @@ internal sealed partial class McpToolDispatcher
 {
     private McpResponse ListActions(McpRequest req, out string laneName)
     {
-        laneName = LaneWireName(_f.BuiltLane);
+        laneName = LaneWireName(_f.ClaimedLane());
         return McpResponse.Success(new { lane = laneName, note = ListActionsNote, actions = ActionRows() });
     }
 
     private object[] ActionRows()
     {
-        var lane = _f.BuiltLane;
+        var lane = _f.ClaimedLane();
         return McpActionTable.Actions.Select(a =>
         {
             var code = GuardAction(a, lane, out var why);
@@ -33,6 +33,7 @@ internal sealed partial class McpToolDispatcher
         string code;
         (code, msg) = (action.ProjectControlOnly ? _f.Workflow?.IsProjectControl != true : action.Commands.Count > 0 && McpActionTable.CommandFor(action, lane) == null)
                 ? ("not_applicable_lane", action.ProjectControlOnly ? "Only a Project Control master publishes."
+                    : lane == McpLane.None ? "This drawing has no SheetAgent workflow yet."
                     : $"'{action.Id}' has no command in this drawing's workflow ({McpAction.LaneName(lane)}).")
             : action.NeedsBuilt && !_f.HasBuiltSheets(lane) ? ("not_built", "No SheetAgent sheets have been built in this drawing yet.")
             : action.NeedsSavedDrawing && _f.Document?.Titled != true ? ("refused_untitled", "Save the drawing first; this action needs a saved .dwg.")
@@ -44,7 +45,7 @@ internal sealed partial class McpToolDispatcher
 
     private async Task<(McpResponse, string)> RunActionAsync(McpRequest req, Stopwatch clock)
     {
-        var lane = _f.BuiltLane;
+        var lane = _f.ClaimedLane();
         var action = McpActionTable.Find(req.TryString("action"));
         if (action == null) return (McpResponse.Refusal(McpRefusal.UnsupportedAction, $"'{req.TryString("action")}' is not a SheetAgent action."), LaneWireName(lane));
         var blocked = GuardAction(action, lane, out var msg);

@@ -203,7 +203,7 @@ internal sealed partial class McpToolDispatcher
         // An open drawing with no claimed artifact type is refused exactly like no drawing at all.
         if (!state.DrawingOpen || state.ClaimedArtifactType == null)
         {
-            refusal = "No drawing is open — open a drawing first, or pass an explicit lane.";
+            refusal = "No drawing is open, or it has no SheetAgent workflow yet — open one, or pass an explicit lane.";
             return default;
         }
         // Classification needs the claim to map to exactly one lane. Anything else is refused
@@ -248,10 +248,9 @@ internal sealed partial class McpToolDispatcher
     }
 
     /// <summary>
-    /// The Absent refusal names the artifact type the drawing must claim: ACAD_FIELD_VIEW for the
-    /// matchline lane, ACAD_VIEWPORT for every other lane.
+    /// The Absent refusal names the lane as the palette does (McpAction.LaneName).
     /// </summary>
-    private static string LaneName(McpLane lane) => lane == McpLane.Matchline ? "ACAD_FIELD_VIEW" : "ACAD_VIEWPORT";
+    private static string LaneName(McpLane lane) => McpAction.LaneName(lane);
 
     private McpResponse SearchHelp(McpRequest req)
     {
@@ -400,7 +399,7 @@ internal sealed partial class McpToolDispatcher
         return McpResponse.Success(new
         {
             drawingOpen = _f.Document != null,
-            lane = LaneWireName(_f.BuiltLane),
+            lane = LaneWireName(_f.ClaimedLane()),
             workflow = w == null ? null : new { lane = w.Lane, isControlDrawing = w.IsControlDrawing, isProjectControl = w.IsProjectControl },
             status = st,
             project = p,
@@ -408,7 +407,7 @@ internal sealed partial class McpToolDispatcher
         });
     }
 
-    private static string LaneWireName(McpLane lane) => lane == McpLane.None ? null : lane.ToString().ToLowerInvariant();
+    private static string LaneWireName(McpLane lane) => lane switch { McpLane.Classic => "classic", McpLane.Mv => "mv", McpLane.Pdf => "pdf", _ => null };
 
     private McpResponse ListSheets(McpRequest req, out string laneName)
     {
