@@ -7,8 +7,6 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("JalraTixTool.Tests")]
-
 namespace JalraTix.Tool.Mcp;
 
 /// <summary>One request line from the MCP server: {id, token, client, tool, args}.</summary>
