@@ -17,7 +17,6 @@ internal sealed class McpRequest
     public string Client { get; set; }
     public string Tool { get; set; }
     public JsonElement? Args { get; set; }
-    public string UnexpectedParameter { get; set; }
 
     public bool TryNamed(string name, out JsonElement value)
     {
