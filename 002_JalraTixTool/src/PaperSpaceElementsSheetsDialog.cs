@@ -1,12 +1,11 @@
-using System.Windows.Forms;
-
 namespace JalraTix.Tool
 {
-    /// <summary>Base of the dialogs that list sheets to pick from.</summary>
-    internal class PaperSpaceElementsSheetsDialog : Form
+    /// <summary>The sheet-list dialog the support viewport pickers build on.</summary>
+    internal class PaperSpaceElementsSheetsDialog : SheetAgentDialogBase
     {
     }
 
+    /// <summary>One sheet in the list, by name.</summary>
     internal sealed class PaperSpaceElementsSheetRow
     {
         public PaperSpaceElementsSheetRow(string name) { Name = name; }

@@ -35,6 +35,7 @@ public class PluginInitializer : IExtensionApplication
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Initialize()
     {
+        Mcp.McpHostService.Start();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -91,6 +92,7 @@ public class PluginInitializer : IExtensionApplication
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Terminate()
     {
+        Mcp.McpHostService.Stop();
     }
 }
 /// <summary>

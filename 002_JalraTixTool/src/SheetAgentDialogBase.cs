@@ -24,6 +24,8 @@ namespace JalraTix.Tool
         protected readonly Button OkButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Width = 90, Height = 28 };
         protected readonly Button BtnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Width = 90, Height = 28 };
         protected Button BtnOK => OkButton;
+        /// <summary>The host's UI font, for the small command-stage prompts.</summary>
+        protected static readonly Font StageUiFont = new Font("Segoe UI", 9f);
         /// <summary>Carries the dialog font, for callers that size their own labels.</summary>
         protected readonly Label Label1 = new Label { Font = SystemFonts.MessageBoxFont };
         protected int LabelMaxWidth { get; set; } = 480;
@@ -40,7 +42,7 @@ namespace JalraTix.Tool
 
         protected SheetAgentDialogBase(int width, int height) : this(null, width, height) { }
 
-        /// <summary>The styled frame: ContentPanel over ActionsPanel; an empty size is fitted to the content on load.</summary>
+        /// <summary>The styled frame: ContentPanel over ActionsPanel.</summary>
         protected SheetAgentDialogBase(string title, Size size, bool resizable = false, string iconId = null)
             : this(title, size.Width, size.Height)
         {
@@ -66,10 +68,23 @@ namespace JalraTix.Tool
         protected void AutoSizeToScreen()
         {
             var area = Screen.FromControl(this).WorkingArea;
-            var want = ContentPanel.GetPreferredSize(Size.Empty);
+            var want = Wanted(ContentPanel);
             int w = Math.Min(Math.Max(want.Width, MinimumSize.Width), area.Width);
             int h = Math.Min(want.Height + ActionsPanel.Height, area.Height - (Height - ClientSize.Height));
             ClientSize = new Size(w, h);
+        }
+
+        /// <summary>A plain (or scrolling) panel wants what its largest child wants, plus its padding.</summary>
+        private static Size Wanted(Control c)
+        {
+            if (c.GetType() != typeof(Panel) || c.Controls.Count == 0) return c.GetPreferredSize(Size.Empty);
+            var want = Size.Empty;
+            foreach (Control child in c.Controls)
+            {
+                var p = Wanted(child);
+                want = new Size(Math.Max(want.Width, p.Width + child.Margin.Horizontal), Math.Max(want.Height, p.Height + child.Margin.Vertical));
+            }
+            return want + new Size(c.Padding.Horizontal, c.Padding.Vertical);
         }
 
         private void InitFrame()
@@ -130,6 +145,73 @@ namespace JalraTix.Tool
             grid.Controls.Add(cell, column, row);
             grid.SetColumnSpan(cell, Math.Max(1, grid.ColumnCount - column));
             return cell;
+        }
+
+        // The absolutely placed layout: content from MarginLeft to MarginLeft + ContentRight, buttons on ButtonTop.
+        protected const int MarginLeft = 20;
+        protected const int RowIndent = 20;
+        protected const int ContentRight = 380;
+        protected const int ButtonTop = 296;
+        protected const int ButtonW = 110;
+        protected const int ButtonH = 34;
+
+        /// <summary>The heading and subheading the dialog is about (its caption stays Text).</summary>
+        protected string TitleText { get; set; }
+        protected string Subtitle { get; set; }
+
+        protected sealed class DialogTheme
+        {
+            public Color Surface = SystemColors.Control;
+            public Color SurfaceAlt = SystemColors.Window;
+            public Color TextPrimary = SystemColors.ControlText;
+            public Color Danger = Color.FromArgb(196, 43, 28);
+        }
+
+        protected DialogTheme Theme { get; } = new DialogTheme();
+
+        /// <summary>The form the placed controls go on.</summary>
+        protected Form Dialog => this;
+
+        private void Place(Control c)
+        {
+            Controls.Add(c);
+            ClientSize = new Size(Math.Max(ClientSize.Width, MarginLeft * 2 + ContentRight), Math.Max(ClientSize.Height, ButtonTop + ButtonH + MarginLeft));
+        }
+
+        protected Label AddSectionLabel(int x, int y, string text)
+        {
+            var label = new Label { Text = text, Location = new Point(x, y), AutoSize = true, Font = new Font(Font, FontStyle.Bold) };
+            Place(label);
+            return label;
+        }
+
+        /// <summary>A radio on row y with its description in grey beneath it.</summary>
+        protected RadioButton AddRadioOption(int x, int y, int width, string text, bool isChecked, string description)
+        {
+            var radio = new RadioButton { Text = text, Checked = isChecked, Bounds = new Rectangle(x, y, width, 18) };
+            Place(radio);
+            Place(new Label { Text = description, Bounds = new Rectangle(x + 18, y + 17, width - 18, 14), ForeColor = SystemColors.GrayText });
+            return radio;
+        }
+
+        protected Button AddActionButton(Rectangle bounds, string text, Font font)
+        {
+            var b = new Button { Text = text, Bounds = bounds, Font = font, FlatStyle = FlatStyle.Flat, BackColor = SheetAgentUi.Accent, ForeColor = Color.White };
+            Place(b);
+            return b;
+        }
+
+        protected Button AddOutlineButton(Rectangle bounds, string text, Font font)
+        {
+            var b = new Button { Text = text, Bounds = bounds, Font = font, FlatStyle = FlatStyle.Flat, ForeColor = SheetAgentUi.Accent };
+            Place(b);
+            return b;
+        }
+
+        protected void CloseModal(DialogResult result)
+        {
+            DialogResult = result;
+            Close();
         }
 
         /// <summary>One full-width column whose rows have the given pixel heights.</summary>
@@ -234,6 +316,9 @@ namespace JalraTix.Tool
         {
             foreach (var b in _accentButtons) b.Enabled = enabled;
         }
+
+        /// <summary>An OK button that leaves closing to its click handler.</summary>
+        protected Button MakeOkButton() => new Button { Text = "OK", AutoSize = true, MinimumSize = new Size(90, 30), Anchor = AnchorStyles.Right };
 
         protected Button _btnOk => OkButton;
         protected Button _btnCancel => BtnCancel;

@@ -7,8 +7,6 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("JalraTixTool.Tests")]
-
 namespace JalraTix.Tool.Mcp;
 
 /// <summary>One request line from the MCP server: {id, token, client, tool, args}.</summary>
@@ -19,7 +17,6 @@ internal sealed class McpRequest
     public string Client { get; set; }
     public string Tool { get; set; }
     public JsonElement? Args { get; set; }
-    public string UnexpectedParameter { get; set; }
 
     public bool TryNamed(string name, out JsonElement value)
     {
