@@ -8,6 +8,9 @@ namespace JalraTix.Tool
     internal static class GuiLabels
     {
         public const string Company = "Bralelor";
+
+        /// <summary>The Name of the ribbon tab the plug-in's tools sit on.</summary>
+        public const string RibbonStoolsTabName = "StStools";
     }
 
     /// <summary>Small icons drawn once per key and size, then reused.</summary>

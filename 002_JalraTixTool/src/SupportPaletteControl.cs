@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading.Tasks;
+using System.Windows.Forms;
 using JalraTix.Tool.Mcp;
 using DrawingPoint = System.Drawing.Point;
 using DrawingSize = System.Drawing.Size;
