@@ -376,5 +376,21 @@ namespace JalraTix.Tool
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "PostMessage")]
         private static extern bool Win32PostMessage(nint hWnd, int msg, nint wParam, nint lParam);
+
+        /// <summary>The drawing's sheet manifest, keyed by sheet id; null when it has none.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static Dictionary<string, SheetIndexEntry> LoadProjectManifest(Document doc) => null;
+
+        /// <summary>The palette's line about the project control's sheets; allBuilt when every one is built.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static string GetPcTileSummary(Transaction tr, Dictionary<string, SheetIndexEntry> manifest, out bool allBuilt)
+        {
+            allBuilt = false;
+            return null;
+        }
+
+        /// <summary>Loads the palette's picture once, on first show.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void EnsurePictureLoaded() { }
     }
 }
