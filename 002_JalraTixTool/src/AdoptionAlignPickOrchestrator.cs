@@ -78,6 +78,7 @@ internal static class AdoptionAlignPickOrchestrator
         public double Length { get; init; }
         public double ModelX { get; init; }
         public double ModelY { get; init; }
+        public string Status { get; init; }
     }
 
     /// <summary>
@@ -108,6 +109,11 @@ internal static class AdoptionAlignPickOrchestrator
     public static List<LetteredAlignment> AssignLettersToAlignments(Database db, Transaction tr,
         IList<(ObjectId AlignmentId, string Name, double Start, double End, double Length)> alignments, bool createGuid = true)
         => null;
+
+    /// <summary>Letters the candidates without touching the drawing, for the pick dialog.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static List<LetteredAlignment> Letter(
+        IList<(ObjectId AlignmentId, string Name, double Start, double End, double Length)> alignments) => null;
 
     /// <summary>
     /// Stamps the stand-by letters at each candidate start, inside the given

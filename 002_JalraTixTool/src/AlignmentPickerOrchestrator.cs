@@ -65,7 +65,7 @@ namespace JalraTix.Tool
             Editor ed, List<AdoptionAlignPickOrchestrator.LetteredAlignment> lettered)
         {
             var lookup = new Dictionary<ObjectId, AdoptionAlignPickOrchestrator.LetteredAlignment>();
-            foreach (var l in lettered) lookup[l.ObjectId] = l;
+            foreach (var l in lettered) lookup[l.AlignmentId] = l;
             // With nothing to match, no prompt is shown and the caller reopens the dialog.
             if (lookup.Count == 0) return null;
 
