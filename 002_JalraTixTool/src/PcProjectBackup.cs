@@ -134,18 +134,14 @@ internal static partial class PcProjectBackup
                 SystemPaths.LocalAppData, PcProjectBackup.DefaultFolderName);
         // This is the reverse of PortableFolder. Tokens are replaced ignoring case, so
         // "%localappdata%" works too.
-        f = f
-            .Replace("%LocalAppData%", SystemPaths.LocalAppData,
-                     System.StringComparison.OrdinalIgnoreCase)
-            .Replace("%UserProfile%",
-                     System.Environment.GetEnvironmentVariable("USERPROFILE") ?? "",
-                     System.StringComparison.OrdinalIgnoreCase)
-            .Replace("%OneDrive%",
-                     System.Environment.GetEnvironmentVariable("OneDrive") ?? "",
-                     System.StringComparison.OrdinalIgnoreCase)
-            .Replace("%Drawing%",
-                     System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ""),
-                     System.StringComparison.OrdinalIgnoreCase);
+        string Token(string s, string token, string value) => System.Text.RegularExpressions.Regex.Replace(s, token, _ => value ?? "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        f = Token(Token(Token(Token(f, "%LocalAppData%", SystemPaths.LocalAppData),
+                     "%UserProfile%",
+                     System.Environment.GetEnvironmentVariable("USERPROFILE") ?? ""),
+                     "%OneDrive%",
+                     System.Environment.GetEnvironmentVariable("OneDrive") ?? ""),
+                     "%Drawing%",
+                     System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ""));
         // A relative folder is taken against the controls folder, so the same text can name
         // different folders for different controls.
         if (!System.IO.Path.IsPathRooted(f)) f = System.IO.Path.GetFullPath(System.IO.Path.Combine(controlDir ?? "", f));
@@ -246,7 +242,7 @@ internal static partial class PcProjectBackup
             var myPortableFolder = PortableFolder(
                 ProjectLocator.UsePortablePaths(jsonPath));
             var name = PcProjectBackup.ChooseFileName(
-                def.Name ?? "control", def.ProjectId ?? "",
+                def.ProjectName ?? "control", def.ProjectId ?? "",
                 myPortableFolder, PcProjectBackup.ReadOwner);
             // ResolveFolder always returns a rooted path, and Path.Combine drops earlier parts
             // when a later one is rooted, so dir is the resolved folder.
@@ -303,7 +299,7 @@ internal static partial class PcProjectBackup
         {
             // Every failure is logged and swallowed, so a backup never aborts the command that
             // triggered it.
-            Logger.GetInstance().Error(nameof(PcProjectBackup) + "." + nameof(Write), $"error: {e}", e);
+            Logger.Error(nameof(PcProjectBackup) + "." + nameof(Write), $"error: {e}");
         }
     }
 
@@ -323,9 +319,9 @@ internal static partial class PcProjectBackup
         if (string.IsNullOrEmpty(s)) return "";
         // Only the first 3 bytes are used, giving 6 hex characters. The id is lowercased first, so
         // "P1" and "p1" hash alike.
-        var h = System.Security.Cryptography.SHA256.HashData(
-            System.Text.Encoding.UTF8.GetBytes(s.ToLowerInvariant())).AsSpan(0, 3);
-        return System.Convert.ToHexString(h).ToLowerInvariant();
+        var h = System.Security.Cryptography.SHA256.Create().ComputeHash(
+            System.Text.Encoding.UTF8.GetBytes(s.ToLowerInvariant()));
+        return System.BitConverter.ToString(h, 0, 3).Replace("-", "").ToLowerInvariant();
     }
 }
 

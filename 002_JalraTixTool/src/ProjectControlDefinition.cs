@@ -102,4 +102,7 @@ public string ProfileLabelTitle { get; set; }
 /// </summary>
 public List<PcSectorStart> SectorStarts { get; set; }
 public List<PcRegionOverride> RegionOverrides { get; set; }
+public string Name { get; set; }
+public PcFileNaming FileNaming { get; set; }
+public PcSharedBuildSettings SharedBuildSettings { get; set; }
 }

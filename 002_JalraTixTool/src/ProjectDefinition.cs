@@ -47,4 +47,6 @@ internal class ProjectDefinition
 	/// </summary>
 	[JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
 	public ProjectControlDefinition ProjectControl { get; set; }
+
+	public ProjectSource SourceProject { get; set; }
 }
