@@ -85,4 +85,26 @@ internal class PcSubset
     public string? IndexFilePath { get; set; }
     public List<PcXrefSpec>? LayoutXrefs { get; set; }
     public List<PcXrefSpec>? IndexXrefs { get; set; }
+    public string? VariantGroup { get; set; }
+    public List<PcSubsetImage>? Images { get; set; }
+    public PcTableSheetSplit? TableSheetSplit { get; set; }
+}
+
+/// <summary>One image (sheet) of a subset; SheetsPerFile is the field as typed.</summary>
+internal class PcSubsetImage
+{
+    public string? SheetNo { get; set; }
+    public string? SheetsPerFile { get; set; }
+}
+
+/// <summary>A subset's table split: the entries, each a suffix and the images under it.</summary>
+internal class PcTableSheetSplit
+{
+    public List<Entry>? Entries { get; set; }
+
+    internal class Entry
+    {
+        public string? Suffix { get; set; }
+        public List<PcSubsetImage>? Images { get; set; }
+    }
 }

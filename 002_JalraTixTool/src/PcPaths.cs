@@ -5,6 +5,10 @@ internal static class PcPaths
 {
     public const string TakeoffPrefix = "takeoff-";
     public const string TakeoffExtension = ".json";
+
+    /// <summary>The imports.csv key of a sheet number under a suffix.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static string ChainKey(string sheetNo, string suffix) => null;
 }
 
 internal static class PcSsmMeasurements

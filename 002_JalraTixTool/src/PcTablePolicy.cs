@@ -62,14 +62,14 @@ internal static class PcTablePolicy
                 string suf = (e.Suffix ?? "").Trim();
                 if (suf == "")
                 {
-                    r.Errors.Add($"{sub.Id}: suffix is required while TableSheetSuffixStart is set ({start})");
+                    r.Errors.Add($"{sub.SubsetId}: suffix is required while TableSheetSuffixStart is set ({start})");
                     continue;
                 }
                 // With an empty start, StartsWith is always true, so only the blank-suffix check
                 // applies to the prefix.
                 if (!suf.StartsWith(start, StringComparison.OrdinalIgnoreCase))
                 {
-                    r.Errors.Add($"{sub.Id}: suffix '{suf}' must start with TableSheetSuffixStart '{start}'");
+                    r.Errors.Add($"{sub.SubsetId}: suffix '{suf}' must start with TableSheetSuffixStart '{start}'");
                     continue;
                 }
                 // Duplicates are detected on the SuffixKey, case-insensitively, so "A" and "a"
@@ -77,12 +77,12 @@ internal static class PcTablePolicy
                 string k = TableAllocationIndex.SuffixKey(suf);
                 if (k.Length == 0)   // start was all digits ("10" → "10A"): letters required
                 {
-                    r.Errors.Add($"{sub.Id}: suffix '{suf}' needs a letter after the numeric start '{start}' (letters are the minor version)");
+                    r.Errors.Add($"{sub.SubsetId}: suffix '{suf}' needs a letter after the numeric start '{start}' (letters are the minor version)");
                     continue;
                 }
                 if (used.Exists(x => string.Equals(x, k, StringComparison.OrdinalIgnoreCase)))
                 {
-                    r.Errors.Add($"{sub.Id}: duplicate suffix '{k}'");
+                    r.Errors.Add($"{sub.SubsetId}: duplicate suffix '{k}'");
                     continue;
                 }
                 used.Add(k);
