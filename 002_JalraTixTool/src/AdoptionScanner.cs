@@ -55,6 +55,9 @@ namespace JalraTix.Tool
             /// viewport property.
             /// </summary>
             public double CustomScale { get; init; }
+            /// <summary>How the anchor was found; "None" when it was not.</summary>
+            public string Source { get; init; } = "None";
+            public string RawUnitString { get; init; }
         }
 
         /// <summary>
@@ -73,6 +76,9 @@ namespace JalraTix.Tool
             public string BlockName { get; init; } = "";
             public Point3d PaperPosition { get; init; }
             public string Reason { get; init; } = "";
+            public bool Editable { get; init; }
+            public string DisplayName { get; init; } = "";
+            public string DetectedFrom { get; init; }
         }
 
         internal sealed class DetectedElements
@@ -81,6 +87,10 @@ namespace JalraTix.Tool
             public Detected NorthArrow { get; set; } = Detected.None;
             public Detected ScaleBar { get; set; } = Detected.None;
             public Detected AttributeBlock { get; set; } = Detected.None;
+            public Detected Alignment { get; set; } = Detected.None;
+            public Detected Profile { get; set; } = Detected.None;
+            public Detected PlanViewport { get; set; } = Detected.None;
+            public Detected ProfileViewport { get; set; } = Detected.None;
         }
 
         /// <summary>
@@ -123,6 +133,7 @@ namespace JalraTix.Tool
             public int SlotIndex { get; init; }
             public string SlotLetter { get; init; } = "";
             public List<AdditionalVpInfo> AdditionalViewports { get; init; } = new();
+            public MatchStatus Status { get; init; }
         }
 
         // --- Viewport anchor capture ---

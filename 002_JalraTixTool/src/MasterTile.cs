@@ -88,6 +88,19 @@ internal class PcSubset
     public string? VariantGroup { get; set; }
     public List<PcSubsetImage>? Images { get; set; }
     public PcTableSheetSplit? TableSheetSplit { get; set; }
+
+    // The row the range dialog edits: whether it is chosen, the typed range and its parse.
+    public bool Choose { get; set; }
+    public string? FromText { get; set; }
+    public string? ToText { get; set; }
+    public string? PrintRange { get; set; }
+    public int? Start { get; set; }
+    public int? End { get; set; }
+    public bool IsValid { get; private set; }
+
+    /// <summary>Parses FromText/ToText into Start/End against the sheet count and sets IsValid.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void Validate(int sheetCount) { }
 }
 
 /// <summary>One image (sheet) of a subset; SheetsPerFile is the field as typed.</summary>

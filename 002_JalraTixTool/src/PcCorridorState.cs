@@ -14,6 +14,8 @@ internal class PcXrefSpec
     public bool IsOverlay { get; set; }
     public string Layer { get; set; }
     public bool Locked { get; set; }
+    public string Slot { get; set; }
+    public string Op { get; set; }
 }
 
 /// <summary>Persisted list of referenced drawings for the batch assembler.</summary>

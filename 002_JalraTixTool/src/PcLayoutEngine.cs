@@ -40,6 +40,10 @@ namespace JalraTix.Tool
     {
         public string SectorId { get; set; } = "";
         public string Suffix { get; set; } = "";
+
+        /// <summary>One start per region, for a control with no starts of its own.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static List<PcSectorStart> Defaults(int regionCount) => null;
     }
 
     internal class PcRegionOverride

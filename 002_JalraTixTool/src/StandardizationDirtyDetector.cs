@@ -53,6 +53,18 @@ namespace JalraTix.Tool
             public List<LayerPropertyChange> LayerPropertyChanges => null;
             public bool HasLayerPropertyDiffs { get => true; set { } }
             public bool Any => true;
+            public bool Dirty => false;
+            public string DetectionSource => null;
+            public string AfterStart => null;
+            public string Stored => null;
+            public string StandardsPath => null;
+            public List<LayerConflict> LayerConflicts => null;
+        }
+
+        internal sealed class LayerConflict
+        {
+            public string LayerName { get; init; }
+            public string Diff { get; init; }
         }
 
         /// <summary>

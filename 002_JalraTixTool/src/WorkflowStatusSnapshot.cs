@@ -12,6 +12,8 @@ namespace JalraTix.Tool
         public ProjectStatus? Status { get; init; }
         public bool IsControlDrawing { get; init; }
         public bool IsProjectControl { get; init; }
+        public bool HasLocalXref { get; init; }
+        public bool HasExternalXref { get; init; }
 
         /// <summary>
         /// A null Status makes the lifted comparison false, so a missing status counts as having no
