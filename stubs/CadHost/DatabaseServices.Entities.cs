@@ -194,7 +194,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public sealed class AttributeCollection : IEnumerable
+    public sealed class AttributeCollection : IEnumerable<ObjectId>
     {
         private readonly List<ObjectId> _ids = new List<ObjectId>();
 
@@ -204,7 +204,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return attribute.ObjectId;
         }
 
-        public IEnumerator GetEnumerator() => _ids.GetEnumerator();
+        public IEnumerator<ObjectId> GetEnumerator() => _ids.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class BlockReference : Entity

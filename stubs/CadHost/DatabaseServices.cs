@@ -39,11 +39,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override string ToString() => "(" + Handle.Value + ")";
     }
 
-    public class ObjectIdCollection : IEnumerable
+    public class ObjectIdCollection : IEnumerable<ObjectId>
     {
         private readonly List<ObjectId> _ids = new List<ObjectId>();
 
-        public IEnumerator GetEnumerator() => _ids.GetEnumerator();
+        public IEnumerator<ObjectId> GetEnumerator() => _ids.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public struct TypedValue
@@ -112,7 +113,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A named-entry dictionary; keys compare without case, as the host's do.</summary>
-    public class DBDictionary : DBObject, IEnumerable
+    public class DBDictionary : DBObject, IEnumerable<DBDictionaryEntry>
     {
         private readonly List<DBDictionaryEntry> _entries = new List<DBDictionaryEntry>();
 
@@ -142,7 +143,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             _entries.RemoveAt(i);
         }
 
-        public IEnumerator GetEnumerator() => _entries.Where(e => !e.Value.IsErased).ToList().GetEnumerator();
+        public IEnumerator<DBDictionaryEntry> GetEnumerator() => _entries.Where(e => !e.Value.IsErased).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
         private int IndexOf(string key) => _entries.FindIndex(e => string.Equals(e.Key, key, StringComparison.OrdinalIgnoreCase) && !e.Value.IsErased);
     }
@@ -153,7 +155,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A named table of records (blocks, layers, linetypes); names compare without case.</summary>
-    public abstract class SymbolTable : DBObject, IEnumerable
+    public abstract class SymbolTable : DBObject, IEnumerable<ObjectId>
     {
         private readonly List<ObjectId> _records = new List<ObjectId>();
 
@@ -168,7 +170,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return record.ObjectId;
         }
 
-        public IEnumerator GetEnumerator() => _records.Where(id => !id.IsErased).ToList().GetEnumerator();
+        public IEnumerator<ObjectId> GetEnumerator() => _records.Where(id => !id.IsErased).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
         private SymbolTableRecord Find(string name) => _records.Select(id => (SymbolTableRecord)id.Object)
             .FirstOrDefault(r => !r.IsErased && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
@@ -184,7 +187,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public enum XrefStatus { NotAnXref = 0, Resolved = 1, Unloaded = 2, Unreferenced = 3, FileNotFound = 4, Unresolved = 5 }
 
-    public sealed class BlockTableRecord : SymbolTableRecord, IEnumerable
+    public sealed class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
     {
         public const string ModelSpace = "*Model_Space";
         public const string PaperSpace = "*Paper_Space";
@@ -206,7 +209,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>No dynamic blocks here, so no anonymous copies of them.</summary>
         public ObjectIdCollection GetAnonymousBlockIds() => new ObjectIdCollection();
 
-        public IEnumerator GetEnumerator() => _entities.Where(id => !id.IsErased).ToList().GetEnumerator();
+        public IEnumerator<ObjectId> GetEnumerator() => _entities.Where(id => !id.IsErased).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public sealed class TransactionManager
