@@ -104,7 +104,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class Line : Curve
     {
-        public Line() { }
         public Line(Point3d start, Point3d end) { StartPoint = start; EndPoint = end; }
 
         internal override void FileOut(DwgFiler filer)
@@ -142,15 +141,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override Point3d StartPoint
         {
             get => _vertices.Count == 0 ? new Point3d() : At(0);
-            set { }
+            set => throw new Runtime.Exception(ErrorStatus.InvalidInput, "A polyline's ends are its vertices.");
         }
 
         public override Point3d EndPoint
         {
             get => _vertices.Count == 0 ? new Point3d() : Closed ? At(0) : At(_vertices.Count - 1);
-            set { }
+            set => throw new Runtime.Exception(ErrorStatus.InvalidInput, "A polyline's ends are its vertices.");
         }
-
 
         /// <summary>The path's points in order, the first repeated at the end when closed.</summary>
         internal List<Point2d> Segments => Closed && _vertices.Count > 0 ? _vertices.Concat(new[] { _vertices[0] }).ToList() : _vertices;

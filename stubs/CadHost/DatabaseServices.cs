@@ -69,7 +69,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public abstract class DBObject : RXObject
     {
         public ObjectId ObjectId => Database == null ? ObjectId.Null : new ObjectId(this);
-        public ObjectId OwnerId { get; internal set; }
+        internal ObjectId OwnerId { get; set; }
         public Database Database { get; internal set; }
         public Handle Handle { get; internal set; }
         public bool IsErased { get; private set; }
@@ -246,12 +246,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
     /// layouts and the named objects dictionary.</summary>
     public sealed class Database : IDisposable
     {
+        private static long _count;
         private long _nextHandle = 1;
-
-        public Database() : this(true, true) { }
 
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
+            UnmanagedObject = new IntPtr(System.Threading.Interlocked.Increment(ref _count));
             TransactionManager = new TransactionManager();
             var nod = new DBDictionary();
             Register(nod, ObjectId.Null);
@@ -277,10 +277,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId NamedObjectsDictionaryId { get; }
         public ObjectId LayoutDictionaryId { get; }
         public bool Visretain { get; set; } = true;
-        public IntPtr UnmanagedObject => IntPtr.Zero;
+        /// <summary>Distinct per drawing, as the host's native pointer is.</summary>
+        public IntPtr UnmanagedObject { get; }
 
         /// <summary>Finds an object by its handle, as the command line names objects.</summary>
-        public bool TryGetObjectId(Handle handle, out ObjectId id)
+        internal bool TryGetObjectId(Handle handle, out ObjectId id)
         {
             id = handle.Value > 0 && _byHandle.TryGetValue(handle.Value, out DBObject obj) ? obj.ObjectId : ObjectId.Null;
             return !id.IsNull;
