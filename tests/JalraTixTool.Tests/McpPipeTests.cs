@@ -42,12 +42,21 @@ namespace JalraTix.Tool.Tests
         }
 
         [Fact]
-        public void GetCapabilitiesComesBackFromThePlugInsModel()
+        public void GetCapabilitiesComesBackFromThePlugInsRecord()
         {
             var r = Call("{\"id\":\"a1\",\"token\":\"$TOKEN\",\"client\":\"test\",\"tool\":\"get_capabilities\",\"args\":{\"section\":\"commands\",\"id\":\"update_sheets\"}}", out _);
             Assert.True(r.GetProperty("ok").GetBoolean(), r.ToString());
             Assert.Equal("a1", r.GetProperty("id").GetString());
-            Assert.Contains("sheets already built", r.GetProperty("result").ToString());
+            Assert.Equal("SheetAgent", r.GetProperty("result").GetProperty("serverName").GetString());
+            Assert.True(r.GetProperty("result").TryGetProperty("projectState", out _), r.ToString());
+        }
+
+        [Fact]
+        public void WithNoDrawingOpenALaneToolIsRefusedAsNoDocument()
+        {
+            var r = Call("{\"id\":\"c3\",\"token\":\"$TOKEN\",\"tool\":\"list_sheets\",\"args\":{\"lane\":\"auto\"}}", out _);
+            Assert.False(r.GetProperty("ok").GetBoolean());
+            Assert.Equal("no_document", r.GetProperty("error").GetString());
         }
 
         [Fact]

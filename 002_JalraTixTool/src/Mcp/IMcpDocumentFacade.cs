@@ -71,5 +71,27 @@ namespace JalraTix.Tool.Mcp
         /// McpCommandOutcome.
         /// </summary>
         Task<McpCommandOutcome> RunCommandAsync(string command, int ceilingMs);
+
+        // The tool dispatcher's reads (McpToolDispatcher): the targeted drawing first, then each tool's record.
+        Task<McpProvenance> QueryProvenanceAsync();
+        McpProvenance ProbeDrawing(McpProvenance target);
+        Task PrepareRepairAsync(McpProvenance target);
+        Task<McpProjectState> GetProjectStateAsync();
+        McpLaneProbe ProbeLane();
+        McpLaneProbe ProbeMatchlineLane();
+        Task<IReadOnlyList<McpHelpTopic>> SearchHelpAsync(string query, HelpFacets facets);
+        Task<McpSituationInfo> GetSituationAsync(string lane);
+        Task<McpHelpIndex> ReadHelpIndexAsync();
+        Task<McpHelpTopic> ReadHelpTopicAsync(string slug);
+        Task<McpCapabilityInfo> GetCapabilitiesAsync();
+        Task<McpGuideInfo> GuideNextStepAsync();
+        Task<McpSheetInfo[]> ListSheetsAsync(McpLane lane);
+        Task<McpSheetInfo> GetSheetAsync(McpLane lane, string name);
+        Task<McpHealthInfo> GetHealthAsync(string lane);
+        Task<McpDiagnosticsInfo> GetDiagnosticsAsync(string lane);
+        Task<(string Source, McpImpactsView View)> GetSheetImpactsAsync(McpLane lane, ImpactScope scope);
+        Task<McpSheetFrames[]> GetSheetFramesAsync(McpLane lane);
+        Task<List<McpSeamInfo>> GetMatchlinePlanAsync();
+        Task<McpPlateauResult> ApplyPlateauBatchAsync(McpLane lane, string sheet, double chainTarget, string[] designators, string trail);
     }
 }

@@ -7,12 +7,6 @@ namespace JalraTix.Tool.Mcp;
 
 internal enum McpLaneState { Usable = 0, Absent = 1, Unusable = 2 }
 
-internal sealed class McpLaneProbe
-{
-    public McpLaneState State { get; set; }
-    public string Reason { get; set; }
-}
-
 /// <summary>The drawing a call targets: the facade's one active document.</summary>
 internal sealed class McpProvenance
 {
@@ -21,32 +15,9 @@ internal sealed class McpProvenance
     public bool Ok => FilePath == ClaimedFilePath;
 }
 
-internal sealed class McpProjectState
-{
-    public bool DrawingOpen { get; set; }
-    public string ClaimedArtifactType { get; set; }
-}
-
 /// <summary>The dispatcher's calls, joined to the members IMcpDocumentFacade has.</summary>
 internal static class McpFacadeJoins
 {
-    public static Task<McpProvenance> QueryProvenanceAsync(this IMcpDocumentFacade f)
-    {
-        var d = f.Document;
-        return Task.FromResult(d == null ? null : new McpProvenance { FilePath = d.DatabaseFile, ClaimedFilePath = d.DatabaseFile });
-    }
-
-    public static McpProvenance ProbeDrawing(this IMcpDocumentFacade f, McpProvenance target) => target;
-
-    public static Task PrepareRepairAsync(this IMcpDocumentFacade f, McpProvenance target) => Task.CompletedTask;
-
-    public static Task<McpProjectState> GetProjectStateAsync(this IMcpDocumentFacade f)
-        => Task.FromResult(new McpProjectState
-        {
-            DrawingOpen = f.Document != null,
-            ClaimedArtifactType = f.ClaimedLane() == McpLane.None ? null : f.ClaimedLane().ToString()
-        });
-
     /// <summary>The lane the drawing's workflow record names, else the lane its built sheets are in.</summary>
     public static McpLane ClaimedLane(this IMcpDocumentFacade f) => f.Workflow?.Lane switch
     {
@@ -55,9 +26,6 @@ internal static class McpFacadeJoins
         "PDF_DETAILS" => McpLane.Pdf,
         _ => f.BuiltLane
     };
-
-    public static McpLaneProbe ProbeLane(this IMcpDocumentFacade f, McpLane lane)
-        => f.HasBuiltSheets(lane) ? new McpLaneProbe() : new McpLaneProbe { State = McpLaneState.Absent };
 }
 
 internal static class McpLaneResolver
@@ -66,16 +34,19 @@ internal static class McpLaneResolver
     {
         lane = (name ?? "").Trim().ToLowerInvariant() switch
         {
-            "classic" or "sheet" => McpLane.Classic,
-            "mv" or "matchline" => McpLane.Mv,
-            "pdf" => McpLane.Pdf,
+            "classic" or "sheet" => McpLane.Sheet,
+            "mv" or "matchline" => McpLane.Matchline,
             _ => McpLane.None
         };
         return lane != McpLane.None;
     }
 
+    /// <summary>ACAD_VIEWPORT claims the sheet lane, ACAD_FIELD_VIEW the matchline lane.</summary>
     public static bool TryByClaimedArtifactType(string claimed, out McpLane lane)
-        => Enum.TryParse(claimed, true, out lane) && lane != McpLane.None;
+    {
+        lane = claimed switch { "ACAD_VIEWPORT" => McpLane.Sheet, "ACAD_FIELD_VIEW" => McpLane.Matchline, _ => McpLane.None };
+        return lane != McpLane.None;
+    }
 }
 
 internal static class McpActionRules
@@ -142,5 +113,105 @@ internal static class HealthClassifier
             g.LastTime = line.Substring(0, 19);
         }
         return groups.Values.ToList();
+    }
+}
+
+/// <summary>search_help's facets (ADR-0050 §2.2), passed through raw.</summary>
+internal sealed class HelpFacets
+{
+    public string Lane { get; }
+    public int? MinPermissionTier { get; }
+    public string RuntimeAvailability { get; }
+
+    public HelpFacets(string lane, int? minPermissionTier, string runtimeAvailability)
+    {
+        Lane = lane;
+        MinPermissionTier = minPermissionTier;
+        RuntimeAvailability = runtimeAvailability;
+    }
+}
+
+/// <summary>get_sheet_impacts' scope: the working basis (default) or the saved file on disk.</summary>
+internal readonly struct ImpactScope
+{
+    public const string ScopeWorking = "working";
+    public const string ScopeDisk = "disk";
+
+    public string Name { get; }
+
+    private ImpactScope(string name) => Name = name;
+
+    /// <summary>Absent means working; anything but the two names is null.</summary>
+    public static ImpactScope? Parse(string scope)
+        => scope == null || scope == ScopeWorking ? new ImpactScope(ScopeWorking) : scope == ScopeDisk ? new ImpactScope(ScopeDisk) : null;
+}
+
+internal enum JigTargetKind { Designator = 0, Sheet = 1 }
+
+internal sealed class JigTarget
+{
+    public JigTargetKind Kind { get; set; }
+    public string Key { get; set; }
+}
+
+internal static class JigTargetParser
+{
+    /// <summary>Exactly one of 'designator' (a 0-9 slot) or 'sheet' (a sheet name); null otherwise.</summary>
+    public static JigTarget Parse(McpRequest req)
+    {
+        string d = req.TryString("designator"), s = req.TryString("sheet");
+        if (d != null && s == null && d.Length == 1 && char.IsDigit(d[0])) return new JigTarget { Kind = JigTargetKind.Designator, Key = d };
+        if (s != null && d == null && s.Trim().Length > 0) return new JigTarget { Kind = JigTargetKind.Sheet, Key = s };
+        return null;
+    }
+}
+
+/// <summary>The measurement sensors (ADR-0058) over the lane's sheet frames.</summary>
+internal static class JigQuery
+{
+    public const double DefaultSafetyBorder = 0;
+    public const double ContractualClearance = 0;
+    public const double PublishedBandClearance = 0;
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static McpSnapView LocatePoint(McpSheetFrames[] frames, McpLane lane, string designator, string sheet,
+        JalraTix.Tool.App.Matchline.MatchlinePoint point, string laneName)
+    {
+        return null;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static McpSnapView IsLabelSafe(McpSheetFrames[] frames, McpLane lane, string designator, string sheet,
+        JalraTix.Tool.App.Matchline.MatchlinePoint anchor, double textWidth, double textHeight, double builtInClearance,
+        double contractualClearance, double publishedClearance, string laneName, string clearance)
+    {
+        return null;
+    }
+}
+
+/// <summary>The four clearance names is_label_safe checks against.</summary>
+internal static class CheckedClearances
+{
+    public static readonly IReadOnlyDictionary<string, string> Names = new[] { "built-in", "contractual", "published", "observed" }
+        .ToDictionary(n => n, n => n, StringComparer.Ordinal);
+}
+
+internal sealed class GeometryLedgerEntry
+{
+    public string Calibration { get; set; }
+}
+
+internal static class GeometryLedger
+{
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static GeometryLedgerEntry Lookup(string unit)
+    {
+        return null;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static string MeasurementKeyFor(string unit)
+    {
+        return null;
     }
 }

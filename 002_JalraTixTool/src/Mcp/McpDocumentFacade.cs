@@ -197,6 +197,142 @@ namespace JalraTix.Tool.Mcp
             return default(System.Threading.Tasks.Task<McpCommandOutcome>);
         }
 
+        /// <summary>The open drawing; it claims its own file, so a probe of it is always the one open.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpProvenance> QueryProvenanceAsync()
+        {
+            var d = Document;
+            return System.Threading.Tasks.Task.FromResult(d == null ? null : new McpProvenance { FilePath = d.DatabaseFile, ClaimedFilePath = d.DatabaseFile });
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public McpProvenance ProbeDrawing(McpProvenance target) => target;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task PrepareRepairAsync(McpProvenance target) => System.Threading.Tasks.Task.CompletedTask;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpProjectState> GetProjectStateAsync()
+        {
+            var lane = this.ClaimedLane();
+            var st = Status;
+            var artifact = lane == McpLane.Sheet ? "ACAD_VIEWPORT" : lane == McpLane.Matchline ? "ACAD_FIELD_VIEW" : null;
+            return System.Threading.Tasks.Task.FromResult(new McpProjectState
+            {
+                DrawingOpen = Document != null,
+                ArtifactType = artifact,
+                ClaimedArtifactType = artifact,
+                DocumentMode = Workflow?.Lane,
+                SheetLayoutCount = lane == McpLane.Matchline ? st?.MvSheetCount ?? 0 : st?.SheetCount ?? 0,
+                CanRunActions = McpActionRules.AllowedActions.Count > 0
+            });
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public McpLaneProbe ProbeLane() => new McpLaneProbe { State = HasBuiltSheets(McpLane.Sheet) ? McpLaneState.Usable : McpLaneState.Absent };
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public McpLaneProbe ProbeMatchlineLane() => new McpLaneProbe { State = HasBuiltSheets(McpLane.Matchline) ? McpLaneState.Usable : McpLaneState.Absent };
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<System.Collections.Generic.IReadOnlyList<McpHelpTopic>> SearchHelpAsync(string query, HelpFacets facets)
+        {
+            var m = SearchHelp(query, facets.Lane, 10);
+            System.Collections.Generic.IReadOnlyList<McpHelpTopic> hits = m == null ? new McpHelpTopic[0]
+                : new[] { m.Best }.Concat(m.Suggestions ?? new System.Collections.Generic.List<McpHelpTopic>()).Where(t => t != null).ToArray();
+            return System.Threading.Tasks.Task.FromResult(hits);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSituationInfo> GetSituationAsync(string lane)
+            => System.Threading.Tasks.Task.FromResult(EvaluateSituations(GatherFacts())?.FirstOrDefault() ?? new McpSituationInfo { Lane = lane });
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpHelpIndex> ReadHelpIndexAsync()
+            => System.Threading.Tasks.Task.FromResult(new McpHelpIndex
+            {
+                TopicCount = HelpIndex()?.Count ?? 0,
+                Lanes = McpCapabilities.Lanes.ToList(),
+                Commands = McpCapabilities.Commands.ToList(),
+                Concepts = McpCapabilities.Concepts.ToList(),
+                Laws = McpCapabilities.Laws.ToList()
+            });
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpHelpTopic> ReadHelpTopicAsync(string slug) => System.Threading.Tasks.Task.FromResult(HelpTopic(slug));
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public async System.Threading.Tasks.Task<McpCapabilityInfo> GetCapabilitiesAsync() => new McpCapabilityInfo
+        {
+            ServerName = "SheetAgent",
+            ServerVersion = PluginVersion,
+            Session = Host,
+            ActiveDocument = Document?.WindowName,
+            State = await GetProjectStateAsync().ConfigureAwait(false)
+        };
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpGuideInfo> GuideNextStepAsync()
+            => System.Threading.Tasks.Task.FromResult(new McpGuideInfo { ObservedFacts = Facts() });
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSheetInfo[]> ListSheetsAsync(McpLane lane)
+            => System.Threading.Tasks.Task.FromResult(LoadSheets(lane)?.ToArray() ?? new McpSheetInfo[0]);
+
+        /// <summary>By sheet number or layout name, ignoring case.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSheetInfo> GetSheetAsync(McpLane lane, string name)
+            => System.Threading.Tasks.Task.FromResult(LoadSheets(lane)?.FirstOrDefault(s => string.Equals(s.SheetNo, name, System.StringComparison.OrdinalIgnoreCase)
+                || string.Equals(s.LayoutName, name, System.StringComparison.OrdinalIgnoreCase)));
+
+        /// <summary>The health warnings, the worst severity among them as the overall state.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpHealthInfo> GetHealthAsync(string lane)
+        {
+            var warnings = TryGetHealthWarnings()?.ToList() ?? new System.Collections.Generic.List<McpHealthWarning>();
+            return System.Threading.Tasks.Task.FromResult(new McpHealthInfo
+            {
+                Lane = lane,
+                OverallState = warnings.Select(w => w.Severity).OrderByDescending(HealthTools.SeverityRank).FirstOrDefault() ?? "OK",
+                Warnings = warnings
+            });
+        }
+
+        /// <summary>The facts, and the last 24 hours' warnings and errors of the plug-in's own log.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpDiagnosticsInfo> GetDiagnosticsAsync(string lane)
+        {
+            var groups = HealthClassifier.GroupForDigest(LogTail("agent", 80));
+            return System.Threading.Tasks.Task.FromResult(new McpDiagnosticsInfo
+            {
+                Lane = lane,
+                Facts = Facts(),
+                RecentRuns = new McpRecentRuns { HasErrors = groups.Any(g => g.Category == "ERROR"), HasWarnings = groups.Any(g => g.Category == "WARN") }
+            });
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<(string Source, McpImpactsView View)> GetSheetImpactsAsync(McpLane lane, ImpactScope scope)
+            => System.Threading.Tasks.Task.FromResult((scope.Name, new McpImpactsView { Layouts = LoadSheets(lane)?.ToList() ?? new System.Collections.Generic.List<McpSheetInfo>() }));
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSheetFrames[]> GetSheetFramesAsync(McpLane lane)
+            => System.Threading.Tasks.Task.FromResult(LoadFrames(lane)?.ToArray() ?? new McpSheetFrames[0]);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<System.Collections.Generic.List<McpSeamInfo>> GetMatchlinePlanAsync()
+            => System.Threading.Tasks.Task.FromResult(LoadSeams(McpLane.Matchline)?.ToList() ?? new System.Collections.Generic.List<McpSeamInfo>());
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpPlateauResult> ApplyPlateauBatchAsync(McpLane lane, string sheet, double chainTarget, string[] designators, string trail)
+        {
+            return default(System.Threading.Tasks.Task<McpPlateauResult>);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private System.Collections.Generic.List<McpFact> Facts()
+            => (GatherFacts() ?? new System.Collections.Generic.Dictionary<string, bool?>()).Select(f => new McpFact { Key = f.Key, Value = f.Value }).ToList();
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static McpCommandOutcome NotInThisVersion()
         {

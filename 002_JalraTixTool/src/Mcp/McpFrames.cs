@@ -24,6 +24,20 @@ namespace JalraTix.Tool.Mcp
         public string ScaleText { get; set; }
         public List<string> MatchlineSides { get; set; }
         public List<McpPaperRect> Reserved { get; set; }
+        public string Designator { get; set; }
+        public int ViewportNumber { get; set; }
+        public string ViewportStatus { get; set; }
+        public string BindingStatus { get; set; }
+        public double XMin { get; set; }
+        public double XMax { get; set; }
+        public double YMin { get; set; }
+        public double YMax { get; set; }
+        public McpFrameCenter Center { get; set; }
+        public double WidthIn { get; set; }
+        public double HeightIn { get; set; }
+        public bool Partial { get; set; }
+        public string RealizedScale { get; set; }
+        public string GeometrySource { get; set; }
     }
 
     internal sealed class McpSheetFrames
@@ -31,6 +45,10 @@ namespace JalraTix.Tool.Mcp
         public string SheetNo { get; set; }
         public string LayoutName { get; set; }
         public List<McpViewportFrame> Viewports { get; set; }
+        public McpUnitsInfo Units { get; set; }
+        public bool Active { get; set; }
+        public string Paper { get; set; }
+        public double PlotRotation { get; set; }
     }
 
     internal sealed class McpUnitsInfo
@@ -39,12 +57,20 @@ namespace JalraTix.Tool.Mcp
         public string Paper { get; set; }
         public double MatchlineBandPaper { get; set; }
         public double LabelMarginPaper { get; set; }
+        public string Unit { get; set; }
+        public double PaperWidth { get; set; }
+        public double PaperHeight { get; set; }
+        public Dictionary<string, double> ConversionFactors { get; set; }
+        public int ConversionDecimals { get; set; }
     }
 
     internal readonly struct McpPoint
     {
         public readonly double X, Y;
+        public readonly string Unit, Designator;
+        public readonly bool MissingColumn;
         public McpPoint(double x, double y) { X = x; Y = y; }
+        public McpPoint(double x, double y, string unit, string designator, bool missingColumn) { X = x; Y = y; Unit = unit; Designator = designator; MissingColumn = missingColumn; }
         public double[] ToArray() => new[] { X, Y };
     }
 

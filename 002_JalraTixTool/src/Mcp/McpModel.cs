@@ -17,6 +17,13 @@ namespace JalraTix.Tool.Mcp
         public string Purpose { get; set; }              // when it was built and why
         public string WhenToUse { get; set; }            // the situation it captures
         public List<string> SetupOrder { get; set; } = new List<string>();     // what to set up, in order
+        public string Lane => Id;
+        public string Description => Purpose;
+        public List<string> Protocol => SetupOrder;
+        public string SessionModule { get; set; }
+        public int CommandCount { get; set; }
+        public int BodyBytes { get; set; }
+        public int ComprehensionBytes { get; set; }
     }
 
     // One command the catalog describes - what it drives, what it needs and what it
@@ -33,6 +40,12 @@ namespace JalraTix.Tool.Mcp
         public List<string> Never { get; set; } = new List<string>();  // what no run of it does - one phrase each
         public bool NeedsPicks { get; set; }     // whether the command takes picks
         public string ActionId { get; set; }     // the ActionId this command resolves to once coded
+        public string DispatchToken => CommandId;
+        public string Lane => McpLaneOps.LaneIdForCommand(Id, CommandId);
+        public string Description => Does;
+        public List<string> Arguments => Needs;
+        public string ChatSlash { get; set; }
+        public int? PermissionTier { get; set; }
     }
 
     // A term the catalog uses, so an agent can decode the labels. `means` is what the
@@ -43,6 +56,11 @@ namespace JalraTix.Tool.Mcp
         public string Term { get; set; }         // the word as it appears in type values and drawing labels
         public string Means { get; set; }        // what it denotes
         public string WhyItMatters { get; set; } // the trap: why the obvious reading is not the right one
+        public string Slug => Id;
+        public string Title => Term;
+        public string Summary => Means;
+        public string Category { get; set; }
+        public string SemanticRole { get; set; }
     }
 
     // A standing guarantee the catalog keeps regardless of what the drawing contains.
@@ -52,6 +70,10 @@ namespace JalraTix.Tool.Mcp
         public string Id { get; set; }
         public string Law { get; set; }
         public string Because { get; set; }
+        public string Slug => Id;
+        public string Summary => Law;
+        public string Title { get; set; }
+        public string Force { get; set; }
     }
 
     // One row of the connect GUI's client table - a client the wizard knows, whether or not

@@ -59,6 +59,11 @@ namespace JalraTix.Tool.Mcp
         public McpViewportState ViewportState { get; set; }
         public bool ProfileChanged { get; set; }
         public string Fingerprint { get; set; }
+        public int TabOrder { get; set; }
+        public bool Active { get; set; }
+        public bool IsEmpty { get; set; }
+        public string ExclusionStatus { get; set; }
+        public List<McpSheetImpact> Impacts { get; set; } = new List<McpSheetImpact>();
     }
 
     internal sealed class McpHealthWarning
@@ -66,6 +71,16 @@ namespace JalraTix.Tool.Mcp
         public string Category { get; set; }
         public string Severity { get; set; }
         public string Message { get; set; }
+        public string Id => Category;
+        public string Observation => Message;
+        public string Lane { get; set; }
+        public string ArtifactType { get; set; }
+        public string EntityRef { get; set; }
+        public string EntityPath { get; set; }
+        public string SheetName { get; set; }
+        public bool BlocksAction { get; set; }
+        public string RecommendedCommand { get; set; }
+        public string Provenance { get; set; }
     }
 
     internal sealed class McpSituationInfo
@@ -76,6 +91,17 @@ namespace JalraTix.Tool.Mcp
         public string Kind { get; set; }
         public string Diagnosis { get; set; }
         public string FixSteps { get; set; }
+        public string Lane { get; set; }
+        public string SituationClass => Kind;
+        public string WhatIsHappening => Diagnosis;
+        public string WhySafe { get; set; }
+        public string SafeWorkflow => FixSteps;
+        public string RecommendedNextAction { get; set; }
+        public string RecommendedCommand { get; set; }
+        public string DirectCommandWarning { get; set; }
+        public List<string> BlockedActions { get; set; }
+        public bool RequiredConfirmation { get; set; }
+        public string HelpTopic { get; set; }
     }
 
     internal sealed class McpHelpTopic
@@ -90,6 +116,24 @@ namespace JalraTix.Tool.Mcp
         public List<string> Steps { get; set; }
         public string LearnMoreUrl { get; set; }
         public List<string> FollowUps { get; set; }
+        public string Slug => Id;
+        public string Category => Type;
+        public string Summary => Answer;
+        public List<string> RelatedTopics => FollowUps;
+        public List<string> Procedure => Steps;
+        public string BodyMarkdown => Answer ?? string.Empty;
+        public string SemanticRole { get; set; }
+        public string Lane { get; set; }
+        public int? PermissionTier { get; set; }
+        public string RuntimeAvailability { get; set; }
+        public string CommandRef { get; set; }
+        public string DiagnosticClass { get; set; }
+        public string ComprehensionMarkdown { get; set; }
+        public McpTopicRef ProcedureFor { get; set; } = new McpTopicRef();
+        public string CommandDetail { get; set; }
+        public string ProtocolStep { get; set; }
+        public List<McpTopicRef> ProcessNodes { get; set; } = new List<McpTopicRef>();
+        public List<McpTopicRef> ProcedureSlugs { get; set; } = new List<McpTopicRef>();
     }
 
     /// <summary>

@@ -35,6 +35,12 @@ internal sealed class McpSeamInfo
     public double ChainWidth { get; set; }
     public double Edge { get; set; }
     public bool? Closed { get; set; }
+
+    /// <summary>The two sheet slots the seam joins, its offset and the unit of its stations.</summary>
+    public McpSeamEnd A { get; set; } = new();
+    public McpSeamEnd B { get; set; } = new();
+    public double Offset { get; set; }
+    public string Unit { get; set; } = string.Empty;
 }
 
 /// <summary>
@@ -59,4 +65,19 @@ internal sealed class McpAvoidStation
     public string Label { get; set; } = string.Empty;
 
     public string Id => Station.ToString("0.####");
+
+    /// <summary>A stop the caller asks the matchline plan to keep clear of.</summary>
+    public string Sheet { get; set; }
+    public string Designator { get; set; }
+    public double StationChainInches { get; set; }
+    public string Why => $"avoid requested at {Sheet}#{Designator}";
+
+    public McpAvoidStation() { }
+
+    public McpAvoidStation(string sheet, string designator, double stationChainInches)
+    {
+        Sheet = sheet;
+        Designator = designator;
+        StationChainInches = stationChainInches;
+    }
 }

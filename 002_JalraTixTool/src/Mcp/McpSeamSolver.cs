@@ -26,6 +26,24 @@ internal sealed class McpSeamConstraints
     public double? MinSheetLength { get; set; }
     /// <summary>Soft constraint kinds the solver may give up if nothing else fits. Empty = never relax.</summary>
     public List<string> MayRelax { get; set; } = [];
+    public double GapToleranceInches { get; set; }
+    public int? MaxPlateauSteps { get; set; }
+    public double? BuiltInClearance { get; set; }
+    public double? ContractualClearance { get; set; }
+    public double? PublishedBandClearance { get; set; }
+
+    public McpSeamConstraints() { }
+
+    public McpSeamConstraints(List<McpAvoidStation> avoid, double gapToleranceInches, int? maxPlateauSteps)
+    {
+        Avoid = avoid;
+        GapToleranceInches = gapToleranceInches;
+        MaxPlateauSteps = maxPlateauSteps;
+    }
+
+    /// <summary>How near a stop's station an avoid entry still matches, in the seams' unit.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public double Tolerance(string unit) => 0;
 }
 
 internal sealed class McpSeamProposal
@@ -54,6 +72,13 @@ internal sealed class McpSeamPlan
     public int MovedCount => Seams.Count(s => s.Moved);
     public IReadOnlyCollection<string> RelaxedKinds =>
         Seams.SelectMany(s => s.Relaxed).Distinct().ToArray();
+    public List<MatchlineProposal> Proposals { get; set; } = [];
+    public List<MatchlineBlockedSeam> Blocked { get; set; } = [];
+    public List<MatchlineAvoided> AvoidedStations { get; set; } = [];
+    public List<MatchlineGlueConflict> GlueConflicts { get; set; } = [];
+    public List<MatchlinePlateau> Plateaus { get; set; } = [];
+    public List<MatchlineStage> Stages { get; set; } = [];
+    public string Hash { get; set; }
 }
 
 internal static class McpSeamSolver

@@ -18,4 +18,16 @@ internal sealed class McpTelemetryEvent
     public string Lane { get; set; }
     public string Action { get; set; }
     public string ExceptionType { get; set; }
+    public McpTelemetryEvent() { }
+
+    /// <summary>A refusal is already told by Status "refused"; no field of its own.</summary>
+    public McpTelemetryEvent(string lane, string tool, string action, string status, bool refusal, string exType, long elapsedMs)
+    {
+        Lane = lane;
+        Tool = tool;
+        Action = action;
+        Status = status;
+        ExceptionType = exType;
+        DurationMs = elapsedMs;
+    }
 }

@@ -56,4 +56,22 @@ internal sealed partial class McpToolDispatcher
         if (r == null || !r.Ran || r.Error != null) return (McpResponse.Fault($"'{action.Id}' did not complete: " + (r?.Error ?? "the command did not run")), LaneWireName(lane));
         return (McpResponse.Success(new { action = action.Id, warnings = r.Warnings }), LaneWireName(lane));
     }
+
+    private static string LaneWireName(McpLane lane) => lane switch { McpLane.Classic => "classic", McpLane.Mv => "mv", McpLane.Pdf => "pdf", _ => null };
+
+    // A measurement sensor's answer (ADR-0058): where the point falls, per sheet row, with the
+    // unit's calibration when the geometry ledger holds one.
+    private static object SnapView(McpSnapView view, string calibration) => new
+    {
+        lane = view.Lane,
+        sheet = view.Sheet,
+        designator = view.Designator,
+        source = view.Source,
+        mtime = view.Mtime,
+        unit = view.Unit,
+        calibration,
+        rows = view.Rows?.Select(r => SnapRowView(r, view.Unit ?? "")).ToArray()
+    };
+
+    private static object SnapRowView(McpSnapRow r, string unit) => new { sheet = r.Sheet, designator = r.Designator, x = r.X, y = r.Y, unit, inside = r.Inside };
 }

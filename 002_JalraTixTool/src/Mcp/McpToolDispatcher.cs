@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading.Tasks;
 using System.Diagnostics;
 using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
+using JalraTix.Tool.App.Matchline;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace JalraTix.Tool.Mcp;
 
@@ -137,6 +138,9 @@ internal sealed partial class McpToolDispatcher
             "get_project_state" => GetProjectState(req),
             "list_sheets" => ListSheets(req, out lane),
             "get_sheet" => GetSheet(req, out lane),
+            "get_sheet_impacts" => GetSheetImpacts(req, out lane),
+            "_help_index" => HelpIndex(req),
+            "_help_topic" => HelpTopic(req),
             "get_sheet_frames" => GetSheetFrames(req, out lane),
             "list_actions" => ListActions(req, out lane),
             // Measurement sensors (ADR-0058): lane-gated, read-only, never write.
@@ -147,9 +151,6 @@ internal sealed partial class McpToolDispatcher
             "get_matchline_plan" => GetMatchlinePlan(req, out lane),
             "propose_matchlines" => ProposeMatchlines(req, out lane),
             "get_health" => GetHealth(req),
-            "get_sheet_impacts" => GetSheetImpacts(req, out lane),
-            "_help_index" => HelpIndex(req),
-            "_help_topic" => HelpTopic(req),
             "get_diagnostics" => GetDiagnostics(req),
             _ => McpResponse.Refusal(McpRefusal.UnsupportedAction, $"Tool '{req.Tool}' is not implemented in this slice.")
         };
@@ -169,8 +170,8 @@ internal sealed partial class McpToolDispatcher
     {
         // The refusal flag is set only when the status is exactly "refused". Faults and successes
         // both record false.
-        _track?.Invoke(new McpTelemetryEvent { Lane = lane ?? "no_lane", Tool = req.Tool, Action = action, Status = status,
-            Client = req.Client, ExceptionType = exType, DurationMs = clock.ElapsedMilliseconds });
+        _track?.Invoke(new McpTelemetryEvent(lane ?? "no_lane", req.Tool, action, status,
+            refusal: status == "refused", exType: exType, elapsedMs: clock.ElapsedMilliseconds));
     }
 
     // ---------------------------------------------------------------------
@@ -194,7 +195,7 @@ internal sealed partial class McpToolDispatcher
         if (!string.IsNullOrEmpty(requested) && requested != "auto")
         {
             if (McpLaneResolver.TryParseLaneName(requested, out var named)) return Probe(named, out refusal);
-            refusal = $"'{requested}' is not 'auto', 'classic', 'mv' or 'pdf'.";
+            refusal = $"'{requested}' is not 'sheet' or 'matchline'.";
             // On refusal the default lane is returned. Callers must test refusal before trusting
             // the lane value.
             return default;
@@ -203,7 +204,7 @@ internal sealed partial class McpToolDispatcher
         // An open drawing with no claimed artifact type is refused exactly like no drawing at all.
         if (!state.DrawingOpen || state.ClaimedArtifactType == null)
         {
-            refusal = "No drawing is open, or it has no SheetAgent workflow yet — open one, or pass an explicit lane.";
+            refusal = "No drawing is open — open a drawing first, or pass an explicit lane.";
             return default;
         }
         // Classification needs the claim to map to exactly one lane. Anything else is refused
@@ -228,7 +229,7 @@ internal sealed partial class McpToolDispatcher
         refusal = null!;
         // Only McpLane.Sheet uses ProbeLane; every other lane value is probed as the matchline
         // lane.
-        var probe = _f.ProbeLane(lane);
+        var probe = lane == McpLane.Sheet ? _f.ProbeLane() : _f.ProbeMatchlineLane();
         // Only Absent and Unusable set a refusal. Any other probe state leaves it null and counts
         // as usable. The lane is returned in every case, so callers can still report which lane
         // the call targeted.
@@ -248,18 +249,20 @@ internal sealed partial class McpToolDispatcher
     }
 
     /// <summary>
-    /// The Absent refusal names the lane as the palette does (McpAction.LaneName).
+    /// The Absent refusal names the artifact type the drawing must claim: ACAD_FIELD_VIEW for the
+    /// matchline lane, ACAD_VIEWPORT for every other lane.
     /// </summary>
-    private static string LaneName(McpLane lane) => McpAction.LaneName(lane);
+    private static string LaneName(McpLane lane) => lane == McpLane.Matchline ? "ACAD_FIELD_VIEW" : "ACAD_VIEWPORT";
 
     private McpResponse SearchHelp(McpRequest req)
     {
         // A missing query becomes the empty string and the search still runs. The facet values are
         // passed through raw, unvalidated.
         var q = req.TryString("query") ?? string.Empty;
-        var match = _f.SearchHelp(q, req.TryString("workflow"), req.TryInt("max") ?? 5);
-        var hits = (match.Suggestions ?? new List<McpHelpTopic>()).Select(TopicView).ToArray();
-        return McpResponse.Success(new { query = q, workflow = match.WorkflowKey, best = match.Best == null ? null : TopicView(match.Best), count = hits.Length, topics = hits });
+        var facets = new HelpFacets(req.TryString("workflow"), req.TryInt("minPermissionTier"),
+            req.TryString("runtimeAvailability"));
+        var hits = _f.SearchHelpAsync(q, facets).GetAwaiter().GetResult().Select(TopicView).ToArray();
+        return McpResponse.Success(new { query = q, count = hits.Length, topics = hits });
     }
 
     // A search hit, in summary form (ADR-0050 §2.2): identity, lane, summary and
@@ -267,84 +270,125 @@ internal sealed partial class McpToolDispatcher
     // entity-aware (ADR-0049), so a hit on "mv-crop-view" is the MV-CROP-VIEW
     // topic itself, not a substring coincidence.
     private static object TopicView(McpHelpTopic t)
-        => new { id = t.Id, title = t.Title, type = t.Type, answer = t.Answer, steps = t.Steps,
-            learnMoreUrl = t.LearnMoreUrl, followUps = t.FollowUps };
+        => new { slug = t.Slug, title = t.Title, category = t.Category,
+            semanticRole = t.SemanticRole, lane = t.Lane, permissionTier = t.PermissionTier,
+            runtimeAvailability = t.RuntimeAvailability, summary = t.Summary, commandRef = t.CommandRef,
+            diagnosticClass = t.DiagnosticClass, relatedTopics = t.RelatedTopics };
 
     // Why this situation, and what is safe, politely (ADR-0050): the
     // deterministic, situation-grounded companion to guide_next_step. Read-only.
     private McpResponse ExplainSituation(McpRequest req)
     {
-        var query = req.TryString("query");
-        var found = string.IsNullOrWhiteSpace(query) ? null : _f.MatchSituation(query);
-        var all = found != null ? new[] { found } : _f.EvaluateSituations(_f.GatherFacts()).ToArray();
-        return McpResponse.Success(new { query, count = all.Length, situations = all.Select(SituationView).ToArray() });
+        var lane = req.TryString("lane");
+        // The lane is passed through raw, without ResolveLane, so this tool never refuses on lane
+        // and accepts null.
+        var s = _f.GetSituationAsync(lane).GetAwaiter().GetResult();
+        return McpResponse.Success(SituationView(s));
     }
 
     private static object SituationView(McpSituationInfo s) => new
     {
-        id = s.Id, tab = s.Tab, button = s.Button, kind = s.Kind, diagnosis = s.Diagnosis, fixSteps = s.FixSteps
+        lane = s.Lane,
+        situationClass = s.SituationClass,
+        whatIsHappening = s.WhatIsHappening,
+        whySafe = s.WhySafe,
+        safeWorkflow = s.SafeWorkflow,
+        recommendedNextAction = s.RecommendedNextAction,
+        recommendedCommand = s.RecommendedCommand,
+        directCommandWarning = s.DirectCommandWarning,
+        blockedActions = s.BlockedActions,
+        requiredConfirmation = s.RequiredConfirmation,
+        helpTopic = s.HelpTopic,
     };
 
     private McpResponse HelpIndex(McpRequest req)
     {
-        var topics = _f.HelpIndex();
-        return McpResponse.Success(new { count = topics.Count, topics = topics.Select(t => new { id = t.Id, title = t.Title }).ToArray() });
+        var r = _f.ReadHelpIndexAsync().GetAwaiter().GetResult();
+        var lanes = r.Lanes.Select(l => LaneView(l, false)).ToArray();
+        var commands = r.Commands.Select(c => CommandView(c, false)).ToArray();
+        var concepts = r.Concepts.Select(ConceptView).ToArray();
+        var laws = r.Laws.Select(LawView).ToArray();
+        return McpResponse.Success(new { topicCount = r.TopicCount, lanes, commands, concepts, laws });
     }
 
     private McpResponse HelpTopic(McpRequest req)
     {
         var slug = req.TryString("topicId") ?? string.Empty;
-        var t = _f.HelpTopic(slug);
+        var t = _f.ReadHelpTopicAsync(slug).GetAwaiter().GetResult();
         // An unknown slug is refused as parameter_invalid rather than returned as an empty topic.
         if (t == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, $"No help topic '{slug}'.");
-        return McpResponse.Success(TopicView(t));
+        var topicBody = t.BodyMarkdown;
+        var comprehension = t.ComprehensionMarkdown;
+        var procedureFor = t.ProcedureFor.Slug;
+        return McpResponse.Success(new
+        {
+            slug = t.Slug,
+            title = t.Title,
+            category = t.Category,
+            permissionTier = t.PermissionTier,
+            diagnosticClass = t.DiagnosticClass,
+            semanticRole = t.SemanticRole,
+            lane = t.Lane,
+            summary = t.Summary,
+            commandRef = t.CommandRef,
+            commandDetail = t.CommandDetail,
+            protocolStep = t.ProtocolStep,
+            procedure = t.Procedure,
+            procedureFor = procedureFor,
+            relatedTopics = t.RelatedTopics,
+            processNodes = t.ProcessNodes.Select(x => new { slug = x.Slug, title = x.Title }).ToArray(),
+            procedures = t.ProcedureSlugs.Select(x => new { slug = x.Slug, title = x.Title }).ToArray(),
+            bodyMarkdown = topicBody,
+            comprehensionMarkdown = comprehension,
+            bodyBytes = Encoding.UTF8.GetByteCount(topicBody)
+        });
     }
 
     private static object LaneView(McpLaneInfo l, bool full)
-        => full ? new { id = l.Id, tab = l.Tab, label = l.Label, purpose = l.Purpose, whenToUse = l.WhenToUse, setupOrder = l.SetupOrder }
-            : (object)new { id = l.Id, tab = l.Tab, label = l.Label };
+        => new { lane = l.Lane, sessionModule = l.SessionModule, description = l.Description,
+            commandCount = l.CommandCount, protocol = l.Protocol, bodyBytes = l.BodyBytes,
+            comprehensionBytes = l.ComprehensionBytes };
 
     private static object CommandView(McpCommandInfo c, bool full)
-        => full ? new { id = c.Id, commandId = c.CommandId, button = c.Button, tab = c.Tab, does = c.Does, needs = c.Needs,
-                effects = c.Effects, never = c.Never, needsPicks = c.NeedsPicks, actionId = c.ActionId }
-            : (object)new { id = c.Id, button = c.Button, tab = c.Tab, does = c.Does };
+        => new { dispatchToken = c.DispatchToken, chatSlash = c.ChatSlash, lane = c.Lane,
+            permissionTier = c.PermissionTier, arguments = c.Arguments, description = c.Description };
 
     private static object ConceptView(McpConceptInfo c)
-        => new { id = c.Id, term = c.Term, means = c.Means, whyItMatters = c.WhyItMatters };
+        => new { slug = c.Slug, title = c.Title, category = c.Category, semanticRole = c.SemanticRole,
+            summary = c.Summary };
 
     private static object LawView(McpLawInfo l)
-        => new { id = l.Id, law = l.Law, because = l.Because };
+        => new { slug = l.Slug, title = l.Title, summary = l.Summary, force = l.Force };
 
     private McpResponse GetCapabilities(McpRequest req)
     {
-        // A pure projection of McpCapabilities, with nothing refused. This keeps the tool usable
-        // before any drawing is confirmed. An id wins over a section; no section gives the index.
-        var section = req.TryString("section") ?? "index";
-        var id = req.TryString("id");
-        if (!string.IsNullOrWhiteSpace(id))
+        // A pure projection of the facade's capability record, with nothing refused. This keeps
+        // the tool usable before any drawing is confirmed.
+        var c = _f.GetCapabilitiesAsync().GetAwaiter().GetResult();
+        // The lane is implied by the entrypoint/state (ADR-0042): the anchor
+        // refuses nothing automatically anywhere, so clients derive how to
+        // derive the bearing entrypoint from it.
+        return McpResponse.Success(new
         {
-            var hit = McpCapabilities.Resolve(id, req.TryString("tab"));
-            if (hit == null) return McpResponse.Refusal(McpRefusal.NotFound, $"No button, command, lane, concept or law '{id}'.");
-            var (kind, key, _) = hit.Value;
-            return McpResponse.Success(new { kind, item = kind == "command" ? CommandView(McpCapabilities.FindCommand(key, req.TryString("tab")), true)
-                : kind == "lane" ? LaneView(McpCapabilities.FindLane(key), true)
-                : kind == "concept" ? ConceptView(McpCapabilities.FindConcept(key))
-                : LawView(McpCapabilities.Laws.First(l => l.Id == key)) });
-        }
-        var tab = req.TryString("tab");
-        var commands = McpCapabilities.Commands.Where(c => tab == null || string.Equals(c.Tab, tab, StringComparison.OrdinalIgnoreCase)).ToList();
-        return section switch
-        {
-            "lanes" => McpResponse.Success(new { section, lanes = McpCapabilities.Lanes.Select(l => LaneView(l, true)).ToArray() }),
-            "commands" => McpResponse.Success(new { section, total = commands.Count,
-                commands = commands.Skip(req.TryInt("offset") ?? 0).Take(req.TryInt("limit") ?? 30).Select(c => CommandView(c, true)).ToArray() }),
-            "concepts" => McpResponse.Success(new { section, concepts = McpCapabilities.Concepts.Select(ConceptView).ToArray() }),
-            "laws" => McpResponse.Success(new { section, laws = McpCapabilities.Laws.Select(LawView).ToArray() }),
-            "index" => McpResponse.Success(new { section, ontologyVersion = McpCapabilities.OntologyVersion,
-                lanes = McpCapabilities.Lanes.Select(l => LaneView(l, false)).ToArray(), commandCount = McpCapabilities.Commands.Count,
-                concepts = McpCapabilities.Concepts.Select(c => c.Id).ToArray(), laws = McpCapabilities.Laws.Select(l => l.Id).ToArray() }),
-            _ => McpResponse.Refusal(McpRefusal.ParameterInvalid, $"'section' must be lanes, commands, concepts, laws or index — got '{section}'.")
-        };
+            serverName = c.ServerName,
+            serverVersion = c.ServerVersion,
+            protocolVersion = c.ProtocolVersion,
+            runtimeProbe = new { session = c.Session, activeDocument = c.ActiveDocument,
+                provenance = c.Provenance, bearingEntrypoint = c.BearingEntrypoint,
+                attachCheck = c.AttachCheck },
+            projectState = new
+            {
+                drawingOpen = c.State.DrawingOpen, worktreeExists = c.State.WorktreeExists,
+                claimedArtifactType = c.State.ClaimedArtifactType, approvalStatus = c.State.ApprovalStatus,
+                sheetLayoutCount = c.State.SheetLayoutCount, outputManifestSaved = c.State.OutputManifestSaved, approvalComplete = c.State.ApprovalComplete,
+                worktreeAccounting = c.State.WorktreeAccounting is null ? null : new
+                {
+                    complete = c.State.WorktreeAccounting.Complete,
+                    unaccount = c.State.WorktreeAccounting.Unaccount
+                }
+            },
+            recoveryObservations = c.Recoveries.Select(r => new { r.ExecutedCommand, r.ObservedArtifactState, r.DetailRef, r.Notes }).ToArray()
+        });
     }
 
     /// <summary>
@@ -372,42 +416,68 @@ internal sealed partial class McpToolDispatcher
 
     private McpResponse GuideNextStep(McpRequest req)
     {
-        // The lane and its setup order, the facts and situations of the drawing, the actions with
-        // the reason any is blocked, and the record of what 'about' names.
-        var about = req.TryString("about");
-        var w = _f.Workflow;
-        var facts = _f.GatherFacts();
-        var hit = string.IsNullOrWhiteSpace(about) ? null : McpCapabilities.Resolve(about, null, w?.Lane);
+        var s = _f.GuideNextStepAsync().GetAwaiter().GetResult();
         return McpResponse.Success(new
         {
-            lane = w?.Lane,
-            setupOrder = McpCapabilities.FindLane(w?.Lane ?? "")?.SetupOrder,
-            observedFacts = facts?.Select(f => new { key = f.Key, value = f.Value }).ToArray(),
-            situations = (facts == null ? null : _f.EvaluateSituations(facts))?.Select(SituationView).ToArray(),
-            actions = ActionRows(),
-            about = hit == null ? null : new { kind = hit.Value.kind, id = hit.Value.id, name = hit.Value.name }
+            stage = s.Stage,
+            stageNote = s.StageNote,
+            observedFacts = s.ObservedFacts.Select(f => new { key = f.Key, value = f.Value, note = f.Note }).ToArray(),
+            missing = s.Missing,
+            nextAction = s.NextAction,
+            recommendedCommand = s.RecommendedCommand,
+            recommendedMcpTool = s.RecommendedMcpTool,
+            recommendedMcpArgs = s.RecommendedMcpArgs,
+            requiredUserConfirmation = s.RequiredUserConfirmation,
+            resultWatchpoint = s.ResultWatchpoint,
+            evidence = s.Evidence.Select(e => new { claim = e.Claim, evidenceRef = e.EvidenceRef, verification = e.Verification }).ToArray(),
+            blockedOrDeferred = s.BlockedOrDeferred.Select(b => new { step = b.Step, note = b.Note }).ToArray(),
         });
     }
 
     private McpResponse GetProjectState(McpRequest req)
     {
         // A pure projection of the project state. Each optional sub-record is null when the facade
-        // has none. The licence is reported by its status only, never as authorized.
-        var w = _f.Workflow;
-        var st = _f.Status;
-        var p = _f.Project;
+        // has none.
+        var s = _f.GetProjectStateAsync().GetAwaiter().GetResult();
         return McpResponse.Success(new
         {
-            drawingOpen = _f.Document != null,
-            lane = LaneWireName(_f.ClaimedLane()),
-            workflow = w == null ? null : new { lane = w.Lane, isControlDrawing = w.IsControlDrawing, isProjectControl = w.IsProjectControl },
-            status = st,
-            project = p,
-            licenceStatus = _f.License?.Status ?? "unverified"
+            drawingOpen = s.DrawingOpen,
+            artifactType = s.ArtifactType,
+            schemaVersion = s.SchemaVersion,
+            approved = s.Approved,
+            builtFromHash = s.BuiltFromHash,
+            documentMode = s.DocumentMode,
+            multipleViewportMode = s.MultipleViewportMode,
+            worktreeExists = s.WorktreeExists,
+            worktreeLayout = s.WorktreeLayout,
+            claimedArtifactType = s.ClaimedArtifactType,
+            bearingEntrypoint = s.BearingEntrypoint,
+            jigReadiness = s.JigReadiness is null ? null : new
+            {
+                cleanup = new { outputs = s.JigReadiness.Cleanup.Outputs, safe = s.JigReadiness.Cleanup.Safe, note = s.JigReadiness.Cleanup.Note, eligibleForR6 = s.JigReadiness.Cleanup.EligibleForR6, closesR6ExecutableProof = s.JigReadiness.Cleanup.ClosesR6ExecutableProof, pendingProof = s.JigReadiness.Cleanup.PendingProof, proofRef = s.JigReadiness.Cleanup.ProofRef, proofResult = s.JigReadiness.Cleanup.ProofResult },
+                layoutSync = new { status = s.JigReadiness.LayoutSync.Status, unsyncedOutputCount = s.JigReadiness.LayoutSync.UnsyncedOutputCount }
+            },
+            templateRecognized = s.TemplateRecognized,
+            templateConfidence = s.TemplateConfidence,
+            canRunActions = s.CanRunActions,
+            attachCheck = s.AttachCheck,
+            standardSheetSize = s.StandardSheetSize,
+            mvHasViewports = s.MvHasViewports,
+            materialityConfigurationState = s.MaterialityConfigurationState,
+            changedInputCount = s.ChangedInputCount,
+            lowFidelityRecoveryAvailable = s.LowFidelityRecoveryAvailable,
+            lowFidelityRecoveryBlockReason = s.LowFidelityRecoveryBlockReason,
+            lowFidelityRecoveryBackupEligible = s.LowFidelityRecoveryBackupEligible,
+            swappedRecordBlocked = s.SwappedRecordBlocked,
+            swappedRecordReason = s.SwappedRecordReason,
+            selectedMvSourceStatus = s.SelectedMvSourceStatus,
+            pdfPackageState = s.PdfPackageState,
+            availablePdfPackages = s.AvailablePdfPackages,
+            activeSheet = s.ActiveSheet == null ? null : new { name = s.ActiveSheet.Name, tabOrder = s.ActiveSheet.TabOrder, active = s.ActiveSheet.Active },
+            plan = s.Plan == null ? null : new { sheetEntries = s.Plan.SheetEntries, drawingScopeKind = s.Plan.DrawingScopeKind, drawingScopePath = s.Plan.DrawingScopePath, aggregateExcludeCount = s.Plan.AggregateExcludeCount, hash = s.Plan.Hash, titleBlockDefined = s.Plan.TitleBlockDefined },
+            mvSource = s.MvSource == null ? null : new { declaredRef = s.MvSource.DeclaredRef, resolvable = s.MvSource.Resolvable }
         });
     }
-
-    private static string LaneWireName(McpLane lane) => lane switch { McpLane.Classic => "classic", McpLane.Mv => "mv", McpLane.Pdf => "pdf", _ => null };
 
     private McpResponse ListSheets(McpRequest req, out string laneName)
     {
@@ -417,9 +487,9 @@ internal sealed partial class McpToolDispatcher
         // failed resolve, is reported as "sheet".
         laneName = lane == McpLane.Matchline ? "matchline" : "sheet";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
-        var sheets = _f.LoadSheets(lane) ?? new List<McpSheetInfo>();
-        return McpResponse.Success(new { lane = LaneWireName(lane), count = sheets.Count,
-            sheets = sheets.Skip(req.TryInt("offset") ?? 0).Take(req.TryInt("limit") ?? 200).Select(SheetSummary).ToArray() });
+        var sheets = _f.ListSheetsAsync(lane).GetAwaiter().GetResult();
+        return McpResponse.Success(new { lane = lane == McpLane.Matchline ? "matchline" : "sheet", count = sheets.Length,
+            sheets = sheets.Select(SheetSummary).ToArray() });
     }
 
     private McpResponse GetSheet(McpRequest req, out string laneName)
@@ -431,15 +501,14 @@ internal sealed partial class McpToolDispatcher
         // A missing name becomes the empty string and is still asked of the facade. A null result
         // becomes a parameter_invalid refusal, not an empty success.
         var name = req.TryString("sheet") ?? string.Empty;
-        var s = (_f.LoadSheets(lane) ?? new List<McpSheetInfo>()).FirstOrDefault(x => string.Equals(x.SheetNo, name, StringComparison.OrdinalIgnoreCase)
-            || string.Equals(x.LayoutName, name, StringComparison.OrdinalIgnoreCase));
-        if (s == null) return McpResponse.Refusal(McpRefusal.NotFound, $"No sheet numbered or laid out as '{name}' in the lane.");
-        return McpResponse.Success(new { lane = LaneWireName(lane), sheet = s });
+        var s = _f.GetSheetAsync(lane, name).GetAwaiter().GetResult();
+        if (s == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, $"No layout '{name}' in the lane.");
+        return McpResponse.Success(new { lane = lane == McpLane.Matchline ? "matchline" : "sheet", layout = s });
     }
 
     private static object SheetSummary(McpSheetInfo e) => new
     {
-        sheetNo = e.SheetNo, layoutName = e.LayoutName, title = e.Title, area = e.Area, scale = e.Scale, flags = e.Flags
+        layoutName = e.LayoutName, tabOrder = e.TabOrder, active = e.Active, isEmpty = e.IsEmpty, exclusionStatus = e.ExclusionStatus
     };
 
     // ---------------------------------------------------------------------
@@ -448,30 +517,109 @@ internal sealed partial class McpToolDispatcher
 
     private McpResponse GetHealth(McpRequest req)
     {
-        // Each warning of the drawing's health checks with the button that clears it, when one does.
-        var warnings = _f.TryGetHealthWarnings() ?? new List<McpHealthWarning>();
+        // Health takes the raw lane string without resolving it. Nested blocks that the facade
+        // leaves null stay null on the wire, so a client can tell "not reported" from "empty".
+        var h = _f.GetHealthAsync(req.TryString("lane")).GetAwaiter().GetResult();
+        var checks = h.Checks.Select(c => new { id = c.Id, level = c.Level, state = c.State, observation = c.Observation }).ToArray();
+        var warnings = h.Warnings.Select(w => new { id = w.Id, severity = w.Severity, lane = w.Lane, artifactType = w.ArtifactType,
+            entityRef = w.EntityRef, entityPath = w.EntityPath, sheetName = w.SheetName, observation = w.Observation,
+            blocksAction = w.BlocksAction, recommendedCommand = w.RecommendedCommand, provenance = w.Provenance }).ToArray();
         return McpResponse.Success(new
         {
-            count = warnings.Count,
-            warnings = warnings.Select(w => new { category = w.Category, severity = w.Severity, message = w.Message,
-                fix = McpActionTable.FixForHealthRow(w.Category, w.Severity, w.Message)?.ToReply() }).ToArray()
+            lane = h.Lane,
+            overallState = h.OverallState,
+            lifecycle = h.Lifecycle,
+            mutationRuleState = h.MutationRuleState,
+            drawingAccountingState = h.DrawingAccountingState,
+            jigReadiness = h.JigReadiness is null ? null : new
+            {
+                cleanup = new { outputs = h.JigReadiness.Cleanup.Outputs, safe = h.JigReadiness.Cleanup.Safe, note = h.JigReadiness.Cleanup.Note, eligibleForR6 = h.JigReadiness.Cleanup.EligibleForR6, closesR6ExecutableProof = h.JigReadiness.Cleanup.ClosesR6ExecutableProof, pendingProof = h.JigReadiness.Cleanup.PendingProof, proofRef = h.JigReadiness.Cleanup.ProofRef, proofResult = h.JigReadiness.Cleanup.ProofResult },
+                layoutSync = new { status = h.JigReadiness.LayoutSync.Status, unsyncedOutputCount = h.JigReadiness.LayoutSync.UnsyncedOutputCount }
+            },
+            bearingEntrypoint = h.BearingEntrypoint,
+            provenance = h.Provenance,
+            checks,
+            warnings,
+            durableProof = h.DurableProof,
+            repairSlashCommand = h.RepairSlashCommand
         });
     }
 
     private McpResponse GetDiagnostics(McpRequest req)
     {
-        // Version, host and licence status (never authorized), and the digest of the log's tail.
-        var lines = _f.LogTail("agent", req.TryInt("lines") ?? 80) ?? new List<string>();
-        var groups = HealthClassifier.GroupForDigest(lines);
+        // Diagnostics takes the raw lane string, like health. Every optional section is projected
+        // as null when absent rather than as an empty object.
+        var d = _f.GetDiagnosticsAsync(req.TryString("lane")).GetAwaiter().GetResult();
         return McpResponse.Success(new
         {
-            pluginVersion = _f.PluginVersion,
-            host = _f.Host,
-            os = _f.Os,
-            licenceStatus = _f.License?.Status ?? "unverified",
-            warnings24h = groups.Where(g => g.Category == "WARN").Sum(g => g.Lines.Count),
-            errors24h = groups.Where(g => g.Category == "ERROR").Sum(g => g.Lines.Count),
-            log = LogDigest(lines)
+            lane = d.Lane,
+            lifecycle = d.Lifecycle,
+            overallState = d.OverallState,
+            bearingEntrypoint = d.BearingEntrypoint,
+            facts = d.Facts.Select(f => new { key = f.Key, value = f.Value, note = f.Note }).ToArray(),
+            sheetInventory = new
+            {
+                declared = d.SheetInventory.Declared,
+                realized = d.SheetInventory.Realized,
+                bound = d.SheetInventory.Bound,
+                outputs = d.SheetInventory.Outputs.Select(o => new { name = o.Name, lane = o.Lane, recordPath = o.RecordPath, expectedRuntimeOwnerType = o.ExpectedRuntimeOwnerType, observedRuntimeOwnerType = o.ObservedRuntimeOwnerType, artifactBinding = o.ArtifactBinding is null ? null : new { sheetCarrier = o.ArtifactBinding.SheetCarrier, artifactType = o.ArtifactBinding.ArtifactType, artifactRef = o.ArtifactBinding.ArtifactRef, bindingState = o.ArtifactBinding.BindingState, convention = o.ArtifactBinding.Convention } }).ToArray()
+            },
+            entityInventory = d.EntityInventory.Select(e => new { type = e.Type, path = e.Path, count = e.Count, artifactBinding = e.ArtifactBinding is null ? null : new { sheetCarrier = e.ArtifactBinding.SheetCarrier, artifactType = e.ArtifactBinding.ArtifactType, artifactRef = e.ArtifactBinding.ArtifactRef, bindingState = e.ArtifactBinding.BindingState, convention = e.ArtifactBinding.Convention } }).ToArray(),
+            acceptanceRecord = d.AcceptanceRecord is null ? null : new
+            {
+                state = d.AcceptanceRecord.State, path = d.AcceptanceRecord.Path, detail = d.AcceptanceRecord.Detail,
+                outputs = d.AcceptanceRecord.Outputs.Select(o => new { name = o.Name, structureHash = o.StructureHash, artifactType = o.ArtifactType, artifactRef = o.ArtifactRef }).ToArray()
+            },
+            compiledHash = d.CompiledHash is null ? null : new { state = d.CompiledHash.State, value = d.CompiledHash.Value, detail = d.CompiledHash.Detail },
+            declaredOutputCatalog = d.DeclaredOutputCatalog is null ? null : new
+            {
+                state = d.DeclaredOutputCatalog.State, path = d.DeclaredOutputCatalog.Path, recordCount = d.DeclaredOutputCatalog.RecordCount, unresolved = d.DeclaredOutputCatalog.Unresolved, detail = d.DeclaredOutputCatalog.Detail,
+                outputs = d.DeclaredOutputCatalog.Outputs.Select(o => new { layerName = o.LayerName, plannedLayoutName = o.PlannedLayoutName, actualLayoutName = o.ActualLayoutName, realizedDrawingClass = o.RealizedDrawingClass, acceptedOutputArtifactType = o.AcceptedOutputArtifactType, acceptedOutputRef = o.AcceptedOutputRef, materiality = o.Materiality, deliveryClass = o.DeliveryClass, structureHashInputs = o.StructureHashInputs }).ToArray()
+            },
+            rectType = d.RectType is null ? null : new { state = d.RectType.State, detail = d.RectType.Detail, facts = d.RectType.Facts?.Select(f => new { key = f.Key, value = f.Value, note = f.Note }).ToArray() },
+            determineExpectation = d.DetermineExpectation is null ? null : new { state = d.DetermineExpectation.State, subject = d.DetermineExpectation.Subject, expectation = d.DetermineExpectation.Expectation, confirmation = d.DetermineExpectation.Confirmation, clearedByActions = d.DetermineExpectation.ClearedByActions },
+            planRevisionGuard = d.PlanRevisionGuard is null ? null : new { state = d.PlanRevisionGuard.State, detail = d.PlanRevisionGuard.Detail, entries = d.PlanRevisionGuard.Entries?.Select(e => new { layoutName = e.LayoutName, outputName = e.OutputName, currentHash = e.CurrentHash, acceptedHash = e.AcceptedHash, match = e.Match }).ToArray() },
+            configValidity = d.ConfigValidity is null ? null : new
+            {
+                state = d.ConfigValidity.State, report = d.ConfigValidity.Report, detail = d.ConfigValidity.Detail,
+                issues = d.ConfigValidity.Issues.Select(i => new { severity = i.Severity, file = i.File, fields = i.Fields, code = i.Code, detail = i.Detail }).ToArray()
+            },
+            titleFieldBinding = d.TitleFieldBinding is null ? null : new
+            {
+                state = d.TitleFieldBinding.State, json = d.TitleFieldBinding.Json, jsonKey = d.TitleFieldBinding.JsonKey, attribute = d.TitleFieldBinding.Attribute, detail = d.TitleFieldBinding.Detail,
+                fields = d.TitleFieldBinding.Fields.Select(f => new { json = f.Json, jsonKey = f.JsonKey, attribute = f.Attribute, completeness = f.Completeness, observedValue = f.ObservedValue, detail = f.Detail }).ToArray()
+            },
+            configProviders = d.ConfigProviders.Select(p => new
+            {
+                providerId = p.ProviderId, kind = p.Kind, @protected = p.Protected, entityCount = p.EntityCount, detail = p.Detail,
+                coverage = p.Coverage.Select(c => new { ownerCoverage = c.OwnerCoverage, declaresExposures = c.DeclaresExposures, protection = c.Protection, writePath = c.WritePath, detail = c.Detail }).ToArray(),
+                evidence = p.Evidence.Select(e => new { name = e.Name, version = e.Version, source = e.Source, detail = e.Detail }).ToArray()
+            }).ToArray(),
+            observationTimings = d.ObservationTimings.Select(t => new { phase = t.Phase, elapsedMs = t.ElapsedMs }).ToArray(),
+            recentRuns = d.RecentRuns is null ? null : new
+            {
+                hasErrors = d.RecentRuns.HasErrors, hasWarnings = d.RecentRuns.HasWarnings, detail = d.RecentRuns.Detail,
+                events = d.RecentRuns.Events.Select(e => new { @event = e.Event, outcome = e.Outcome, elapsedMs = e.ElapsedMs, action = e.Action, stage = e.Stage, faultKind = e.FaultKind, errReason = e.ErrReason, observed = e.Observed }).ToArray()
+            },
+            compiledOutputs = d.CompiledOutputs.Select(o => new { name = o.Name, kind = o.Kind, file = o.File, sheet = o.Sheet, layoutBinding = o.LayoutBinding, viewHeights = o.ViewHeights }).ToArray(),
+            standardSheetSize = d.StandardSheetSize is null ? null : new { templatePath = d.StandardSheetSize.TemplatePath, paperWidthRaw = d.StandardSheetSize.PaperWidthRaw, paperHeightRaw = d.StandardSheetSize.PaperHeightRaw, plotRotationRaw = d.StandardSheetSize.PlotRotationRaw, viewportPresent = d.StandardSheetSize.ViewportPresent, viewportWidthRaw = d.StandardSheetSize.ViewportWidthRaw, viewportHeightRaw = d.StandardSheetSize.ViewportHeightRaw },
+            multiViewportChecklist = d.MultiViewportChecklist is null ? null : new { planMode = d.MultiViewportChecklist.PlanMode, sheetScope = d.MultiViewportChecklist.SheetScope, paperWidth = d.MultiViewportChecklist.PaperWidth, paperHeight = d.MultiViewportChecklist.PaperHeight, plotRotation = d.MultiViewportChecklist.PlotRotation, singleViewport = d.MultiViewportChecklist.SingleViewport },
+            selectedViewportAssertion = d.SelectedViewportAssertion is null ? null : new { state = d.SelectedViewportAssertion.State, path = d.SelectedViewportAssertion.Path, detail = d.SelectedViewportAssertion.Detail },
+            viewportGeometry = d.ViewportGeometry.Select(g => new
+            {
+                designator = g.Designator, viewportNumber = g.ViewportNumber, viewportStatus = g.ViewportStatus,
+                center = g.Center is null ? null : new { x = g.Center.Xin, y = g.Center.Yin, unit = g.Center.Unit }, widthIn = g.WidthIn, heightIn = g.HeightIn, partial = g.Partial, realizedScale = g.RealizedScale, clipRectDeclared = g.ClipRectDeclared,
+                sourceMetadataStatus = g.SourceMetadataStatus, bindingStatus = g.BindingStatus,
+                sourceRef = g.SourceRef is null ? null : new { kind = g.SourceRef.Kind, fileName = g.SourceRef.FileName, filePath = g.SourceRef.FilePath },
+                boundSourceRef = g.BoundSourceRef is null ? null : new { kind = g.BoundSourceRef.Kind, fileName = g.BoundSourceRef.FileName, filePath = g.BoundSourceRef.FilePath },
+                hiddenLayers = g.HiddenLayers,
+                center3D = g.Center3D is null ? null : new { x = g.Center3D.X, y = g.Center3D.Y, z = g.Center3D.Z }
+            }).ToArray(),
+            stateDiff = d.StateDiff is null ? null : new { priorMarksWritten = d.StateDiff.PriorMarksWritten, expectedHash = d.StateDiff.ExpectedHash, observedHash = d.StateDiff.ObservedHash, hashMatch = d.StateDiff.HashMatch, mutationCallsThisSession = d.StateDiff.MutationCallsThisSession, matched = d.StateDiff.Matched, detail = d.StateDiff.Detail },
+            semanticDiff = d.SemanticDiff is null ? null : new { accepted = d.SemanticDiff.Accepted, current = d.SemanticDiff.Current, structurallyEqual = d.SemanticDiff.StructurallyEqual, bytesEqual = d.SemanticDiff.BytesEqual, mutationCallsThisSession = d.SemanticDiff.MutationCallsThisSession, semanticallyEqual = d.SemanticDiff.SemanticallyEqual, reason = d.SemanticDiff.Reason },
+            impactDiff = d.ImpactDiff is null ? null : new { baseline = d.ImpactDiff.Baseline, current = d.ImpactDiff.Current, baselinePath = d.ImpactDiff.BaselinePath, mutationCallsThisSession = d.ImpactDiff.MutationCallsThisSession, detail = d.ImpactDiff.Detail, entities = d.ImpactDiff.Entities?.Select(e => new { path = e.Path, baselineIndexed = e.BaselineIndexed, baselineFingerprint = e.BaselineFingerprint, currentFingerprint = e.CurrentFingerprint, status = e.Status }).ToArray() },
+            exclusionMask = d.ExclusionMask is null ? null : new { state = d.ExclusionMask.State, windows = d.ExclusionMask.Windows, coveragePercent = d.ExclusionMask.CoveragePercent, warningState = d.ExclusionMask.WarningState, unit = d.ExclusionMask.Unit, detail = d.ExclusionMask.Detail },
+            exclusions = d.Exclusions.Select(e => new { rectId = e.RectId, kind = e.Kind, source = e.Source, provider = e.Provider, state = e.State, coverageState = e.CoverageState, unit = e.Unit, layoutName = e.LayoutName, outputName = e.OutputName, layer = e.Layer, xMin = e.XMin, yMin = e.YMin, xMax = e.XMax, yMax = e.YMax, area = e.Area }).ToArray()
         });
     }
 
@@ -517,56 +665,73 @@ internal sealed partial class McpToolDispatcher
     internal static List<string> ImpactReasons(McpSheetInfo e)
     {
         var reasons = new List<string>();
-        // Every reason that applies, in this order. A sheet with none gets an empty list, not null.
-        if (e.TileState is McpTileState.Moved or McpTileState.Resized or McpTileState.Missing)
-            reasons.Add("its model-space tile is " + e.TileState.ToString().ToLowerInvariant());
-        if (e.ViewportState is McpViewportState.Missing or McpViewportState.Drift)
-            reasons.Add(e.ViewportState == McpViewportState.Missing ? "its viewport is missing" : "its viewport no longer shows the tile");
-        if (e.ProfileChanged)
-            reasons.Add("its profile changed");
+        // Both reasons can apply to one sheet, and they always appear in this order. A sheet with
+        // neither gets an empty list, not null.
+        if (e.Impacts.Any(x => x.Code == "matchline_sync_blocks"))
+            reasons.Add("a blocking seam claim touches this sheet's claimed exclusions");
+        if (e.ExclusionStatus == "divergent")
+            reasons.Add("the two exclusion endpoints are divergent — resolution depends on the applied basis");
         return reasons;
     }
 
     private McpResponse GetSheetImpacts(McpRequest req, out string laneName)
     {
         var lane = ResolveLane(req.TryString("lane"), out var refusal);
-        laneName = LaneWireName(lane);
+        laneName = lane == McpLane.Matchline ? "matchline" : "sheet";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
-        var fix = McpActionTable.Find("update_sheets");
-        var impacted = (_f.LoadSheets(lane) ?? new List<McpSheetInfo>()).Select(e => (e, reasons: ImpactReasons(e))).Where(x => x.reasons.Count > 0).ToArray();
+        // An unparseable scope is refused. The message names both accepted values and echoes what
+        // was sent.
+        var scope = ImpactScope.Parse(req.TryString("scope"));
+        if (scope == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+            $"'scope' must be '{ImpactScope.ScopeWorking}' (edited working basis vs the applied plan snapshot, default) " +
+            $"or '{ImpactScope.ScopeDisk}' (saved file on disk vs live tabs, read-only) — " +
+            $"got '{req.TryString("scope")}'.");
+        var (source, view) = _f.GetSheetImpactsAsync(lane, scope.Value).GetAwaiter().GetResult();
         return McpResponse.Success(new
         {
             lane = laneName,
-            count = impacted.Length,
-            sheets = impacted.Select(x => new { sheetNo = x.e.SheetNo, layoutName = x.e.LayoutName, reasons = x.reasons,
-                button = McpActionTable.CommandFor(fix, lane) == null ? null : "Update Sheets", actionId = fix.Id }).ToArray()
+            scope,
+            source,
+            planBasisAppliedHash = view.PlanBasisAppliedHash,
+            layouts = view.Layouts.Select(e => new
+            {
+                sheetName = e.LayoutName,
+                impacted = e.Active,
+                isEmpty = e.IsEmpty,
+                exclusionStatus = e.ExclusionStatus,
+                reasons = ImpactReasons(e),
+                impacts = e.Impacts.Select(x => new { code = x.Code, fix = x.Fix, detail = x.Detail })
+            }).ToArray()
         });
     }
 
-    // One ViewportFrame entry (ADR-0073): the tile in model space and its viewport on paper, with
-    // the model and paper units declared beside it.
+    // One ViewportFrame entry (ADR-0073): a plain-number rectangle with the
+    // artifact's unit declared right beside it.
     private static object FrameSummaryView(McpViewportFrame f, McpUnitsInfo u) => new
     {
-        role = f.Role,
-        center = new[] { f.CenterX, f.CenterY },
-        width = f.Width, height = f.Height, rotationDeg = f.RotationDeg,
-        stationStart = f.StationStart, stationEnd = f.StationEnd,
-        scale = f.ScaleText,
-        paper = new { x = f.PaperOriginX, y = f.PaperOriginY, width = f.PaperWidth, height = f.PaperHeight }
+        designator = f.Designator,
+        viewportNumber = f.ViewportNumber,
+        viewportStatus = f.ViewportStatus,
+        bindingStatus = f.BindingStatus,
+        xMin = f.XMin, xMax = f.XMax, yMin = f.YMin, yMax = f.YMax,
+        unit = u.Unit
     };
 
     /// <summary>
-    /// The full view adds the tile corners, the label-safe corners and the exclusion polygons to
-    /// the summary.
+    /// The full view adds the center, size, scale and geometry source to the summary's rectangle.
+    /// Both views stamp the one unit shared by the whole response.
     /// </summary>
     private static object FrameView(McpViewportFrame f, McpUnitsInfo u) => new
     {
-        frame = FrameSummaryView(f, u),
-        tileCorners = McpGeometry.Corners(McpGeometry.TileCorners(f)),
-        labelSafeCorners = McpGeometry.Corners(McpGeometry.LabelSafeCorners(f, u)),
-        exclusions = McpGeometry.Exclusions(f, u).Select(e => new { kind = e.Kind, side = e.Side,
-            modelCorners = McpGeometry.Corners(e.ModelCorners),
-            paperRect = e.PaperRect == null ? null : new { x = e.PaperRect.X, y = e.PaperRect.Y, w = e.PaperRect.W, h = e.PaperRect.H } }).ToArray()
+        designator = f.Designator,
+        viewportNumber = f.ViewportNumber,
+        viewportStatus = f.ViewportStatus,
+        bindingStatus = f.BindingStatus,
+        center = f.Center is null ? null : new { x = f.Center.Xin, y = f.Center.Yin, unit = f.Center.Unit },
+        widthIn = f.WidthIn, heightIn = f.HeightIn, partial = f.Partial, realizedScale = f.RealizedScale,
+        geometrySource = f.GeometrySource,
+        xMin = f.XMin, xMax = f.XMax, yMin = f.YMin, yMax = f.YMax,
+        unit = u.Unit
     };
 
     // ---------------------------------------------------------------------
@@ -576,91 +741,205 @@ internal sealed partial class McpToolDispatcher
     private McpResponse GetSheetFrames(McpRequest req, out string laneName)
     {
         var lane = ResolveLane(req.TryString("lane"), out var refusal);
-        laneName = LaneWireName(lane);
+        laneName = lane == McpLane.Matchline ? "matchline" : "sheet";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
         var only = req.TryString("sheet");
         var full = string.Equals(req.TryString("detail"), "full", StringComparison.OrdinalIgnoreCase);
         // 'full' without 'sheet' is refused before any facade call, so full geometry is only ever
         // produced for a single named sheet.
-        if (full && only == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, "detail 'full' requires 'sheet' (one sheet only)");
-        var sheets = _f.LoadFrames(lane) ?? new List<McpSheetFrames>();
+        if (full && only == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, "verbosity 'full' requires 'sheet' (one sheet only)");
+        var sheets = _f.GetSheetFramesAsync(lane).GetAwaiter().GetResult();
         var selected = only == null
-            ? sheets.Skip(req.TryInt("offset") ?? 0).Take(req.TryInt("limit") ?? 25).ToList()
-            : sheets.Where(x => Named(x, only)).ToList();
+            ? sheets
+            : sheets.Where(x => string.Equals(x.LayoutName, only, StringComparison.OrdinalIgnoreCase)).ToArray();
         // Sheet names match case-insensitively. A named sheet that is not found is refused, while
-        // omitting 'sheet' returns a page of every sheet in the lane.
-        if (only != null && selected.Count == 0)
-            return McpResponse.Refusal(McpRefusal.NotFound, $"No sheet '{only}' in the lane.");
-        var u = _f.Units;
+        // omitting 'sheet' returns every sheet in the lane.
+        if (only != null && selected.Length == 0)
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid, $"No sheet '{only}' in the lane.");
+        // The units block comes from the first selected sheet and is stamped on every viewport of
+        // every returned sheet. When the lane has no sheets, u is null and the sheets projection
+        // is empty, so u! is never reached.
+        var u = selected.FirstOrDefault()?.Units;
         return McpResponse.Success(new
         {
-            lane = laneName,
-            units = u == null ? null : new { model = u.Model, paper = u.Paper, matchlineBandPaper = u.MatchlineBandPaper, labelMarginPaper = u.LabelMarginPaper },
-            total = sheets.Count,
+            lane = lane == McpLane.Matchline ? "matchline" : "sheet",
+            units = u == null ? null : new
+            {
+                unit = u.Unit,
+                paperWidth = u.PaperWidth,
+                paperHeight = u.PaperHeight,
+                conversionFactors = u.ConversionFactors,
+                conversionDecimals = u.ConversionDecimals
+            },
             sheets = selected.Select(sf => new
             {
-                sheetNo = sf.SheetNo,
-                layoutName = sf.LayoutName,
-                viewports = (sf.Viewports ?? new List<McpViewportFrame>()).Select(v => only != null ? FrameView(v, u) : FrameSummaryView(v, u)).ToArray()
-            }).ToArray()
+                sheetName = sf.LayoutName,
+                active = sf.Active,
+                paper = sf.Paper,
+                plotRotation = sf.PlotRotation,
+                viewports = sf.Viewports.Select(v => full ? FrameView(v, u!) : FrameSummaryView(v, u!)).ToArray()
+            })
         });
     }
 
-    private static bool Named(McpSheetFrames sf, string name)
-        => string.Equals(sf.SheetNo, name, StringComparison.OrdinalIgnoreCase) || string.Equals(sf.LayoutName, name, StringComparison.OrdinalIgnoreCase);
-
     // Point shape is validated here at the boundary too, so a bad call is a
     // parameter_invalid refusal rather than an exception escaping to stderr.
+    // JSON numbers parse into double (never decimal) — fractional inches ride
+    // through as plain raw number(double) (ADR-0072).
     private static bool TryPoint(McpRequest req, string xName, string yName, out McpPoint p)
     {
-        p = default;
-        if (!req.TryNamed(xName, out var x) || x.ValueKind != JsonValueKind.Number) return false;
-        if (!req.TryNamed(yName, out var y) || y.ValueKind != JsonValueKind.Number) return false;
-        p = new McpPoint(x.GetDouble(), y.GetDouble());
+        p = default!;
+        // Every field is required with its exact JSON kind. missingColumn accepts only literal
+        // true or false, so "true" or 1 are rejected. On any failure p stays default and the
+        // caller refuses.
+        if (!req.TryNamed("point", out var el) || el.ValueKind != JsonValueKind.Object) return false;
+        if (!el.TryGetProperty("unit", out var u) || u.ValueKind != JsonValueKind.String) return false;
+        if (!el.TryGetProperty("designator", out var d) || d.ValueKind != JsonValueKind.String) return false;
+        if (!el.TryGetProperty("missingColumn", out var mc) || (mc.ValueKind != JsonValueKind.True && mc.ValueKind != JsonValueKind.False)) return false;
+        if (!el.TryGetProperty(xName, out var x) || x.ValueKind != JsonValueKind.Number) return false;
+        if (!el.TryGetProperty(yName, out var y) || y.ValueKind != JsonValueKind.Number) return false;
+        p = new McpPoint(x.GetDouble(), y.GetDouble(), u.GetString()!, d.GetString()!, mc.GetBoolean());
         return true;
     }
 
     private McpResponse LocatePoint(McpRequest req, out string laneName)
     {
         var lane = ResolveLane(req.TryString("lane"), out var refusal);
-        laneName = LaneWireName(lane);
+        laneName = lane == McpLane.Matchline ? "matchline" : "sheet";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
-        if (!TryPoint(req, "x", "y", out var pt))
-            return McpResponse.Refusal(McpRefusal.ParameterInvalid, "'x' and 'y' are required as JSON numbers (model-space WCS).");
-        var u = _f.Units;
-        var hits = (_f.LoadFrames(lane) ?? new List<McpSheetFrames>())
-            .SelectMany(sf => (sf.Viewports ?? new List<McpViewportFrame>()).Where(v => McpGeometry.InsideTile(v, pt)).Select(v => new
-            {
-                sheetNo = sf.SheetNo,
-                layoutName = sf.LayoutName,
-                role = v.Role,
-                paper = McpGeometry.ModelToPaper(v, pt).ToArray(),
-                labelSafe = McpGeometry.LabelSafeVerdict(v, u, new[] { pt }, out _) == null
-            })).ToArray();
-        return McpResponse.Success(new { lane = laneName, point = pt.ToArray(), count = hits.Length, hits });
+        var target = JigTargetParser.Parse(req);
+        if (target == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+            "Exactly one of 'designator' (a 0-9 slot) or 'sheet' (a sheet NAME) is required.");
+        // X and Y are unwrapped to plain doubles here. A point whose coordinates come back null is
+        // refused with the same message as a malformed one.
+        if (!TryPoint(req, "x", "y", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+                "'point' is required as {x, y, unit, designator, missingColumn}; x and y must be JSON numbers (decimal inches allowed) and 'missingColumn' must be true or false.");
+        var frames = _f.GetSheetFramesAsync(lane).GetAwaiter().GetResult();
+        var view = JigQuery.LocatePoint(frames, lane,
+            target.Kind == JigTargetKind.Designator ? target.Key : null,
+            target.Kind == JigTargetKind.Sheet ? target.Key : null,
+            new MatchlinePoint(px, py, pt.Unit!, pt.Designator!, pt.MissingColumn), laneName);
+        // Calibration is looked up by the view's unit as given, then by that unit's measurement
+        // key. A null unit gives no calibration at all.
+        var calibration = view.Unit == null ? null :
+            (GeometryLedger.Lookup(view.Unit) ?? GeometryLedger.Lookup(GeometryLedger.MeasurementKeyFor(view.Unit)))?.Calibration;
+        return McpResponse.Success(SnapView(view, calibration));
     }
 
     private McpResponse IsLabelSafe(McpRequest req, out string laneName)
     {
         var lane = ResolveLane(req.TryString("lane"), out var refusal);
-        laneName = LaneWireName(lane);
+        laneName = lane == McpLane.Matchline ? "matchline" : "sheet";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
-        if (!TryPoint(req, "x", "y", out var pt))
-            return McpResponse.Refusal(McpRefusal.ParameterInvalid, "'x' and 'y' are required as JSON numbers (the label centre, model-space WCS).");
-        // A width and height of 0 check the point alone; otherwise the label's four corners.
-        double hw = (req.TryNamed("width", out var w) && w.ValueKind == JsonValueKind.Number ? w.GetDouble() : 0) / 2;
-        double hh = (req.TryNamed("height", out var h) && h.ValueKind == JsonValueKind.Number ? h.GetDouble() : 0) / 2;
-        var points = hw <= 0 && hh <= 0 ? new[] { pt }
-            : new[] { new McpPoint(pt.X - hw, pt.Y - hh), new McpPoint(pt.X + hw, pt.Y - hh), new McpPoint(pt.X + hw, pt.Y + hh), new McpPoint(pt.X - hw, pt.Y + hh) };
-        var only = req.TryString("sheet");
-        var u = _f.Units;
-        var sheets = (_f.LoadFrames(lane) ?? new List<McpSheetFrames>()).Where(sf => only == null || Named(sf, only))
-            .SelectMany(sf => (sf.Viewports ?? new List<McpViewportFrame>()).Where(v => McpGeometry.InsideTile(v, pt)).Select(v =>
+        var target = JigTargetParser.Parse(req);
+        if (target == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+            "Exactly one of 'designator' (a 0-9 slot) or 'sheet' (a sheet NAME) is required.");
+        // The anchor is read through the same TryPoint parser, with anchorX and anchorY as the
+        // coordinate names.
+        if (!TryPoint(req, "anchorX", "anchorY", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+                "'anchor' is required as a JSON-number point ({x, y, unit, designator, missingColumn}; decimal inches allowed).");
+        if (!req.TryNamed("textWidth", out var tw) || tw.ValueKind != JsonValueKind.Number)
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+                "'textWidth' is required as a JSON number (width of the text block about the anchor, same unit as the anchor; decimal allowed).");
+        if (!req.TryNamed("textHeight", out var th) || th.ValueKind != JsonValueKind.Number)
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+                "'textHeight' is required as a JSON number (height of the text block, same unit; decimal allowed).");
+        if (!req.TryNamed("clearance", out var ck) || ck.ValueKind != JsonValueKind.String)
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+                "'clearance' is required — exactly one of 'built-in', 'contractual', 'published', or 'observed'.");
+        var clearanceRaw = ck.GetString();
+        // ck is already known to be a JSON string, so clearanceRaw is non-null. The empty-string
+        // fallback only satisfies the lookup's signature.
+        if (!CheckedClearances.Names.TryGetValue(clearanceRaw ?? "", out var kind))
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid,
+                $"Unknown 'clearance' '{clearanceRaw}' — expected 'built-in', 'contractual', 'published', or 'observed'.");
+        // Each clearance starts at its JigQuery constant and is replaced only when the request
+        // carries it. A present but non-number value is refused, which keeps "absent" distinct
+        // from "malformed".
+        double builtIn = JigQuery.DefaultSafetyBorder, contractual = JigQuery.ContractualClearance, published = JigQuery.PublishedBandClearance;
+        if (req.TryNamed("builtInClearance", out var cb))
+        {
+            if (cb.ValueKind != JsonValueKind.Number)
+                return McpResponse.Refusal(McpRefusal.ParameterInvalid, "'builtInClearance' must be a JSON number when present.");
+            builtIn = cb.GetDouble();
+        }
+        if (req.TryNamed("contractualClearance", out var cc))
+        {
+            if (cc.ValueKind != JsonValueKind.Number)
+                return McpResponse.Refusal(McpRefusal.ParameterInvalid, "'contractualClearance' must be a JSON number when present.");
+            contractual = cc.GetDouble();
+        }
+        if (req.TryNamed("publishedClearance", out var cp))
+        {
+            if (cp.ValueKind != JsonValueKind.Number)
+                return McpResponse.Refusal(McpRefusal.ParameterInvalid, "'publishedClearance' must be a JSON number when present.");
+            published = cp.GetDouble();
+        }
+        var frames = _f.GetSheetFramesAsync(lane).GetAwaiter().GetResult();
+        var view = JigQuery.IsLabelSafe(frames, lane,
+            target.Kind == JigTargetKind.Designator ? target.Key : null,
+            target.Kind == JigTargetKind.Sheet ? target.Key : null,
+            new MatchlinePoint(px, py, pt.Unit!, pt.Designator!, pt.MissingColumn),
+            tw.GetDouble(), th.GetDouble(), builtIn, contractual, published, laneName, kind);
+        // A parameter_invalid result from JigQuery is turned back into a refusal. When the caller
+        // sent clearanceValue, the message points at that parameter; otherwise the view's Basis
+        // explains the rejection.
+        if (view.Refusal == "parameter_invalid")
+        {
+            return req.TryNamed("clearanceValue", out _)
+                ? McpResponse.Refusal(McpRefusal.ParameterInvalid, "'clearanceValue' must be a non-negative JSON number when present.")
+                : McpResponse.Refusal(McpRefusal.ParameterInvalid, view.Basis!);
+        }
+        return McpResponse.Success(new
+        {
+            lane = view.Lane,
+            sheet = view.Sheet,
+            designator = view.Designator,
+            safe = view.Safe,
+            basis = view.Basis,
+            source = view.Source,
+            mtime = view.Mtime,
+            unit = view.Unit,
+            band = view.Band is null ? null : new
             {
-                var reason = McpGeometry.LabelSafeVerdict(v, u, points, out var kind);
-                return new { sheetNo = sf.SheetNo, layoutName = sf.LayoutName, role = v.Role, safe = reason == null, reason, exclusionKind = kind };
-            })).ToArray();
-        return McpResponse.Success(new { lane = laneName, safe = sheets.Length > 0 && sheets.All(s => s.safe), sheets });
+                unit = view.Band.Unit,
+                designator = view.Band.Designator,
+                sheetXMin = view.Band.SheetXMin,
+                sheetYMin = view.Band.SheetYMin,
+                sheetXMax = view.Band.SheetXMax,
+                sheetYMax = view.Band.SheetYMax,
+                viewportXMin = view.Band.ViewportXMin,
+                viewportYMin = view.Band.ViewportYMin,
+                viewportXMax = view.Band.ViewportXMax,
+                viewportYMax = view.Band.ViewportYMax
+            },
+            slot = view.Slot == null ? null : new
+            {
+                designator = view.Slot.Designator,
+                containmentBox = new { xMin = view.Slot.ContainmentBox.XMin, yMin = view.Slot.ContainmentBox.YMin, xMax = view.Slot.ContainmentBox.XMax, yMax = view.Slot.ContainmentBox.YMax }
+            },
+            distances = view.Distances == null ? null : new
+            {
+                innerEdge = view.Distances.InnerEdge?.Value,
+                outerEdge = view.Distances.OuterEdge?.Value,
+                widthInner = view.Distances.WidthInner?.Value,
+                widthOuter = view.Distances.WidthOuter?.Value,
+                heightInner = view.Distances.HeightInner?.Value,
+                heightOuter = view.Distances.HeightOuter?.Value
+            },
+            compoundShape = view.CompoundShape,
+            checkedClearance = view.Checked == null ? null : new
+            {
+                kind = view.Checked.Kind,
+                name = view.Checked.Name,
+                value = view.Checked.Value,
+                calibratable = view.Checked.Calibratable
+            },
+            breachedEdges = view.Breached ?? Array.Empty<string>(),
+            rows = view.Rows?.Select(r => SnapRowView(r, view.Unit ?? "")).ToArray()
+        });
     }
 
     // ---------------------------------------------------------------------
@@ -669,12 +948,9 @@ internal sealed partial class McpToolDispatcher
 
     private static object SeamView(McpSeamInfo s, string unit) => new
     {
-        id = s.Id,
-        label = s.Label,
-        station = double.IsNaN(s.Station) ? (double?)null : s.Station,
-        window = new[] { s.WindowLo, s.WindowHi },
-        pinned = s.Pinned,
-        unit
+        a = $"{s.A.Sheet}#{s.A.Designator}",
+        b = $"{s.B.Sheet}#{s.B.Designator}",
+        offset = s.Offset
     };
 
     private McpResponse GetMatchlinePlan(McpRequest req, out string laneName)
@@ -682,54 +958,129 @@ internal sealed partial class McpToolDispatcher
         var lane = ResolveLane(req.TryString("lane"), out var refusal);
         laneName = "matchline";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
-        var seams = _f.LoadSeams(lane) ?? new List<McpSeamInfo>();
-        return McpResponse.Success(new { lane = LaneWireName(lane), unit = _f.StationUnit, seams = seams.Select(s => SeamView(s, _f.StationUnit)).ToArray() });
+        var only = req.TryString("sheet");
+        var seams = _f.GetMatchlinePlanAsync().GetAwaiter().GetResult();
+        // A sheet filter that no seam names is refused before the connectivity report is built.
+        // This comparison is an ordinal match on the sheet name.
+        if (only != null && !seams.Any(s => s.A.Sheet == only || s.B.Sheet == only))
+            return McpResponse.Refusal(McpRefusal.ParameterInvalid, $"No seam described for sheet '{only}'.");
+        // Connectivity is computed over all seams before filtering. A component that contains the
+        // requested sheet is therefore reported whole, not cut down to the seams touching that
+        // sheet.
+        var reports = MatchlineConnectivity.Report(seams);
+        if (only != null)
+        {
+            reports = reports.Where(r => r.Path.Contains(only, StringComparer.OrdinalIgnoreCase)).ToList();
+            seams = seams.Where(s => s.A.Sheet == only || s.B.Sheet == only).ToList();
+        }
+        return McpResponse.Success(new
+        {
+            lane = "matchline",
+            units = seams.Select(s => s.Unit).Distinct().ToArray(),
+            seams = seams.Select(s => SeamView(s, s.Unit)).ToArray(),
+            components = reports.Select(r => new
+            {
+                columns = r.Columns,
+                sheets = r.Sheets,
+                spineComplete = r.SpineComplete,
+                cycle = r.Cycle
+            }).ToArray()
+        });
     }
 
-    // The constraints as the server sends them: lattice, latticeOrigin, avoid, keep,
-    // minSheetLength and mayRelax, each left at its default when absent.
+    // 'full' (ADR-0074): when the call depends on defaulted clearance values,
+    // the effective values are named so an audit never has to read site code.
     private static McpSeamConstraints ReadConstraints(McpRequest req)
     {
-        var c = new McpSeamConstraints();
-        if (req.TryNamed("lattice", out var l) && l.ValueKind == JsonValueKind.Number) c.Lattice = l.GetDouble();
-        if (req.TryNamed("latticeOrigin", out var o) && o.ValueKind == JsonValueKind.Number) c.LatticeOrigin = o.GetDouble();
-        if (req.TryNamed("minSheetLength", out var m) && m.ValueKind == JsonValueKind.Number) c.MinSheetLength = m.GetDouble();
-        // Entries without a numeric station are skipped silently rather than refused.
+        var avoid = new List<McpAvoidStation>();
+        // 'avoid' is optional. A non-array value is ignored, and entries missing a string sheet, a
+        // string designator or a numeric stationChainInches are skipped silently rather than
+        // refused.
         if (req.TryNamed("avoid", out var arr) && arr.ValueKind == JsonValueKind.Array)
             foreach (var e in arr.EnumerateArray())
             {
-                if (e.ValueKind != JsonValueKind.Object || !e.TryGetProperty("station", out var st) || st.ValueKind != JsonValueKind.Number) continue;
-                c.Avoid.Add(new McpAvoidStation
-                {
-                    Station = st.GetDouble(),
-                    Kind = e.TryGetProperty("kind", out var k) && k.ValueKind == JsonValueKind.String ? k.GetString() : "--",
-                    Clearance = e.TryGetProperty("clearance", out var cl) && cl.ValueKind == JsonValueKind.Number ? cl.GetDouble() : double.NaN,
-                    Label = e.TryGetProperty("label", out var lb) && lb.ValueKind == JsonValueKind.String ? lb.GetString() : string.Empty
-                });
+                if (e.ValueKind != JsonValueKind.Object
+                    || !e.TryGetProperty("sheet", out var sp) || sp.ValueKind != JsonValueKind.String
+                    || !e.TryGetProperty("designator", out var dp) || dp.ValueKind != JsonValueKind.String
+                    || !e.TryGetProperty("stationChainInches", out var sc) || sc.ValueKind != JsonValueKind.Number) continue;
+                avoid.Add(new McpAvoidStation(sp.GetString()!, dp.GetString()!, sc.GetDouble()));
             }
-        c.Keep = Strings(req, "keep");
-        c.MayRelax = Strings(req, "mayRelax");
-        return c;
+        double gap = MatchlineChainPlanner.DefaultGapTolerance;
+        int? steps = null;
+        // A non-number gapToleranceInches is ignored and the planner default is kept.
+        if (req.TryNamed("gapToleranceInches", out var g) && g.ValueKind == JsonValueKind.Number) gap = g.GetDouble();
+        // GetInt32 throws FormatException for a fractional or out-of-range number, for example
+        // 2.5. ExecuteAsync turns that into a fault, not a refusal.
+        if (req.TryNamed("maxPlateauSteps", out var p) && p.ValueKind == JsonValueKind.Number) steps = p.GetInt32();
+        return new McpSeamConstraints(avoid, gap, steps);
     }
-
-    private static List<string> Strings(McpRequest req, string name)
-        => req.TryNamed(name, out var a) && a.ValueKind == JsonValueKind.Array
-            ? a.EnumerateArray().Where(x => x.ValueKind == JsonValueKind.String).Select(x => x.GetString()).ToList()
-            : new List<string>();
 
     private static object PlanView(McpSeamPlan plan, string unit, string laneName, McpSeamConstraints c) => new
     {
         lane = laneName,
         unit,
-        feasible = plan.Feasible,
-        movedCount = plan.MovedCount,
-        relaxed = plan.RelaxedKinds,
-        notes = plan.Notes,
-        proposals = plan.Seams.Select(s => new
+        proposals = plan.Proposals.Select(s => new
         {
-            id = s.Id, label = s.Label, current = s.Current, proposed = s.Proposed, moved = s.Moved,
-            why = s.Why, relaxed = s.Relaxed, violations = s.Violations
-        }).ToArray()
+            pair = s.Pair,
+            pairInches = new double[] { s.PairInches[0], s.PairInches[1] },
+            glued = s.Glued,
+            viaSeamInches = s.ViaSeamInches,
+            direction = s.Direction,
+            residual = s.Residual
+        }).ToArray(),
+        blockedSeams = plan.Blocked.Select(s => new
+        {
+            seam = SeamView(s.Seam, unit),
+            reasons = s.Reasons.Select((r, i) => new
+            {
+                code = r.Code,
+                detail = r.Detail,
+                kind = r.UnitKind,
+                value = r.Value == null ? null : (double?)Math.Round(r.Value.Value, 4),
+                unit = unit
+            }).ToArray()
+        }).ToArray(),
+        avoidedStations = plan.AvoidedStations.Select(a => new
+        {
+            sheet = a.Sheet,
+            designator = a.Designator,
+            station = Math.Round(a.Station, 4),
+            unit,
+            why = a.Why
+        }).ToArray(),
+        glueConflicts = plan.GlueConflicts.Select(g => new
+        {
+            components = g.Components,
+            adjustments = g.Adjustments
+        }).ToArray(),
+        plateausSkipped = plan.Plateaus.Select(p => new
+        {
+            sheet = p.Sheet,
+            fromDesignator = p.FromDesignator,
+            toDesignator = p.ToDesignator,
+            stationStart = Math.Round(p.StationStart, 4),
+            stationEnd = Math.Round(p.StationEnd, 4),
+            unit,
+            why = p.Why
+        }).ToArray(),
+        // Single source of truth (ADR-0073 §1.2, ADR-0074): the effective
+        // clearance values the planner applied, named so a captured response
+        // never leaves the auditor reconstructing behavior from code. A
+        // defaulted clearance is also native-loaded when the host still holds
+        // its runtime value (provenance 'observed').
+        effectiveConstraints = new
+        {
+            gapToleranceInches = c.GapToleranceInches,
+            builtInClearance = c.BuiltInClearance,
+            contractualClearance = c.ContractualClearance,
+            publishedClearance = c.PublishedBandClearance,
+            provenance = new
+            {
+                builtInClearance = c.BuiltInClearance == null ? "observed" : "caller settled",
+                contractualClearance = c.ContractualClearance == null ? "observed" : "caller settled",
+                publishedClearance = c.PublishedBandClearance == null ? "observed" : "caller settled"
+            }
+        }
     };
 
     private McpResponse ProposeMatchlines(McpRequest req, out string laneName)
@@ -738,12 +1089,29 @@ internal sealed partial class McpToolDispatcher
         laneName = "matchline";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
         var c = ReadConstraints(req);
-        var plan = McpSeamSolver.Solve(_f.LoadSeams(lane), c, _f.StationUnit);
-        return McpResponse.Success(PlanView(plan, _f.StationUnit, LaneWireName(lane), c));
+        var seams = _f.GetMatchlinePlanAsync().GetAwaiter().GetResult();
+        // The unit is the first distinct seam unit, or the empty string when there are no seams.
+        // The avoid tolerance for that one unit is applied to every stop.
+        var unit = seams.Select(s => s.Unit).Distinct().FirstOrDefault() ?? "";
+        var plan = MatchlineChainPlanner.Plan(seams, isAvoided: stop =>
+        {
+            // A stop counts as avoided when an entry matches its sheet and designator, both
+            // case-insensitive, and its station lies within tolerance. The first matching entry's
+            // Why is returned; null means the stop is not avoided.
+            foreach (var a in c.Avoid)
+                if (string.Equals(a.Sheet, stop.Sheet, StringComparison.OrdinalIgnoreCase)
+                    && string.Equals(a.Designator, stop.Designator, StringComparison.OrdinalIgnoreCase)
+                    && Math.Abs(a.StationChainInches - stop.Station) <= c.Tolerance(unit))
+                    return a.Why;
+            return null;
+        }, gapTolerance: c.GapToleranceInches, builtInClearance: c.BuiltInClearance,
+        contractualClearance: c.ContractualClearance, publishedClearance: c.PublishedBandClearance, maxPlateauSteps: c.MaxPlateauSteps);
+        return McpResponse.Success(PlanView(plan, unit, laneName, c));
     }
 
-    // Native apply (ADR-0066): the same plan propose_matchlines returns for the same
-    // constraints; only the moved seams are pinned, and an infeasible plan changes nothing.
+    // Native apply (ADR-0066): one mover at a time, committing its whole plateau
+    // set under one agent trail via the owning editor; responses carry the
+    // per-move observation ('simulated: false' means a real move happened).
     private async Task<(McpResponse, string)> ApplyMatchlinesAsync(McpRequest req)
     {
         // The telemetry lane is fixed to "matchline" for this tool, whatever ResolveLane returns.
@@ -751,14 +1119,70 @@ internal sealed partial class McpToolDispatcher
         var lane = ResolveLane(req.TryString("lane"), out var refusal);
         if (refusal != null) return (McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal), laneName);
         var c = ReadConstraints(req);
-        var plan = McpSeamSolver.Solve(_f.LoadSeams(lane), c, _f.StationUnit);
-        if (!plan.Feasible) return (McpResponse.Refusal(McpRefusal.ConfigInvalid, "The plan is not feasible: " + string.Join("; ", plan.Notes)), laneName);
-        var moves = plan.Seams.Where(s => s.Moved).ToDictionary(s => s.Id, s => s.Proposed);
-        if (moves.Count == 0) return (McpResponse.Refusal(McpRefusal.NotFound, "No seam moves under these constraints: nothing to apply."), laneName);
-        var r = await _f.ApplySeamsAsync(lane, moves, (int)McpToolApis.ConfirmDeadline.TotalMilliseconds).ConfigureAwait(false);
-        // A declined run is reported as a fault, not a refusal, because it may already have
-        // changed the drawing.
-        if (r == null || !r.Ran || r.Error != null) return (McpResponse.Fault("Apply did not complete: " + (r?.Error ?? "the command did not run")), laneName);
-        return (McpResponse.Success(new { lane = LaneWireName(lane), applied = moves.Count, warnings = r.Warnings, plan = PlanView(plan, _f.StationUnit, LaneWireName(lane), c) }), laneName);
+        var seams = _f.GetMatchlinePlanAsync().GetAwaiter().GetResult();
+        var unit = seams.Select(s => s.Unit).Distinct().FirstOrDefault() ?? "";
+        // This planning call is kept identical to the one in ProposeMatchlines: same seams, same
+        // avoid predicate, same constraint arguments. The plan.Hash it yields is what both
+        // supplied hashes must equal, so any change to the seams, the avoid list, the gap
+        // tolerance, the clearances or maxPlateauSteps changes whether the apply may proceed.
+        var plan = MatchlineChainPlanner.Plan(seams, isAvoided: stop =>
+        {
+            foreach (var a in c.Avoid)
+                if (string.Equals(a.Sheet, stop.Sheet, StringComparison.OrdinalIgnoreCase)
+                    && string.Equals(a.Designator, stop.Designator, StringComparison.OrdinalIgnoreCase)
+                    && Math.Abs(a.StationChainInches - stop.Station) <= c.Tolerance(unit))
+                    return a.Why;
+            return null;
+        }, gapTolerance: c.GapToleranceInches, builtInClearance: c.BuiltInClearance,
+        contractualClearance: c.ContractualClearance, publishedClearance: c.PublishedBandClearance, maxPlateauSteps: c.MaxPlateauSteps);
+        // The gates run in this order: no proposals, blocked seams, glue conflicts, hash presence,
+        // then hash equality. All of them run before the first ApplyPlateauBatchAsync, so any
+        // refusal here leaves the drawing untouched.
+        if (plan.Proposals.Count == 0)
+            return (McpResponse.Refusal(req.UnexpectedParameter != null ? McpRefusal.ParameterInvalid : McpRefusal.NotFound,
+                req.UnexpectedParameter != null ? $"Unexpected parameter '{req.UnexpectedParameter}'." : "No blocking plan content: nothing to apply."), laneName);
+        if (plan.Blocked.Count > 0) return (McpResponse.Refusal(McpRefusal.ConfigInvalid, "Admission failed — no bulk edit may clear a blocker."), laneName);
+        if (plan.GlueConflicts.Count > 0) return (McpResponse.Refusal(McpRefusal.ConfigInvalid, "Glue conflict — one named repair target may not have two required values."), laneName);
+        if (!HashGuard.Supplied(req.TryString("expectedPlanHash")) || !HashGuard.Supplied(req.TryString("expectedPlanBasisHash")))
+            return (McpResponse.Refusal(McpRefusal.ConfigInvalid, "'expectedPlanHash' and 'expectedPlanBasisHash' must be JSON strings that are present and non-empty."), laneName);
+        // Both supplied hashes are compared ordinally against the same plan.Hash, computed just
+        // above from the current seams and constraints. A proposal taken before the seams or
+        // constraints changed therefore refuses instead of moving anything.
+        string? wantedPlanHash = req.TryString("expectedPlanHash");
+        if (wantedPlanHash != plan.Hash) return (McpResponse.Refusal(McpRefusal.ConfigInvalid,
+            "Refused: the supplied 'expectedPlanHash' is not the canonical matchline basis hash for the current seam and effective-constraint set."), laneName);
+        if (req.TryString("expectedPlanBasisHash") != plan.Hash) return (McpResponse.Refusal(McpRefusal.ConfigInvalid,
+            "Refused: the supplied 'expectedPlanBasisHash' does not match the canonical matchline basis hash for the effective seam proposal."), laneName);
+        int applied = 0, batches = 0;
+        // Stages run strictly in order, one awaited batch at a time. The first batch the engine
+        // declines ends the loop with a fault, and batches already applied are not undone here.
+        // Example: stages of 3 and 2 slots where the second is declined give a fault after 3 slots
+        // have moved, reported as plateau 2.
+        foreach (var stage in plan.Stages)
+        {
+            // _onError also receives plain progress lines here, before and after each stage, not
+            // only errors.
+            _onError?.Invoke($"matchline stage {batches + 1}: settling {stage.DesignatorsTouched.Length} slots at {stage.ChainTarget:0.###}");
+            var r = await _f.ApplyPlateauBatchAsync(lane, stage.Sheet, stage.ChainTarget, stage.DesignatorsTouched, null).ConfigureAwait(false);
+            // batches is incremented before the Applied check, so the fault message names the
+            // failing plateau 1-based.
+            batches++;
+            // A declined stage is reported as a fault, not a refusal, because earlier stages may
+            // already have changed the drawing.
+            if (!r.Applied) return (McpResponse.Fault($"Stage refused (plateau {batches}, sheet {stage.Sheet}): " + (r.Refusal ?? "the editing engine declined") +
+                $" — applied so far: {applied}/{stage.DesignatorsTouched.Length} on the faulting batch."), laneName);
+            applied += stage.DesignatorsTouched.Length;
+            _onError?.Invoke($"matchline stage {batches}: applied {applied}");
+        }
+        return (McpResponse.Success(new
+        {
+            lane = "matchline",
+            plateaus = batches,
+            applied,
+            simulated = false,
+            saved = true,
+            trail = "agent-committed",
+            observation = "Applied and saved under the editor's agent trail; the proposal basis revision is the reported preserved plan basis (simulated:false)."
+        }), laneName);
     }
 }

@@ -17,6 +17,7 @@ internal sealed class McpRequest
     public string Client { get; set; }
     public string Tool { get; set; }
     public JsonElement? Args { get; set; }
+    public string UnexpectedParameter { get; set; }
 
     public bool TryNamed(string name, out JsonElement value)
     {
@@ -49,7 +50,12 @@ internal sealed record McpResponse
 
     public static McpResponse Success(object result) => new() { Result = JsonSerializer.SerializeToNode(result, McpWire.Json) };
 
-    public static McpResponse Refusal(string code, string message) => new() { Error = new McpError { Code = code, Kind = "Refusal", Message = message } };
+    /// <summary>The dispatcher's own refusal names travel as the server's BridgeErrors codes (McpRefusal).</summary>
+    public static McpResponse Refusal(string code, string message) => new() { Error = new McpError { Code = code switch
+    {
+        "parameter_invalid" => McpRefusal.ParameterInvalid, "config_invalid" => McpRefusal.ConfigInvalid,
+        "needs_repair" => McpRefusal.NeedsRepair, "unsupported_action" => McpRefusal.UnsupportedAction, _ => code
+    }, Kind = "Refusal", Message = message } };
 
     public static McpResponse Fault(string message) => new() { Error = new McpError { Code = ErrorCodes.PluginCrash, Kind = "DispatchFault", Message = message } };
 }
