@@ -52,11 +52,12 @@ namespace JalraTix.Tool.Tests
         }
 
         [Fact]
-        public void WithNoDrawingOpenALaneToolIsRefusedAsNoDocument()
+        public void LaneAutoIsNoExplicitLaneSoADrawingWithoutSheetAgentSheetsIsRefused()
         {
+            Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Add("Mcp.dwg");
             var r = Call("{\"id\":\"c3\",\"token\":\"$TOKEN\",\"tool\":\"list_sheets\",\"args\":{\"lane\":\"auto\"}}", out _);
-            Assert.False(r.GetProperty("ok").GetBoolean());
-            Assert.Equal("no_document", r.GetProperty("error").GetString());
+            Assert.Equal("bad_request", r.GetProperty("error").GetString());
+            Assert.Contains("pass an explicit lane", r.GetProperty("message").GetString());
         }
 
         [Fact]

@@ -43,7 +43,7 @@ namespace JalraTix.Tool.Mcp
         public static long Tick => Interlocked.Read(ref _tick);
         public static bool Running => _host != null && _host.Running;
         public static McpPipeHostStatus Status => _host == null ? null : _host.Status;
-        public static int Pending => _scheduler?.Pending ?? 0;
+        public static int Pending => McpCommandQueue.Pending;
 
         /// <summary>Diagnostic-only record of the last pumped command and its outcome.</summary>
         public static McpLastCommand LastCommand { get; private set; }
@@ -150,7 +150,7 @@ namespace JalraTix.Tool.Mcp
             Interlocked.Increment(ref _tick);
             McpLastCommand last = LastCommand;
             // The deferral is re-armed only while work is queued and a command has been recorded.
-            if (last != null && Pending > 0)
+            if (last != null && McpCommandQueue.Pending > 0)
                 McpCommandQueue.TouchDefer(last.Nonce);
         }
 

@@ -28,6 +28,8 @@ internal sealed class McpQueuedCommand
 
 internal static class McpCommandQueue
 {
+    public static int Pending => 0;
+
     public static McpQueuedCommand CurrentOrJustFinished() => null;
 
     public static void TouchDefer(string nonce) { }

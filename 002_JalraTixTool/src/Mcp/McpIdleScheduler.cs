@@ -6,7 +6,7 @@ namespace JalraTix.Tool.Mcp;
 
 /// <summary>
 /// The single door into the drawing thread. Work posted by the pipe host's
-/// connection tasks is queued and run from the host's Application.Idle rather than a
+/// connection tasks is queued and run from Application.Idle rather than a
 /// timer, so it waits for quiet instead of interrupting the user.
 /// isWrite must come from the dispatcher and never be guessed here.
 /// </summary>
@@ -44,7 +44,7 @@ internal sealed class McpIdleScheduler : IMcpScheduler, IDisposable
         {
             return;
         }
-        Autodesk.AutoCAD.ApplicationServices.Application.Idle += OnIdle;
+        System.Windows.Forms.Application.Idle += OnIdle;
         _wired = true;
     }
 
@@ -140,7 +140,7 @@ internal sealed class McpIdleScheduler : IMcpScheduler, IDisposable
         _disposed = true;
         if (_wired)
         {
-            Autodesk.AutoCAD.ApplicationServices.Application.Idle -= OnIdle;
+            System.Windows.Forms.Application.Idle -= OnIdle;
             _wired = false;
         }
         // Drain leftovers so no send thread parks on an abandoned request.

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 
@@ -27,13 +26,10 @@ internal static class Active
     public static bool IsValidSelectionPort(Document d) => d != null && Convert.ToInt32(Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("CMDACTIVE")) != 0;
 }
 
+/// <summary>The foreground window and mouse state through WinForms' own portable API.</summary>
 internal static class McpMouseHook
 {
-    [DllImport("user32.dll")]
-    public static extern IntPtr GetForegroundWindow();
+    public static IntPtr GetForegroundWindow() => Form.ActiveForm?.Handle ?? IntPtr.Zero;
 
-    [DllImport("user32.dll")]
-    private static extern short GetAsyncKeyState(int key);
-
-    public static bool IsLeftButtonDown() => (GetAsyncKeyState(0x01) & 0x8000) != 0;
+    public static bool IsLeftButtonDown() => (Control.MouseButtons & MouseButtons.Left) != 0;
 }

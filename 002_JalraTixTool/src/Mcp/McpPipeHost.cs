@@ -181,15 +181,15 @@ internal sealed class McpPipeHost : IDisposable
                     // becomes a DispatchFault response with no message.
                     if (Interlocked.Exchange(ref _inFlight, 1) == 1)
                     {
-                        try { _ = _dispatcher.PreCheck(req); }
+                        try { _ = await _dispatcher.RejectBusyAsync(req).ConfigureAwait(false); }
                         catch { }
                         _ = tcs.TrySetResult(null!);
                         return;
                     }
                     try
                     {
-                        var resolved = await _dispatcher.ExecuteAsync(req).ConfigureAwait(false);
-                        tcs.TrySetResult(resolved);
+                        var resolved = await _dispatcher.ResolveAsync(req).ConfigureAwait(false);
+                        tcs.TrySetResult(resolved.Response!);
                     }
                     catch (Exception ex)
                     {
@@ -216,7 +216,7 @@ internal sealed class McpPipeHost : IDisposable
                     catch (TimeoutException)
                     {
                         _ = Interlocked.Increment(ref _rejected);
-                        try { _ = _dispatcher.PreCheck(req); }
+                        try { _ = _dispatcher.RejectBusyAsync(req).GetAwaiter().GetResult(); }
                         catch
                         {
                             /* still emit a deterministic timed-out response */

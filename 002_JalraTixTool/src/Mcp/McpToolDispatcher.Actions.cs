@@ -57,6 +57,17 @@ internal sealed partial class McpToolDispatcher
         return (McpResponse.Success(new { action = action.Id, warnings = r.Warnings }), LaneWireName(lane));
     }
 
+    /// <summary>The pipe host's door: the pre-check gate (PreCheck) first, then the call itself.</summary>
+    internal async Task<(McpResponse Response, bool Refused)> ResolveAsync(McpRequest req)
+    {
+        var refused = PreCheck(req);
+        return (refused ?? await ExecuteAsync(req).ConfigureAwait(false), refused != null);
+    }
+
+    /// <summary>The answer to a call that arrives while another is in flight.</summary>
+    internal Task<McpResponse> RejectBusyAsync(McpRequest req)
+        => Task.FromResult(McpResponse.Refusal(ErrorCodes.SheetLockContention, ErrorCodes.ErrorMessages[ErrorCodes.SheetLockContention]));
+
     private static string LaneWireName(McpLane lane) => lane switch { McpLane.Classic => "classic", McpLane.Mv => "mv", McpLane.Pdf => "pdf", _ => null };
 
     // A measurement sensor's answer (ADR-0058): where the point falls, per sheet row, with the
