@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Runtime;
 using SheetAgent.License;
 
 namespace JalraTix.Tool
