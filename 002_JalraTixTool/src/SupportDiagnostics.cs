@@ -164,7 +164,7 @@ namespace JalraTix.Tool
         {
             var raw = SupportIdentity.ReadRawCached();
             return raw != null
-                ? new DiagnosticResult("Identity", DiagStatus.Ok, "Identity cached" + (raw.Name != null ? " for " + raw.Name : "") + ".")
+                ? new DiagnosticResult("Identity", DiagStatus.Ok, "Identity cached" + (raw.FirstName != null ? " for " + raw.FirstName : "") + ".")
                 : new DiagnosticResult("Identity", DiagStatus.Warn, "No cached identity yet — Refresh after opening AutoCAD.");
         }
 

@@ -60,9 +60,9 @@ namespace JalraTix.Tool.Mcp
 
         public McpProjectInfo Project { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => Repo.ReadProjectIdentity(db, tr) is { } p ? new McpProjectInfo { Name = p.SourceName, Id = p.Guid } : null, null); }
 
-        public McpLicenseInfo License { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpLicenseInfo License { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => new McpLicenseInfo { Authorized = SheetAgent.License.LicenseClient.TryReadCached(out var cached, out _, out _), Status = cached?.Status ?? "no cached license" }; }
 
-        public bool IsLicensed { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => true; }
+        public bool IsLicensed { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => SheetAgent.License.LicenseClient.TryReadCached(out _, out _, out _); }
 
         public bool HostEnabled { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => true; }
 
