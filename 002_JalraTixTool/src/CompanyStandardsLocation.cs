@@ -158,7 +158,7 @@ namespace JalraTix.Tool
             get
 
             {
-                return true;
+                lock (_gate) return _inForce;
             }
         }
 

@@ -555,17 +555,61 @@ namespace JalraTix.Tool
         [CommandMethod("JALRATIX_IMPORT_STANDARDS")]
         public static void ImportStandards()
         {
+            var doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
+            if (doc == null) return;
+            var ed = doc.Editor;
+            if (CompanyStandardsLocation.InForce)
+                ed.WriteMessage("\n" + CompanyStandardsLocationPolicy.ManualImportAtPressMessage + "\n");
+
+            // Enter takes the workbook recorded last, as the prompt shows it.
+            var saved = UserConfigRegistry.LoadPath();
+            var res = ed.GetFileNameForOpen(new PromptOpenFileOptions("\nCompany Standards workbook" + (saved != null ? " <" + saved + ">" : "") + ": ")
+            {
+                Filter = "Excel workbook (*.xlsx)|*.xlsx",
+                InitialDirectory = GetInitialBrowseDirectory(doc.Database),
+                PreferCommandLine = true,
+            });
+            var path = res.Status == PromptStatus.OK ? res.StringResult : res.Status == PromptStatus.None ? saved : null;
+            if (path == null) return;
+
+            if (!UserConfig.LoadFromXlsx(path))
+            {
+                ShowFailureModal(path, UserConfig.LoadError);
+                return;
+            }
+            if (UserConfig.LayerCount == 0 && UserConfig.VariableCount == 0 && UserConfig.ProfileNames.Count == 0)
+            {
+                UserConfig.Clear();
+                ShowFailureModal(path, "It has no Layers, Variables or Profiles tab with entries.");
+                return;
+            }
+
+            // A company-set location wins again at the next start, so a manual import is not recorded then.
+            if (CompanyStandardsLocation.InForce)
+            {
+                CompanyStandardsLocation.NoteManualImport();
+                ed.WriteMessage("\n" + CompanyStandardsLocationPolicy.ManualImportMessage + "\n");
+            }
+            else
+                UserConfigRegistry.SavePath(path);
+            ed.WriteMessage($"\nCompany Standards loaded from {path}: {UserConfig.LayerCount} layers, {UserConfig.VariableCount} variables, {UserConfig.ProfileNames.Count} profiles.\n");
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static string GetInitialBrowseDirectory(Autodesk.AutoCAD.DatabaseServices.Database db)
         {
-            return null;
+            // The folder of the workbook recorded last, else the drawing's own folder, else Documents.
+            var saved = UserConfigRegistry.LoadPath();
+            var dir = saved != null ? System.IO.Path.GetDirectoryName(saved) : null;
+            if (!System.IO.Directory.Exists(dir) && !string.IsNullOrEmpty(db?.Filename))
+                dir = System.IO.Path.GetDirectoryName(db.Filename);
+            return System.IO.Directory.Exists(dir) ? dir : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ShowFailureModal(string pickedPath, string errorMessage)
         {
+            Autodesk.AutoCAD.ApplicationServices.Application.ShowAlertDialog("Company Standards were not loaded from\n" + pickedPath + "\n\n" + errorMessage);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -28,6 +28,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
 
         public static DialogResult ShowModalDialog(Form form) => form.ShowDialog();
 
+        /// <summary>The host's alert box: its text is printed to the console, with nothing to click.</summary>
+        public static void ShowAlertDialog(string message) => Console.WriteLine(message);
+
         internal static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
     }
 

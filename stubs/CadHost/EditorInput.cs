@@ -47,6 +47,23 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptNestedEntityOptions(string message) : base(message) { }
     }
 
+    /// <summary>Asks for a file to open, answered at the console by its path (the host's command-line form of the file dialog).</summary>
+    public sealed class PromptOpenFileOptions : PromptOptions
+    {
+        public PromptOpenFileOptions(string message) : base(message) { }
+
+        public string Filter { get; set; }
+        public string InitialDirectory { get; set; }
+        public bool PreferCommandLine { get; set; }
+    }
+
+    public sealed class PromptFileNameResult : PromptResult
+    {
+        internal PromptFileNameResult(PromptStatus status, string value) : base(status) { StringResult = value; }
+
+        public string StringResult { get; }
+    }
+
     public sealed class JigPromptPointOptions : PromptOptions
     {
         public JigPromptPointOptions(string message) : base(message) { }
@@ -75,6 +92,12 @@ namespace Autodesk.AutoCAD.EditorInput
                 return new PromptNestedEntityResult(PromptStatus.Error, ObjectId.Null);
             }
             return new PromptNestedEntityResult(PromptStatus.OK, id);
+        }
+
+        public PromptFileNameResult GetFileNameForOpen(PromptOpenFileOptions options)
+        {
+            string line = Ask(options.Message, out PromptStatus status);
+            return new PromptFileNameResult(status, status == PromptStatus.OK ? line : null);
         }
 
         /// <summary>Prints the prompt and reads one answer line: empty is None, end of input is Cancel.</summary>

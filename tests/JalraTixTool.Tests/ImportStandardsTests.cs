@@ -16,6 +16,48 @@ namespace JalraTix.Tool.Tests
             public void Report(DiagnosticResult value) { lock (All) All.Add(value); }
         }
 
+        private static string Data(string name) => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ImportStandardsTests).Assembly.Location), "..", "..", "..", "data", name));
+
+        /// <summary>Runs the host with a HOME of its own, so the recorded path (the registry under HOME) is the test's alone.</summary>
+        private static string RunHost(string home, params string[] typed)
+        {
+            string before = Environment.GetEnvironmentVariable("HOME");
+            Environment.SetEnvironmentVariable("HOME", home);
+            try { return HostStartTests.RunHost(string.Join("\n", typed) + "\nQUIT\n"); }
+            finally { Environment.SetEnvironmentVariable("HOME", before); }
+        }
+
+        [Fact]
+        public void TheWorkbookIsLoadedAndReportedAndItsPathOutlivesTheHost()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "i8-" + Guid.NewGuid().ToString("N"));
+            string book = Data("standards.xlsx");
+            try
+            {
+                Assert.Contains("Company Standards loaded from " + book + ": 2 layers, 2 variables, 1 profiles.", RunHost(home, "JALRATIX_IMPORT_STANDARDS", book));
+                // Started again, the host offers the recorded workbook and Enter loads it.
+                string again = RunHost(home, "JALRATIX_IMPORT_STANDARDS", "");
+                Assert.Contains("Company Standards workbook <" + book + ">: ", again);
+                Assert.Contains("Company Standards loaded from " + book, again);
+            }
+            finally { Directory.Delete(home, true); }
+        }
+
+        [Fact]
+        public void AMissingFileAndAWorkbookWithoutTheStandardsTabsAreRefused()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "i8-" + Guid.NewGuid().ToString("N"));
+            string missing = Data("missing.xlsx");
+            try
+            {
+                string output = RunHost(home, "JALRATIX_IMPORT_STANDARDS", missing, "JALRATIX_IMPORT_STANDARDS", Data("no-standards.xlsx"));
+                Assert.Contains("File not found: " + missing, output);
+                Assert.Contains("It has no Layers, Variables or Profiles tab with entries.", output);
+                Assert.DoesNotContain("Company Standards loaded", output);
+            }
+            finally { if (Directory.Exists(home)) Directory.Delete(home, true); }
+        }
+
         [Fact]
         public void AKeptLicenceAnswerSayingAuthorizedIsStillNotAuthorized()
         {
