@@ -105,7 +105,7 @@ internal static partial class PcProjectBackup
             var roots = new[] { ("%LocalAppData%", SystemPaths.LocalAppData),
                                 ("%UserProfile%", System.Environment.GetEnvironmentVariable("USERPROFILE")),
                                 ("%OneDrive%", System.Environment.GetEnvironmentVariable("OneDrive")),
-                                ("%Drawing%", System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? "")) };
+                                ("%Drawing%", System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ".")) };
             foreach (var (token, root) in roots)
             {
                 // An unset variable (no OneDrive, no cached drawing) is skipped, not matched as an
@@ -141,7 +141,7 @@ internal static partial class PcProjectBackup
                      "%OneDrive%",
                      System.Environment.GetEnvironmentVariable("OneDrive") ?? ""),
                      "%Drawing%",
-                     System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ""));
+                     System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? "."));
         // A relative folder is taken against the controls folder, so the same text can name
         // different folders for different controls.
         if (!System.IO.Path.IsPathRooted(f)) f = System.IO.Path.GetFullPath(System.IO.Path.Combine(controlDir ?? "", f));

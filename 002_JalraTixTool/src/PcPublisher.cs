@@ -38,7 +38,7 @@ internal static partial class PcPublisher
         string destFolder = string.IsNullOrWhiteSpace(publishFolder)
             ? projectFolder
             : Path.GetFullPath(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(Environment.ExpandEnvironmentVariables(publishFolder),
-                "%Drawing%", _ => Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? "") ?? "",
+                "%Drawing%", _ => Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ".") ?? "",
                          System.Text.RegularExpressions.RegexOptions.IgnoreCase),
                 "%DestinationFolder%", _ => Path.GetDirectoryName(dstPath) ?? "",
                          System.Text.RegularExpressions.RegexOptions.IgnoreCase));
