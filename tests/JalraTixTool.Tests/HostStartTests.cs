@@ -17,6 +17,8 @@ namespace JalraTix.Tool.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
+            // A discovery folder set by an in-process pipe test must not be inherited by the host's own pipe host.
+            psi.EnvironmentVariables.Remove(JalraTix.Tool.Mcp.McpDiscoveryFile.DirectoryEnvVar);
             using (var p = Process.Start(psi))
             {
                 p.StandardInput.Write(typed);
