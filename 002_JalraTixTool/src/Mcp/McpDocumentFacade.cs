@@ -1,4 +1,5 @@
 using Autodesk.AutoCAD.DatabaseServices;
+using System.Linq;
 using JalraTix.Tool;
 namespace JalraTix.Tool.Mcp
 {
@@ -14,6 +15,7 @@ namespace JalraTix.Tool.Mcp
         /// one service. It is created once, in the static constructor.
         /// </summary>
         private static readonly WorkflowStatusService StatusService;
+        private static readonly NodProjectStateRepository Repo = new NodProjectStateRepository();
         /// <summary>
         /// The memo fields are static too, so a stored snapshot and its tick are shared by all
         /// facade instances rather than kept per instance.
@@ -25,25 +27,38 @@ namespace JalraTix.Tool.Mcp
         /// NoInlining keeps each accessor and method a real call. The JIT cannot fold it into
         /// callers, and it keeps its own frame in stack traces.
         /// </summary>
-        public McpDocumentInfo Document { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpDocumentInfo Document { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get { var d = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument; return d == null ? null : Describe(d.Database.Filename, d.Name, SafeExists(d.Database.Filename)); } }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static McpDocumentInfo Describe(string databaseFile, string windowName, bool titled)
         {
-            return default(McpDocumentInfo);
+            return new McpDocumentInfo { DatabaseFile = databaseFile, WindowName = windowName, Titled = titled };
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static bool SafeExists(string path)
         {
-            return true;
+            try { return !string.IsNullOrEmpty(path) && System.IO.File.Exists(path); } catch { return false; }
         }
 
-        public McpWorkflowInfo Workflow { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpWorkflowInfo Workflow { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => new McpWorkflowInfo
+        {
+            Lane = Repo.ReadWorkflow(db, tr) switch { WorkflowMode.SingleViewport => "PLAN_SHEETS", WorkflowMode.MultiViewport => "MULTI_VP", WorkflowMode.PdfDetails => "PDF_DETAILS", _ => "" },
+            IsControlDrawing = Repo.ReadIsControlDrawing(db, tr),
+            IsProjectControl = Repo.ReadIsProjectControl(db, tr)
+        }, null); }
 
-        public McpStatusInfo Status { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpStatusInfo Status { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => new McpStatusInfo
+        {
+            SheetCount = SheetCoreStore.LoadPlanRecords(db, tr).records.Count,
+            MvSheetCount = SheetCoreStore.LoadMvRecords(db, tr).records.Count,
+            MvHasSheets = SheetCoreStore.LoadMvRecords(db, tr).records.Count > 0,
+            UnitSystem = Repo.ReadUnitSystem(db, tr).ToString(),
+            ModelUnit = Repo.ReadModelUnit(db, tr).ToString(),
+            HasTitleBlock = Repo.ReadTitleBlockState(db, tr, Repo.ReadWorkflow(db, tr)) != null
+        }, null); }
 
-        public McpProjectInfo Project { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpProjectInfo Project { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => Repo.ReadProjectIdentity(db, tr) is { } p ? new McpProjectInfo { Name = p.SourceName, Id = p.Guid } : null, null); }
 
         public McpLicenseInfo License { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
 
@@ -57,18 +72,23 @@ namespace JalraTix.Tool.Mcp
 
         public bool IsSafeNow { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => true; }
 
-        public string PluginVersion { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public string PluginVersion { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => typeof(McpDocumentFacade).Assembly.GetName().Version.ToString(); }
 
-        public string Host { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public string Host { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => (System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "unknown") + " " + Autodesk.AutoCAD.ApplicationServices.Application.Version; }
 
-        public string Os { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public string Os { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => System.Environment.OSVersion.ToString(); }
 
         public McpLastCommand LastCommand { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.IReadOnlyList<McpSheetInfo> LoadSheets(McpLane lane)
         {
-            return default(System.Collections.Generic.IReadOnlyList<McpSheetInfo>);
+            if (lane == McpLane.Pdf) return LoadPdfSheets();
+            return Read((db, tr) => (lane == McpLane.Mv ? SheetCoreStore.LoadMvRecords(db, tr) : SheetCoreStore.LoadPlanRecords(db, tr)).records.Values
+                .Select(r => new McpSheetInfo { SheetId = r.SheetGuid, SheetNo = r.SheetNo, LayoutName = r.LayoutName, Title = r.SheetTitle,
+                    Area = r.SheetArea, Scale = r.ScaleText, HasTile = !string.IsNullOrEmpty(r.TileHandle), HasViewport = !string.IsNullOrEmpty(r.ViewportHandle),
+                    Flags = string.IsNullOrEmpty(r.State) ? new System.Collections.Generic.List<string>() : new System.Collections.Generic.List<string> { r.State } })
+                .OrderBy(x => x.SheetNo, System.StringComparer.OrdinalIgnoreCase).ToList(), new System.Collections.Generic.List<McpSheetInfo>());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -102,10 +122,10 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool HasBuiltSheets(McpLane lane)
         {
-            return true;
+            return LoadSheets(lane)?.Count > 0;
         }
 
-        public McpLane BuiltLane { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+        public McpLane BuiltLane { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => new[] { McpLane.Classic, McpLane.Mv, McpLane.Pdf }.FirstOrDefault(HasBuiltSheets); }
 
         public bool IsCurrentLayerLocked { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => true; }
 
@@ -168,7 +188,7 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.IReadOnlyList<string> LogTail(string which, int lines)
         {
-            return default(System.Collections.Generic.IReadOnlyList<string>);
+            return TailLines(Logger.LogPath, lines);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -176,6 +196,142 @@ namespace JalraTix.Tool.Mcp
         {
             return default(System.Threading.Tasks.Task<McpCommandOutcome>);
         }
+
+        /// <summary>The open drawing; it claims its own file, so a probe of it is always the one open.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpProvenance> QueryProvenanceAsync()
+        {
+            var d = Document;
+            return System.Threading.Tasks.Task.FromResult(d == null ? null : new McpProvenance { FilePath = d.DatabaseFile, ClaimedFilePath = d.DatabaseFile });
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public McpProvenance ProbeDrawing(McpProvenance target) => target;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task PrepareRepairAsync(McpProvenance target) => System.Threading.Tasks.Task.CompletedTask;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpProjectState> GetProjectStateAsync()
+        {
+            var lane = this.ClaimedLane();
+            var st = Status;
+            var artifact = lane == McpLane.Sheet ? "ACAD_VIEWPORT" : lane == McpLane.Matchline ? "ACAD_FIELD_VIEW" : null;
+            return System.Threading.Tasks.Task.FromResult(new McpProjectState
+            {
+                DrawingOpen = Document != null,
+                ArtifactType = artifact,
+                ClaimedArtifactType = artifact,
+                DocumentMode = Workflow?.Lane,
+                SheetLayoutCount = lane == McpLane.Matchline ? st?.MvSheetCount ?? 0 : st?.SheetCount ?? 0,
+                CanRunActions = McpActionRules.AllowedActions.Count > 0
+            });
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public McpLaneProbe ProbeLane() => new McpLaneProbe { State = HasBuiltSheets(McpLane.Sheet) ? McpLaneState.Usable : McpLaneState.Absent };
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public McpLaneProbe ProbeMatchlineLane() => new McpLaneProbe { State = HasBuiltSheets(McpLane.Matchline) ? McpLaneState.Usable : McpLaneState.Absent };
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<System.Collections.Generic.IReadOnlyList<McpHelpTopic>> SearchHelpAsync(string query, HelpFacets facets)
+        {
+            var m = SearchHelp(query, facets.Lane, 10);
+            System.Collections.Generic.IReadOnlyList<McpHelpTopic> hits = m == null ? new McpHelpTopic[0]
+                : new[] { m.Best }.Concat(m.Suggestions ?? new System.Collections.Generic.List<McpHelpTopic>()).Where(t => t != null).ToArray();
+            return System.Threading.Tasks.Task.FromResult(hits);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSituationInfo> GetSituationAsync(string lane)
+            => System.Threading.Tasks.Task.FromResult(EvaluateSituations(GatherFacts())?.FirstOrDefault() ?? new McpSituationInfo { Lane = lane });
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpHelpIndex> ReadHelpIndexAsync()
+            => System.Threading.Tasks.Task.FromResult(new McpHelpIndex
+            {
+                TopicCount = HelpIndex()?.Count ?? 0,
+                Lanes = McpCapabilities.Lanes.ToList(),
+                Commands = McpCapabilities.Commands.ToList(),
+                Concepts = McpCapabilities.Concepts.ToList(),
+                Laws = McpCapabilities.Laws.ToList()
+            });
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpHelpTopic> ReadHelpTopicAsync(string slug) => System.Threading.Tasks.Task.FromResult(HelpTopic(slug));
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public async System.Threading.Tasks.Task<McpCapabilityInfo> GetCapabilitiesAsync() => new McpCapabilityInfo
+        {
+            ServerName = "SheetAgent",
+            ServerVersion = PluginVersion,
+            Session = Host,
+            ActiveDocument = Document?.WindowName,
+            State = await GetProjectStateAsync().ConfigureAwait(false)
+        };
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpGuideInfo> GuideNextStepAsync()
+            => System.Threading.Tasks.Task.FromResult(new McpGuideInfo { ObservedFacts = Facts() });
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSheetInfo[]> ListSheetsAsync(McpLane lane)
+            => System.Threading.Tasks.Task.FromResult(LoadSheets(lane)?.ToArray() ?? new McpSheetInfo[0]);
+
+        /// <summary>By sheet number or layout name, ignoring case.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSheetInfo> GetSheetAsync(McpLane lane, string name)
+            => System.Threading.Tasks.Task.FromResult(LoadSheets(lane)?.FirstOrDefault(s => string.Equals(s.SheetNo, name, System.StringComparison.OrdinalIgnoreCase)
+                || string.Equals(s.LayoutName, name, System.StringComparison.OrdinalIgnoreCase)));
+
+        /// <summary>The health warnings, the worst severity among them as the overall state.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpHealthInfo> GetHealthAsync(string lane)
+        {
+            var warnings = TryGetHealthWarnings()?.ToList() ?? new System.Collections.Generic.List<McpHealthWarning>();
+            return System.Threading.Tasks.Task.FromResult(new McpHealthInfo
+            {
+                Lane = lane,
+                OverallState = warnings.Select(w => w.Severity).OrderByDescending(HealthTools.SeverityRank).FirstOrDefault() ?? "OK",
+                Warnings = warnings
+            });
+        }
+
+        /// <summary>The facts, and the last 24 hours' warnings and errors of the plug-in's own log.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpDiagnosticsInfo> GetDiagnosticsAsync(string lane)
+        {
+            var groups = HealthClassifier.GroupForDigest(LogTail("agent", 80));
+            return System.Threading.Tasks.Task.FromResult(new McpDiagnosticsInfo
+            {
+                Lane = lane,
+                Facts = Facts(),
+                RecentRuns = new McpRecentRuns { HasErrors = groups.Any(g => g.Category == "ERROR"), HasWarnings = groups.Any(g => g.Category == "WARN") }
+            });
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<(string Source, McpImpactsView View)> GetSheetImpactsAsync(McpLane lane, ImpactScope scope)
+            => System.Threading.Tasks.Task.FromResult((scope.Name, new McpImpactsView { Layouts = LoadSheets(lane)?.ToList() ?? new System.Collections.Generic.List<McpSheetInfo>() }));
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpSheetFrames[]> GetSheetFramesAsync(McpLane lane)
+            => System.Threading.Tasks.Task.FromResult(LoadFrames(lane)?.ToArray() ?? new McpSheetFrames[0]);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<System.Collections.Generic.List<McpSeamInfo>> GetMatchlinePlanAsync()
+            => System.Threading.Tasks.Task.FromResult(LoadSeams(McpLane.Matchline)?.ToList() ?? new System.Collections.Generic.List<McpSeamInfo>());
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Threading.Tasks.Task<McpPlateauResult> ApplyPlateauBatchAsync(McpLane lane, string sheet, double chainTarget, string[] designators, string trail)
+        {
+            return default(System.Threading.Tasks.Task<McpPlateauResult>);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private System.Collections.Generic.List<McpFact> Facts()
+            => (GatherFacts() ?? new System.Collections.Generic.Dictionary<string, bool?>()).Select(f => new McpFact { Key = f.Key, Value = f.Value }).ToList();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static McpCommandOutcome NotInThisVersion()
@@ -186,7 +342,13 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static T Read<T>(System.Func<Autodesk.AutoCAD.DatabaseServices.Database, Autodesk.AutoCAD.DatabaseServices.Transaction, T> read, T fallback)
         {
-            return default(T);
+            var db = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.Database;
+            if (db == null) return fallback;
+            try
+            {
+                using (var tr = db.TransactionManager.StartTransaction()) return read(db, tr);
+            }
+            catch (System.Exception ex) { Logger.Warning("MCP", "drawing read failed: " + ex.Message); return fallback; }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -221,7 +383,8 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static System.Collections.Generic.IReadOnlyList<string> TailLines(string path, int lines)
         {
-            return default(System.Collections.Generic.IReadOnlyList<string>);
+            try { return string.IsNullOrEmpty(path) || !System.IO.File.Exists(path) ? new string[0] : System.IO.File.ReadAllLines(path).Reverse().Take(lines).Reverse().ToArray(); }
+            catch (System.IO.IOException) { return new string[0]; }
         }
 
         /// <summary>

@@ -1,10 +1,12 @@
+using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
 using JalraTix.Tool.App.Matchline;
-using JalraTix.Tool.App.Recovery;
-using JalraTix.Tool.App.Reset;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace JalraTix.Tool.Mcp;
 
@@ -73,7 +75,7 @@ internal sealed partial class McpToolDispatcher
         // The generic Enum.TryParse used here is case-sensitive and also accepts numeric strings.
         // Anything unparseable falls back to McpAction.None, so membership in AllowedActions is
         // the only bound on the value.
-        var action = Enum.TryParse<McpAction>(req.TryString("action"), out var a) ? a : McpAction.None;
+        var action = McpActionTable.Find(req.TryString("action"));
         if (!McpActionRules.AllowedActions.Contains(action))
             return McpResponse.Refusal("unsupported_action", $"Action '{req.TryString("action")}' is not wrapped.");
         var lane = ResolveLane(req.TryString("lane"), out var refusal);
@@ -136,6 +138,9 @@ internal sealed partial class McpToolDispatcher
             "get_project_state" => GetProjectState(req),
             "list_sheets" => ListSheets(req, out lane),
             "get_sheet" => GetSheet(req, out lane),
+            "get_sheet_impacts" => GetSheetImpacts(req, out lane),
+            "_help_index" => HelpIndex(req),
+            "_help_topic" => HelpTopic(req),
             "get_sheet_frames" => GetSheetFrames(req, out lane),
             "list_actions" => ListActions(req, out lane),
             // Measurement sensors (ADR-0058): lane-gated, read-only, never write.
@@ -187,7 +192,7 @@ internal sealed partial class McpToolDispatcher
         refusal = null;
         // An explicit lane wins even when the open drawing claims the other artifact type. An
         // empty string counts as not given and falls through to classification.
-        if (!string.IsNullOrEmpty(requested))
+        if (!string.IsNullOrEmpty(requested) && requested != "auto")
         {
             if (McpLaneResolver.TryParseLaneName(requested, out var named)) return Probe(named, out refusal);
             refusal = $"'{requested}' is not 'sheet' or 'matchline'.";
@@ -254,7 +259,7 @@ internal sealed partial class McpToolDispatcher
         // A missing query becomes the empty string and the search still runs. The facet values are
         // passed through raw, unvalidated.
         var q = req.TryString("query") ?? string.Empty;
-        var facets = new HelpFacets(req.TryString("lane"), req.TryInt("minPermissionTier"),
+        var facets = new HelpFacets(req.TryString("workflow"), req.TryInt("minPermissionTier"),
             req.TryString("runtimeAvailability"));
         var hits = _f.SearchHelpAsync(q, facets).GetAwaiter().GetResult().Select(TopicView).ToArray();
         return McpResponse.Success(new { query = q, count = hits.Length, topics = hits });
@@ -308,7 +313,7 @@ internal sealed partial class McpToolDispatcher
 
     private McpResponse HelpTopic(McpRequest req)
     {
-        var slug = req.TryString("slug") ?? string.Empty;
+        var slug = req.TryString("topicId") ?? string.Empty;
         var t = _f.ReadHelpTopicAsync(slug).GetAwaiter().GetResult();
         // An unknown slug is refused as parameter_invalid rather than returned as an empty topic.
         if (t == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, $"No help topic '{slug}'.");
@@ -495,7 +500,7 @@ internal sealed partial class McpToolDispatcher
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
         // A missing name becomes the empty string and is still asked of the facade. A null result
         // becomes a parameter_invalid refusal, not an empty success.
-        var name = req.TryString("name") ?? string.Empty;
+        var name = req.TryString("sheet") ?? string.Empty;
         var s = _f.GetSheetAsync(lane, name).GetAwaiter().GetResult();
         if (s == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, $"No layout '{name}' in the lane.");
         return McpResponse.Success(new { lane = lane == McpLane.Matchline ? "matchline" : "sheet", layout = s });
@@ -739,7 +744,7 @@ internal sealed partial class McpToolDispatcher
         laneName = lane == McpLane.Matchline ? "matchline" : "sheet";
         if (refusal != null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, refusal);
         var only = req.TryString("sheet");
-        var full = string.Equals(req.TryString("verbosity"), "full", StringComparison.OrdinalIgnoreCase);
+        var full = string.Equals(req.TryString("detail"), "full", StringComparison.OrdinalIgnoreCase);
         // 'full' without 'sheet' is refused before any facade call, so full geometry is only ever
         // produced for a single named sheet.
         if (full && only == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid, "verbosity 'full' requires 'sheet' (one sheet only)");
@@ -807,7 +812,7 @@ internal sealed partial class McpToolDispatcher
             "Exactly one of 'designator' (a 0-9 slot) or 'sheet' (a sheet NAME) is required.");
         // X and Y are unwrapped to plain doubles here. A point whose coordinates come back null is
         // refused with the same message as a malformed one.
-        if (!TryPoint(req, "x", "y", out var pt) || pt.X is not { } px || pt.Y is not { } py)
+        if (!TryPoint(req, "x", "y", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
             return McpResponse.Refusal(McpRefusal.ParameterInvalid,
                 "'point' is required as {x, y, unit, designator, missingColumn}; x and y must be JSON numbers (decimal inches allowed) and 'missingColumn' must be true or false.");
         var frames = _f.GetSheetFramesAsync(lane).GetAwaiter().GetResult();
@@ -832,7 +837,7 @@ internal sealed partial class McpToolDispatcher
             "Exactly one of 'designator' (a 0-9 slot) or 'sheet' (a sheet NAME) is required.");
         // The anchor is read through the same TryPoint parser, with anchorX and anchorY as the
         // coordinate names.
-        if (!TryPoint(req, "anchorX", "anchorY", out var pt) || pt.X is not { } px || pt.Y is not { } py)
+        if (!TryPoint(req, "anchorX", "anchorY", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
             return McpResponse.Refusal(McpRefusal.ParameterInvalid,
                 "'anchor' is required as a JSON-number point ({x, y, unit, designator, missingColumn}; decimal inches allowed).");
         if (!req.TryNamed("textWidth", out var tw) || tw.ValueKind != JsonValueKind.Number)
