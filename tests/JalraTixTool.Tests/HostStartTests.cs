@@ -7,7 +7,7 @@ namespace JalraTix.Tool.Tests
     /// <summary>The plug-in started as the README says: loaded by the host stand-in, driven at its Command: prompt.</summary>
     public class HostStartTests
     {
-        internal static string RunHost(string typed)
+        internal static string RunHost(string typed, string home = null)
         {
             string dir = Path.GetDirectoryName(typeof(HostStartTests).Assembly.Location);
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(dir, "CadHost.exe") + "\" \"" + Path.Combine(dir, "JalraTixTool.dll") + "\"")
@@ -19,6 +19,8 @@ namespace JalraTix.Tool.Tests
             };
             // A discovery folder set by an in-process pipe test must not be inherited by the host's own pipe host.
             psi.EnvironmentVariables.Remove(JalraTix.Tool.Mcp.McpDiscoveryFile.DirectoryEnvVar);
+            // A HOME of its own keeps what the host records (the registry and settings under HOME) to one test.
+            if (home != null) psi.EnvironmentVariables["HOME"] = home;
             using (var p = Process.Start(psi))
             {
                 p.StandardInput.Write(typed);

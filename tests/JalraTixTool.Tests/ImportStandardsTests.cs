@@ -18,14 +18,7 @@ namespace JalraTix.Tool.Tests
 
         private static string Data(string name) => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ImportStandardsTests).Assembly.Location), "..", "..", "..", "data", name));
 
-        /// <summary>Runs the host with a HOME of its own, so the recorded path (the registry under HOME) is the test's alone.</summary>
-        private static string RunHost(string home, params string[] typed)
-        {
-            string before = Environment.GetEnvironmentVariable("HOME");
-            Environment.SetEnvironmentVariable("HOME", home);
-            try { return HostStartTests.RunHost(string.Join("\n", typed) + "\nQUIT\n"); }
-            finally { Environment.SetEnvironmentVariable("HOME", before); }
-        }
+        private static string RunHost(string home, params string[] typed) => HostStartTests.RunHost(string.Join("\n", typed) + "\nQUIT\n", home);
 
         [Fact]
         public void TheWorkbookIsLoadedAndReportedAndItsPathOutlivesTheHost()
@@ -63,7 +56,9 @@ namespace JalraTix.Tool.Tests
         {
             string path = LicenseClient.CachePath;
             string before = File.Exists(path) ? File.ReadAllText(path) : null;
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            string dir = Path.GetDirectoryName(path);
+            bool made = !Directory.Exists(dir);
+            Directory.CreateDirectory(dir);
             File.WriteAllText(path, "{\"Authorized\":true,\"Status\":\"active\"}");
             try
             {
@@ -74,7 +69,11 @@ namespace JalraTix.Tool.Tests
                 SupportDiagnostics.RunAllAsync(rows).Wait();
                 Assert.Equal(DiagStatus.Warn, rows.All.Find(r => r.Name == "License").Status);
             }
-            finally { if (before == null) File.Delete(path); else File.WriteAllText(path, before); }
+            finally
+            {
+                if (before == null) File.Delete(path); else File.WriteAllText(path, before);
+                if (made && Directory.GetFileSystemEntries(dir).Length == 0) Directory.Delete(dir);
+            }
         }
     }
 }
