@@ -29,6 +29,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static DialogResult ShowModalDialog(Form form) => form.ShowDialog();
 
         internal static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
+
+        internal static void SetCommandActive(bool active) => SystemVariables["CMDACTIVE"] = active ? 1 : 0;
     }
 
     public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
