@@ -32,6 +32,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static void ShowAlertDialog(string message) => Console.WriteLine(message);
 
         internal static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
+
+        internal static void SetCommandActive(bool active) => SystemVariables["CMDACTIVE"] = active ? 1 : 0;
     }
 
     public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
