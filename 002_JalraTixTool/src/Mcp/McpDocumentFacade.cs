@@ -132,7 +132,7 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.IReadOnlyList<McpHealthWarning> TryGetHealthWarnings()
         {
-            return default(System.Collections.Generic.IReadOnlyList<McpHealthWarning>);
+            return SupportDrawingChecks.TryGetHealthWarnings()?.Select(w => new McpHealthWarning { Severity = w.Severity, Category = w.Control, Message = w.Why }).ToList();
         }
 
         /// <summary>
@@ -306,7 +306,9 @@ namespace JalraTix.Tool.Mcp
             return System.Threading.Tasks.Task.FromResult(new McpDiagnosticsInfo
             {
                 Lane = lane,
-                Facts = Facts(),
+                // The plug-in's version, its host and its licence status come first.
+                Facts = new[] { new McpFact { Key = "pluginVersion", Note = PluginVersion }, new McpFact { Key = "host", Note = Host },
+                    new McpFact { Key = "licensed", Value = IsLicensed, Note = License.Status } }.Concat(Facts()).ToList(),
                 RecentRuns = new McpRecentRuns { HasErrors = groups.Any(g => g.Category == "ERROR"), HasWarnings = groups.Any(g => g.Category == "WARN") }
             });
         }
