@@ -98,6 +98,13 @@ internal class PcSubset
     public int? End { get; set; }
     public bool IsValid { get; private set; }
 
+    // The PID tree's reads: text override, profile breaks, forced PDF saves, override set, group PDF target.
+    public string? PidTextOverride { get; set; }
+    public List<PcProfileBreak>? ProfileBreaks { get; set; }
+    public List<PcProfileBreak>? PdfSaveOverrides { get; set; }
+    public PcOverrideSet? OverrideSet { get; set; }
+    public string? FileGroupForcedPdfTarget { get; set; }
+
     /// <summary>Parses FromText/ToText into Start/End against the sheet count and sets IsValid.</summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Validate(int sheetCount) { }

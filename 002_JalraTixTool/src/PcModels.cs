@@ -32,4 +32,7 @@ internal class PcAssignment
     /// </summary>
     public int FileIndex { get; set; }
     public int RegionIndex { get; set; }
+    public string IndexEntry { get; set; }
+    public string ViewDir { get; set; }
+    public string Model { get; set; }
 }

@@ -517,7 +517,7 @@ internal static partial class PcTreeLayout
                     foreach (var g in d.ProfileGroups())
                     {
                         if (!ProfileModel.IsExtraBase(g)) continue;
-                        var keep = new HashSet<string>(g.Plotted, StringComparer.OrdinalIgnoreCase);
+                        var keep = new HashSet<string>(g.Plotted.Select(p => p.ViewDir), StringComparer.OrdinalIgnoreCase);
                         foreach (var sp in d.SheetPlans)
                         {
                             // The plan's sheet numbers joined with ", ". A keep range whose

@@ -49,4 +49,18 @@ internal class ProjectDefinition
 	public ProjectControlDefinition ProjectControl { get; set; }
 
 	public ProjectSource SourceProject { get; set; }
+
+	public bool ExportPdfOnSave { get; set; }
+
+	public bool TableSheetSplitEnabled { get; set; }
+
+	public bool ShareProfileSubfolder { get; set; }
+
+	/// <summary>Brings the subsets' fields to their normal form before they are read.</summary>
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public void Normalize() { }
+
+	/// <summary>One warning for each driver the subsets name that is missing.</summary>
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public List<string> DiagnoseMissingDrivers() { return null; }
 }

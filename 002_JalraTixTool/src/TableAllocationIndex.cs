@@ -41,4 +41,14 @@ internal static class PcSequencing
     /// <summary>The discipline the subset was first published under.</summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     internal static string OriginalDiscipline(PcSubset subset) => null;
+
+    /// <summary>The discipline order of the active subsets.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    internal static Sequence Build(List<SubsetEntry> active) => null;
+
+    internal sealed class Sequence
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal int OrderOf(SubsetEntry entry) => 0;
+    }
 }
