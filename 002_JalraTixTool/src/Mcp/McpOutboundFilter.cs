@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -176,7 +179,7 @@ internal static class McpOutboundFilter
     private static string CutPaths(string t)
     {
         return McpDiskPathMask.MaskPaths(t, h => SketchViewCap.IsBodyRefPath(h)
-            || (h.Contains('/', StringComparison.Ordinal)
+            || (h.Contains("/")
                 && (h.StartsWith(PlanServerStateFormat.NormalBinDir.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase)
                     || h.StartsWith(PlanServerStateFormat.ServerStem.Replace('\\', '/'), StringComparison.OrdinalIgnoreCase))));
     }
@@ -188,6 +191,6 @@ internal static class McpOutboundFilter
     public static IReadOnlyList<string> FindInternals(string json)
     {
         // Distinct, then ordinal sort, so identical input always yields an identical list.
-        return Enumerable.Order(Internals.Matches(json).Cast<Match>().Select(m => m.Value).Distinct(StringComparer.Ordinal), StringComparer.Ordinal).ToList();
+        return Enumerable.OrderBy(Internals.Matches(json).Cast<Match>().Select(m => m.Value).Distinct(StringComparer.Ordinal), m => m, StringComparer.Ordinal).ToList();
     }
 }
