@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Autodesk.AutoCAD.ApplicationServices;

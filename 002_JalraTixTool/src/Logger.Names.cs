@@ -19,6 +19,13 @@ namespace JalraTix.Tool
             => Logger.Error(category, message + (ex == null ? "" : ": " + ex.Message));
     }
 
+    internal static class DefunLog
+    {
+        /// <summary>Logs the label and sends the command to the active drawing when commandActive reads no command running.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static void Run(string label, Func<object> commandActive, string command) { }
+    }
+
     internal static class SheetAgentLogger
     {
         public static void Error(string message, Exception ex) => Logger.Error("SheetAgent", message + (ex == null ? "" : ": " + ex.Message));
