@@ -320,6 +320,12 @@ namespace JalraTix.Tool
         /// <summary>An OK button that leaves closing to its click handler.</summary>
         protected Button MakeOkButton() => new Button { Text = "OK", AutoSize = true, MinimumSize = new Size(90, 30), Anchor = AnchorStyles.Right };
 
+        /// <summary>The banner rows over the form's content; returns the first row free for content (0: no banner shown).</summary>
+        protected int AddSnappedBanner(Form form) => 0;
+
+        /// <summary>The picked-up row over the form's content; returns the rows it takes (0: none shown).</summary>
+        protected int AddPickedUpRow(Form form) => 0;
+
         protected Button _btnOk => OkButton;
         protected Button _btnCancel => BtnCancel;
 

@@ -216,6 +216,11 @@ namespace JalraTix.Tool
             BuildUi();
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void BuildUi()
+        {
+        }
+
         /// <summary>
         /// Kept out of line so the AutoCAD document and transaction types are resolved only when
         /// this method is first compiled, not when its caller is.

@@ -68,6 +68,24 @@ namespace JalraTix.Tool
         {
         }
 
+        public string SelectedTool { get; private set; }
+
+        public void SetSelectedTool(string tool)
+        {
+        }
+
+        public void RefreshInputState()
+        {
+        }
+
+        public void CloseMenuPopup()
+        {
+        }
+
+        public void ResetPageState()
+        {
+        }
+
         public SupportPaletteControl()
         {
             BackColor = Color.White;
