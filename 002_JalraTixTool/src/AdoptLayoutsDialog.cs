@@ -217,7 +217,7 @@ namespace JalraTix.Tool
                 // Cell values follow the column order above: check state, name, status text,
                 // placeholder.
                 _gridLayouts.Rows.Add(checkedRow,
-                                      m.PaperLayoutName,
+                                      m.LayoutName,
                                       AdoptionScanner.MatchStatusDisplay.Map(m.Status),
                                       "(auto)");
             }

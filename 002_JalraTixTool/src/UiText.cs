@@ -54,6 +54,39 @@ namespace JalraTix.Tool
         }
     }
 
+    /// <summary>The multi-viewport template's source names.</summary>
+    internal static class MvTemplateConstants
+    {
+        /// <summary>The explicit "this drawing is the source" choice.</summary>
+        public const string HostSourceSentinel = SheetAgentCommands.ProfileSourceHostSentinel;
+
+        public static bool IsHostSource(string source) => string.Equals(source, HostSourceSentinel, StringComparison.OrdinalIgnoreCase);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static bool IsPlanDrawingFile(string path)
+        {
+            return false;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static string SatelliteDisplayName(string workflowMode)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>The profile-source picker's captions.</summary>
+    internal static class MvTemplateMessages
+    {
+        public static string ProfileSourcePickerHeading(string alignmentName, int detectedCount) =>
+            string.Format("{0} drawing(s) hold a profile view of alignment '{1}'. ", detectedCount, alignmentName);
+        public const string ProfileSourcePickerNoneHeading = "No drawing holds a profile view of this alignment. ";
+        public const string ProfileSourcePickerExplanation = "Choose the drawing that is the profile source.";
+        public const string ProfileSourcePickerHostSuffix = "<HOST>  (this drawing is the source)";
+        public const string ProfileSourcePickerFirstTimeHint = "This choice is remembered in the drawing; it can be changed later.";
+        public const string ProfileSourcePickerHint = "[has profile]: holds a profile view of the alignment. [plan]: a plan drawing.";
+    }
+
     internal static class Plugin
     {
         public static string ToolVersion => typeof(Plugin).Assembly.GetName().Version.ToString();
