@@ -320,6 +320,9 @@ namespace JalraTix.Tool
         /// <summary>An OK button that leaves closing to its click handler.</summary>
         protected Button MakeOkButton() => new Button { Text = "OK", AutoSize = true, MinimumSize = new Size(90, 30), Anchor = AnchorStyles.Right };
 
+        /// <summary>The Drawing column's text for a referenced drawing's op.</summary>
+        internal static string PcXrefSlotLabel(string op) => op ?? "";
+
         /// <summary>The banner rows over the form's content; returns the first row free for content (0: no banner shown).</summary>
         protected int AddSnappedBanner(Form form) => 0;
 

@@ -135,7 +135,7 @@ namespace JalraTix.Tool
                 string stored = spec.Slot;
                 // Only the first selected item is edited. The dialog shows the resolved full path
                 // from column 1.
-                string text = PromptLayerName(it.SubItems[1].Text, spec.LayerName ?? "");
+                string text = PromptLayerName(it.SubItems[1].Text, spec.Layer ?? "");
                 // Null means the dialog was cancelled. An empty string is a real result that
                 // clears the layer.
                 if (text == null) return;
@@ -145,7 +145,7 @@ namespace JalraTix.Tool
                 int i = rows.FindIndex(r => string.Equals(r.Slot, stored, StringComparison.OrdinalIgnoreCase));
                 if (i >= 0) {
                     PcXrefSpec r = rows[i];
-                    r.LayerName = text;
+                    r.Layer = text;
                     // Writes the element back into the list. This is required if PcXrefSpec is a
                     // value type and harmless otherwise.
                     rows[i] = r;
@@ -202,7 +202,7 @@ namespace JalraTix.Tool
                 string full = System.IO.Path.IsPathRooted(stored)
                     ? stored
                     : System.IO.Path.GetFullPath(System.IO.Path.Combine(_baseDir, stored));
-                var it = new ListViewItem(new[] { slot, full, r.LayerName ?? "" });
+                var it = new ListViewItem(new[] { slot, full, r.Layer ?? "" });
                 // Tag carries the spec so Delete and Name can read its Slot.
                 it.Tag = r;
                 _list.Items.Add(it);
