@@ -323,7 +323,7 @@ namespace JalraTix.Tool
 
         private void AddRow(PcSubset s)
         {
-            _grid.Rows.Insert(_grid.Rows.Count, s.Choose, s.Start?.ToString() ?? "", s.End?.ToString() ?? "", s.Range ?? "");
+            _grid.Rows.Insert(_grid.Rows.Count, s.Choose, s.Start?.ToString() ?? "", s.End?.ToString() ?? "", s.PrintRange ?? "");
         }
 
         private void RemoveSelected()
@@ -408,6 +408,35 @@ namespace JalraTix.Tool
         {
             var b = new Button { Text = text, DialogResult = result, Anchor = AnchorStyles.Right };
             return b;
+        }
+
+        internal const string TabTitle = "Project Control Sheet Index";
+        private const string NumberingModeForPerRegion = "region";
+        private const string SectorRegionDisplay = "From drawn regions";
+        private const string SectorAlignmentDisplay = "From alignments";
+
+        private sealed class NumberingModeItem { public string Display; public object Data; public override string ToString() => Display; }
+
+        private static NumberingModeItem[] BuildNumberingModeItems(int regionCount) => new[]
+        {
+            new NumberingModeItem { Display = "Automatic", Data = "overall" },
+            new NumberingModeItem { Display = $"From sectors ({regionCount} regions)", Data = NumberingModeForPerRegion },
+        };
+
+        private static string SectorSourceToDisplay(string source) =>
+            string.Equals(source, "alignment", StringComparison.OrdinalIgnoreCase) ? SectorAlignmentDisplay : SectorRegionDisplay;
+
+        private static string DisplayToSectorSource(string display) => display == SectorAlignmentDisplay ? "alignment" : "region";
+
+        private static PcSubset FreshSubset() => new PcSubset();
+
+        /// <summary>A caption with its input beside it, for one cell of the options grid.</summary>
+        private static Control Pair(string caption, Control input)
+        {
+            var row = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
+            row.Controls.Add(new Label { Text = caption, AutoSize = true, Padding = new Padding(0, 6, 0, 0) });
+            row.Controls.Add(input);
+            return row;
         }
     }
 

@@ -317,8 +317,38 @@ namespace JalraTix.Tool
             foreach (var b in _accentButtons) b.Enabled = enabled;
         }
 
-        /// <summary>An OK button that leaves closing to its click handler.</summary>
-        protected Button MakeOkButton() => new Button { Text = "OK", AutoSize = true, MinimumSize = new Size(90, 30), Anchor = AnchorStyles.Right };
+        /// <summary>An OK button that leaves closing to its click handler; already on the form (so it can be the ActiveControl) until the caller places it.</summary>
+        protected Button MakeOkButton()
+        {
+            var b = new Button { Text = "OK", AutoSize = true, MinimumSize = new Size(90, 30), Anchor = AnchorStyles.Right };
+            Controls.Add(b);
+            return b;
+        }
+
+        private FlowLayoutPanel _rootPanel;
+        private Label _titleStrip;
+
+        /// <summary>The button bar along the foot of the form; buttons added first sit rightmost.</summary>
+        protected FlowLayoutPanel RootPanel
+        {
+            get
+            {
+                if (_rootPanel == null) Controls.Add(_rootPanel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 44, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(Gap) });
+                return _rootPanel;
+            }
+        }
+
+        /// <summary>The heading strip across the top of the form, showing its caption.</summary>
+        protected Label TitleStrip
+        {
+            get
+            {
+                if (_titleStrip == null) Controls.Add(_titleStrip = new Label { Dock = DockStyle.Top, Height = 32, Text = Text, TextAlign = ContentAlignment.MiddleLeft, Font = new Font(Font, FontStyle.Bold), Padding = new Padding(Gap, 0, 0, 0) });
+                return _titleStrip;
+            }
+        }
+
+        protected void CloseDialog(DialogResult result) => CloseModal(result);
 
         /// <summary>The Drawing column's text for a referenced drawing's op.</summary>
         internal static string PcXrefSlotLabel(string op) => op ?? "";
