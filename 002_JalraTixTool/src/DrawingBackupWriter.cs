@@ -26,6 +26,17 @@ namespace JalraTix.Tool
             FileCreatedDateName, // original stem + File Created Date: <stem>-CreatedYYMMDD.dwg
         }
 
+        /// <summary>The naming mode a stored convention names; an unknown one gives the first mode.</summary>
+        internal static BackupNaming ParseNaming(string stored) =>
+            Enum.TryParse(stored?.Trim(), true, out BackupNaming naming) ? naming : default;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static string BuildBackupFileName(string drawingName, string sheetNo, string controlName, List<string> controls,
+            string revision, DateTime stamp, BackupNaming naming, string fileNamingConvention)
+        {
+            return null;
+        }
+
         /// <summary>Probe that the backup root is writable.</summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static bool TryProbeWrite(string backupRoot, out string error)

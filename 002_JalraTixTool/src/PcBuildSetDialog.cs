@@ -164,7 +164,7 @@ namespace JalraTix.Tool
             // and not in conflict. With zero groups it stays disabled.
             if (_chkKeepOpen != null)
                 _chkKeepOpen.Enabled = _groups.Count == 1 &&
-                                       _groups[0].Rows.Exists(r => r.IncludeInBuild && !r.IsConflict);
+                                       _groups[0].Files.Exists(r => r.IncludeInBuild && !r.IsConflict);
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace JalraTix.Tool
             };
             // One entry per enum value, labelled by FormatBackupNaming. OnBuild stores the same
             // formatted text as BackupConvention.
-            foreach (var v in Enum.GetValues<DrawingBackupWriter.BackupNaming>())
+            foreach (var v in Enum.GetValues(typeof(DrawingBackupWriter.BackupNaming)).Cast<DrawingBackupWriter.BackupNaming>())
                 _cmbBackupNaming.Items.Add(new BackupNamingItem(v, ProjectDefinition.FormatBackupNaming(v)));
 
             _lblBackupPreview = new Label
@@ -903,7 +903,7 @@ namespace JalraTix.Tool
         /// </summary>
         void ShowTree()
         {
-            using var dlg = new PcSheetTreeDialog(_def.DrawingPath, _defaultSsmDir, _projectName, _def);
+            using var dlg = new PcSheetTreeDialog(_def.ControlDrawingPath, _defaultSsmDir, _projectName, _def);
             dlg.ShowDialog(this);
             // Null from the tree dialog means nothing was chosen there.
             SheetSetPath = dlg.SsmPath ?? SheetSetPath;

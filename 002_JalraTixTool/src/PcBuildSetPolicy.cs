@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace JalraTix.Tool
 {
@@ -55,6 +58,8 @@ namespace JalraTix.Tool
             public int RecordFileIndex { get; set; }
             public bool AddsSheet { get; set; }
             public string RecordedFile { get; set; }
+            public bool IncludeInBuild { get; set; }
+            public bool IsConflict { get; set; }
         }
 
         internal sealed class PcBuildGroup
@@ -70,6 +75,119 @@ namespace JalraTix.Tool
             /// </summary>
             public List<PcBuildRow> Files { get; } = new List<PcBuildRow>();
             public string Range { get; set; }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public PcBuildGroup(string name)
+            {
+            }
+
+            // The build-set dialog's tree: a system, its drawings and their sheets.
+            public GroupKind Kind { get; set; }
+            public int Row { get; set; }
+            public List<PcBuildGroup> Children { get; set; }
+            public string ShelterName { get; set; }
+            public string SystemName { get; set; }
+            public string DrawingName { get; set; }
+            public string ControlName { get; set; }
+            public bool IncludeInBuild { get; set; }
+            public BuildMode Mode { get; set; }
+            public string StatusReason { get; set; }
+            public bool IsOversized { get; set; }
+
+            // What the dialog writes onto each chosen group.
+            public string IndexName { get; set; }
+            public bool SpaceApart { get; set; }
+            public double Vskip { get; set; }
+            public double Phase { get; set; }
+            public bool PlotVpBorders { get; set; }
+            public bool PlotKeymapBorders { get; set; }
+
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public List<string> SelectedPlotControls()
+            {
+                return new List<string>();
+            }
+        }
+
+        internal enum GroupKind { Drawing, Sheet }
+
+        internal enum BuildMode { Build, Conflict }
+
+        /// <summary>The values an index sheet name pattern's tokens take.</summary>
+        internal sealed class IndexTokens
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public IndexTokens(string alignment)
+            {
+            }
+        }
+
+        /// <summary>The names a pattern gives, and whether it held no token at all.</summary>
+        internal sealed class IndexNames
+        {
+            public List<string> Names { get; set; }
+            public bool HadNoTokens { get; set; }
+        }
+
+        internal static string IndexSheetPattern { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        internal static string FileNamePattern { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        internal static string DefaultIndexSheetSuffix { [MethodImpl(MethodImplOptions.NoInlining)] get { return null; } }
+        internal static double PromptedVskip { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+
+        /// <summary>Throws ArgumentException with the reason when the pattern can't be used.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void ValidateIndexPattern(string pattern)
+        {
+        }
+
+        /// <summary>One name per value; no token is expanded here, so each is the pattern itself.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static IndexNames ApplyTokens(string pattern, IndexTokens tokens, string[] values, bool capitalize, string naming)
+        {
+            return new IndexNames { Names = values.Select(v => pattern ?? "").ToList(), HadNoTokens = true };
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static string Alignment(bool followModelSpace)
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool IsModelOrientationDrawing(bool north)
+        {
+            return false;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool SharedSettingsEqual(PcSharedBuildSettings a, PcSharedBuildSettings b)
+        {
+            return false;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static Point? CursorPositionForBuildSetDialog()
+        {
+            return null;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static Point PlaceDialogAtCursor(Point cursor, int width, int height)
+        {
+            return default;
+        }
+
+        /// <summary>How many controls one sheet takes.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static int GroupsPerSheet(List<PcBuildGroup> groups)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static List<string> GroupControls(PcBuildGroup group)
+        {
+            return null;
         }
 
         internal enum PcBuildStatus

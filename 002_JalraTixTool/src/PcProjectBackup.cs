@@ -351,6 +351,22 @@ internal sealed class PcSharedBuildSettings
     /// This may be null. Remember, Siblings and CaptureFrom all treat null as empty.
     /// </summary>
     public List<string> Controls { get; set; }
+    public bool PlotVpBorders { get; set; }
+    public bool PlotKeymapBorders { get; set; }
+    public bool PublishInBackground { get; set; }
+
+    /// <summary>The settings the project definition's control carries; empty settings without a control.</summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    internal static PcSharedBuildSettings FromDefinition(ProjectDefinition def)
+    {
+        var pc = def?.ProjectControl;
+        if (pc == null) return new PcSharedBuildSettings();
+        var s = PcProjectSettings.CaptureFrom(pc);
+        s.PlotVpBorders = pc.PlotVpBorders;
+        s.PlotKeymapBorders = pc.PlotKeymapBorders;
+        s.PublishInBackground = pc.PublishInBackground;
+        return s;
+    }
 }
 
 /// <summary>Read/write of the shared build settings sidecar, plus the remember/diff
