@@ -12,6 +12,32 @@ namespace JalraTix.Tool;
 // ----------------------------------------------------------------------
 internal class ProjectDefinition
 {
+	/// <summary>The drawing file naming conventions offered by the build: stored value and caption.</summary>
+	public static readonly (string Value, string Label)[] FileNamingConventions =
+	{
+		(PcBuildSetPolicy.NamingTitleIndex, "Title + index"),
+		(PcBuildSetPolicy.NamingTitleRange, "Title + range"),
+		(PcBuildSetPolicy.NamingTitleRangeHyphen, "Title - range"),
+		(PcBuildSetPolicy.NamingRangeOnly, "Range only"),
+		(PcBuildSetPolicy.NamingCustom, "Custom pattern"),
+		(FileNamingNaming.NoneValue, "Naming off"),
+	};
+
+	public const string DefaultFileNamingConvention = PcBuildSetPolicy.NamingDefault;
+
+	public const string DefaultBackupConvention = nameof(DrawingBackupWriter.BackupNaming.DatedRunFolder);
+
+	public static string DefaultBackupRevision { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get { return null; } }
+
+	/// <summary>The stored text of a backup naming mode (DrawingBackupWriter.ParseNaming reads it back).</summary>
+	public static string FormatBackupNaming(DrawingBackupWriter.BackupNaming naming) => naming.ToString();
+
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public static string NormaliseMasterPath(string path)
+	{
+		return null;
+	}
+
 	public string ProjectId { get; set; }
 
 	public string ProjectName { get; set; }
@@ -49,30 +75,4 @@ internal class ProjectDefinition
 	public ProjectControlDefinition ProjectControl { get; set; }
 
 	public ProjectSource SourceProject { get; set; }
-
-	/// <summary>The drawing file naming conventions offered by the build: stored value and caption.</summary>
-	public static readonly (string Value, string Label)[] FileNamingConventions =
-	{
-		(PcBuildSetPolicy.NamingTitleIndex, "Title + index"),
-		(PcBuildSetPolicy.NamingTitleRange, "Title + range"),
-		(PcBuildSetPolicy.NamingTitleRangeHyphen, "Title - range"),
-		(PcBuildSetPolicy.NamingRangeOnly, "Range only"),
-		(PcBuildSetPolicy.NamingCustom, "Custom pattern"),
-		(FileNamingNaming.NoneValue, "Naming off"),
-	};
-
-	public const string DefaultFileNamingConvention = PcBuildSetPolicy.NamingDefault;
-
-	public const string DefaultBackupConvention = nameof(DrawingBackupWriter.BackupNaming.DatedRunFolder);
-
-	public static string DefaultBackupRevision { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get { return null; } }
-
-	/// <summary>The stored text of a backup naming mode (DrawingBackupWriter.ParseNaming reads it back).</summary>
-	public static string FormatBackupNaming(DrawingBackupWriter.BackupNaming naming) => naming.ToString();
-
-	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	public static string NormaliseMasterPath(string path)
-	{
-		return null;
-	}
 }
