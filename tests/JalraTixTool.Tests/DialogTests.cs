@@ -7,6 +7,7 @@ using Xunit;
 namespace JalraTix.Tool.Tests
 {
     /// <summary>The dialogs' own input checks, driven through their controls (needs a display: Xvfb).</summary>
+    [Collection("WinForms")]
     public class DialogTests
     {
         private static readonly Assembly Plugin = Assembly.Load("JalraTixTool");

@@ -5,7 +5,8 @@ using Xunit;
 
 namespace JalraTix.Tool.Tests
 {
-    /// <summary>The choices the adopt, xref and project-control dialogs make on their own (needs a display: Xvfb).</summary>
+    /// <summary>The choices the adopt, xref and project-control dialogs make on their own (needs a display: Xvfb; one WinForms test class at a time, libgdiplus's font lookup is not thread-safe).</summary>
+    [Collection("WinForms")]
     public class PickDialogTests
     {
         [Fact]
