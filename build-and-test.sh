@@ -7,4 +7,4 @@ dotnet test tests/SheetAgentMcp.Tests --no-build
 dotnet build tests/JalraTixTool.Tests
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
-xvfb-run -a mono "$runner" tests/JalraTixTool.Tests/bin/Debug/net48/JalraTixTool.Tests.dll -noshadow
+xvfb-run -a mono "$runner" tests/JalraTixTool.Tests/bin/Debug/net48/JalraTixTool.Tests.dll -noshadow -parallel none
