@@ -83,6 +83,7 @@ internal sealed class McpSeamPlan
 
 internal static class McpSeamSolver
 {
+    private static bool IsFinite(double d) => !double.IsNaN(d) && !double.IsInfinity(d);
     /// <summary>
     /// Returns one proposal per input seam, in input order. Feasible turns false only for empty
     /// input, or when a seam is kept on a station that still hits an AVOID band.
@@ -98,14 +99,14 @@ internal static class McpSeamSolver
             return plan;
         }
         if (c is null) { plan.Notes.Add("ln[constraint] missing: solving with no constraints"); c = new McpSeamConstraints(); }
-        double? lattice = c.Lattice.HasValue && (!double.IsNaN(c.Lattice.Value) && !double.IsInfinity(c.Lattice.Value)) && c.Lattice.Value > 0
+        double? lattice = c.Lattice.HasValue && IsFinite(c.Lattice.Value) && c.Lattice.Value > 0
             ? c.Lattice.Value : (double?)null;
         // A non-finite origin falls back to the first seam's station, so the lattice is then
         // anchored at the chain start.
-        double origin = (!double.IsNaN(c.LatticeOrigin) && !double.IsInfinity(c.LatticeOrigin)) ? c.LatticeOrigin : seams.First().Station;
+        double origin = IsFinite(c.LatticeOrigin) ? c.LatticeOrigin : seams.First().Station;
         // Missing, zero, negative or non-finite lengths become 0, which leaves the envelope alone
         // to set lo.
-        double minLen = c.MinSheetLength is { } m && (!double.IsNaN(m) && !double.IsInfinity(m)) && m > 0 ? m : 0;
+        double minLen = c.MinSheetLength is { } m && IsFinite(m) && m > 0 ? m : 0;
         if (lattice is null) plan.Notes.Add("ln[constraint] has no number: LATTICE has nothing to snap to, moves become AVOID-safe only");
 
         bool keepAll = c.Keep.Contains("all");
@@ -168,7 +169,7 @@ internal static class McpSeamSolver
                 Commit(plan, p, ref previous);
                 continue;
             }
-            if (s.Knife is { } k && (!double.IsNaN(k.Lo) && !double.IsInfinity(k.Lo)) && (!double.IsNaN(k.Hi) && !double.IsInfinity(k.Hi)) && k.Hi > k.Lo + 0.5)
+            if (s.Knife is { } k && IsFinite(k.Lo) && IsFinite(k.Hi) && k.Hi > k.Lo + 0.5)
             {
                 // Clamping lo to the previous seam keeps the chain in order before any candidate
                 // is drawn.
@@ -176,7 +177,7 @@ internal static class McpSeamSolver
                 hi = k.Hi;
                 p.Why = $"free within ave [{Fmt(k.Lo, stationUnit)}..{Fmt(k.Hi, stationUnit)}]";
             }
-            else if (s.ChainWidth is double width2 && (!double.IsNaN(width2) && !double.IsInfinity(width2)) && width2 > 0 && edge is double e)
+            else if (s.ChainWidth is double width2 && IsFinite(width2) && width2 > 0 && edge is double e)
             {
                 // Both bounds reduce to edge + width/2 ± 2 unless minLen pushes lo higher.
                 // Example: edge 100, width 50, minLen 10 gives lo = max(110, 123) = 123 and hi =
@@ -231,7 +232,7 @@ internal static class McpSeamSolver
     {
         if (p is null) return;
         // The first seam is compared with its own station, so it can move later but never earlier.
-        if (previous is { } prior && (!double.IsNaN(prior) && !double.IsInfinity(prior)) && (!double.IsNaN(p.Proposed) && !double.IsInfinity(p.Proposed))) p.Proposed = Math.Max(prior, p.Proposed);
+        if (previous is { } prior && IsFinite(prior) && IsFinite(p.Proposed)) p.Proposed = Math.Max(prior, p.Proposed);
         plan.Seams.Add(p);
         previous = p.Proposed;
     }
@@ -259,7 +260,7 @@ internal static class McpSeamSolver
             if (a.Kind is "LINE" or "TITLE") continue;
             // Bands without a usable clearance give no edge point here, though Hits treats a
             // missing or non-finite clearance as blocking everything.
-            if (a.Clearance is var g && (!(!double.IsNaN(g) && !double.IsInfinity(g)) || g < 0)) continue;
+            if (a.Clearance is var g && (!IsFinite(g) || g < 0)) continue;
             // Hits uses a strict < test, so exactly Sta ± clearance clears this band.
             if (a.Station - a.Clearance > lo && a.Station - a.Clearance < hi) yield return a.Station - a.Clearance;
             if (a.Station + a.Clearance > lo && a.Station + a.Clearance < hi) yield return a.Station + a.Clearance;
@@ -285,7 +286,7 @@ internal static class McpSeamSolver
                 // fallback. Example: target 100, candidate 90 inside a band at 95 with clearance 8
                 // gives room 103; 103 − 100 = 3 ≤ 10, so 103 becomes cross.
                 double room = Room(avoid, cand);
-                if ((room <= target || ((!double.IsNaN(room) && !double.IsInfinity(room)) && room - target <= target - cand)) && (cross is null || room < cross.Value)) cross = room;
+                if ((room <= target || (IsFinite(room) && room - target <= target - cand)) && (cross is null || room < cross.Value)) cross = room;
             }
         }
         return best ?? cross;
@@ -297,16 +298,16 @@ internal static class McpSeamSolver
         var hit = Hits(avoid, station).FirstOrDefault();
         if (hit is null) return station;
         // No finite clearance means the band never ends, and Choose then never takes it as cross.
-        return hit.Clearance is { } g && (!double.IsNaN(g) && !double.IsInfinity(g)) ? hit.Station + g : double.PositiveInfinity;
+        return hit.Clearance is { } g && IsFinite(g) ? hit.Station + g : double.PositiveInfinity;
     }
 
     static IEnumerable<McpAvoidStation> Hits(IEnumerable<McpAvoidStation> avoid, double station)
         => avoid.Where(a => a.Kind is not ("LINE" or "TITLE")
-                         && Math.Abs(a.Station - station) < (a.Clearance is { } g && (!double.IsNaN(g) && !double.IsInfinity(g)) ? g : double.PositiveInfinity));
+                         && Math.Abs(a.Station - station) < (a.Clearance is { } g && IsFinite(g) ? g : double.PositiveInfinity));
 
     static string Describe(double chosen, double current, McpSeamConstraints c, double lo, double hi, string unit)
     {
-        double? lattice = c.Lattice is { } l && (!double.IsNaN(l) && !double.IsInfinity(l)) && l > 0 ? l : (double?)null;
+        double? lattice = c.Lattice is { } l && IsFinite(l) && l > 0 ? l : (double?)null;
         double origin = c.LatticeOrigin;
         // Uses c.LatticeOrigin as given, with the same 1e-6 tolerance that Moved uses.
         bool onLattice = lattice is { } step
