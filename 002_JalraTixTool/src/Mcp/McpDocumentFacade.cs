@@ -48,14 +48,18 @@ namespace JalraTix.Tool.Mcp
             IsProjectControl = Repo.ReadIsProjectControl(db, tr)
         }, null); }
 
-        public McpStatusInfo Status { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => new McpStatusInfo
+        public McpStatusInfo Status { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) =>
         {
-            SheetCount = SheetCoreStore.LoadPlanRecords(db, tr).records.Count,
-            MvSheetCount = SheetCoreStore.LoadMvRecords(db, tr).records.Count,
-            MvHasSheets = SheetCoreStore.LoadMvRecords(db, tr).records.Count > 0,
-            UnitSystem = Repo.ReadUnitSystem(db, tr).ToString(),
-            ModelUnit = Repo.ReadModelUnit(db, tr).ToString(),
-            HasTitleBlock = Repo.ReadTitleBlockState(db, tr, Repo.ReadWorkflow(db, tr)) != null
+            int mvCount = SheetCoreStore.LoadMvRecords(db, tr).records.Count;
+            return new McpStatusInfo
+            {
+                SheetCount = SheetCoreStore.LoadPlanRecords(db, tr).records.Count,
+                MvSheetCount = mvCount,
+                MvHasSheets = mvCount > 0,
+                UnitSystem = Repo.ReadUnitSystem(db, tr).ToString(),
+                ModelUnit = Repo.ReadModelUnit(db, tr).ToString(),
+                HasTitleBlock = Repo.ReadTitleBlockState(db, tr, Repo.ReadWorkflow(db, tr)) != null
+            };
         }, null); }
 
         public McpProjectInfo Project { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => Read((db, tr) => Repo.ReadProjectIdentity(db, tr) is { } p ? new McpProjectInfo { Name = p.SourceName, Id = p.Guid } : null, null); }
@@ -72,7 +76,7 @@ namespace JalraTix.Tool.Mcp
 
         public bool IsSafeNow { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => true; }
 
-        public string PluginVersion { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => typeof(McpDocumentFacade).Assembly.GetName().Version.ToString(); }
+        public string PluginVersion { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => McpHostService.PluginVersion(); }
 
         public string Host { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get => (System.Reflection.Assembly.GetEntryAssembly()?.GetName().Name ?? "unknown") + " " + Autodesk.AutoCAD.ApplicationServices.Application.Version; }
 
@@ -188,7 +192,7 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Collections.Generic.IReadOnlyList<string> LogTail(string which, int lines)
         {
-            return TailLines(Logger.LogPath, lines);
+            return SheetAgentLogger.ReadRecentLines().Reverse().Take(lines).Reverse().ToArray();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -303,12 +307,13 @@ namespace JalraTix.Tool.Mcp
         public System.Threading.Tasks.Task<McpDiagnosticsInfo> GetDiagnosticsAsync(string lane)
         {
             var groups = HealthClassifier.GroupForDigest(LogTail("agent", 80));
+            var lic = License;
             return System.Threading.Tasks.Task.FromResult(new McpDiagnosticsInfo
             {
                 Lane = lane,
                 // The plug-in's version, its host and its licence status come first.
                 Facts = new[] { new McpFact { Key = "pluginVersion", Note = PluginVersion }, new McpFact { Key = "host", Note = Host },
-                    new McpFact { Key = "licensed", Value = IsLicensed, Note = License.Status } }.Concat(Facts()).ToList(),
+                    new McpFact { Key = "licensed", Value = lic.Authorized, Note = lic.Status } }.Concat(Facts()).ToList(),
                 RecentRuns = new McpRecentRuns { HasErrors = groups.Any(g => g.Category == "ERROR"), HasWarnings = groups.Any(g => g.Category == "WARN") }
             });
         }
@@ -385,8 +390,7 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static System.Collections.Generic.IReadOnlyList<string> TailLines(string path, int lines)
         {
-            try { return string.IsNullOrEmpty(path) || !System.IO.File.Exists(path) ? new string[0] : System.IO.File.ReadAllLines(path).Reverse().Take(lines).Reverse().ToArray(); }
-            catch (System.IO.IOException) { return new string[0]; }
+            return default(System.Collections.Generic.IReadOnlyList<string>);
         }
 
         /// <summary>

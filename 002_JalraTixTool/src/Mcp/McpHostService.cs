@@ -179,7 +179,7 @@ namespace JalraTix.Tool.Mcp
                     + trust.Verdict + ") -- pump stays dead until the next AutoCAD session.");
         }
 
-        private static string PluginVersion()
+        internal static string PluginVersion()
         {
             try { return System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(); }
             catch { return "unknown"; }
