@@ -19,7 +19,10 @@ internal sealed class McpProvenance
 internal static class McpFacadeJoins
 {
     /// <summary>The lane the drawing's workflow record names, else the lane its built sheets are in.</summary>
-    public static McpLane ClaimedLane(this IMcpDocumentFacade f) => f.Workflow?.Lane switch
+    public static McpLane ClaimedLane(this IMcpDocumentFacade f) => f.ClaimedLane(f.Workflow);
+
+    /// <summary>The same, from a workflow record the caller has already read.</summary>
+    public static McpLane ClaimedLane(this IMcpDocumentFacade f, McpWorkflowInfo workflow) => workflow?.Lane switch
     {
         "PLAN_SHEETS" => McpLane.Classic,
         "MULTI_VP" => McpLane.Mv,

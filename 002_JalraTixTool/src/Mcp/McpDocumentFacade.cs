@@ -218,7 +218,8 @@ namespace JalraTix.Tool.Mcp
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<McpProjectState> GetProjectStateAsync()
         {
-            var lane = this.ClaimedLane();
+            var workflow = Workflow;
+            var lane = this.ClaimedLane(workflow);
             var st = Status;
             var artifact = lane == McpLane.Sheet ? "ACAD_VIEWPORT" : lane == McpLane.Matchline ? "ACAD_FIELD_VIEW" : null;
             return System.Threading.Tasks.Task.FromResult(new McpProjectState
@@ -226,7 +227,7 @@ namespace JalraTix.Tool.Mcp
                 DrawingOpen = Document != null,
                 ArtifactType = artifact,
                 ClaimedArtifactType = artifact,
-                DocumentMode = Workflow?.Lane,
+                DocumentMode = workflow?.Lane,
                 SheetLayoutCount = lane == McpLane.Matchline ? st?.MvSheetCount ?? 0 : st?.SheetCount ?? 0,
                 CanRunActions = McpActionRules.AllowedActions.Count > 0
             });
