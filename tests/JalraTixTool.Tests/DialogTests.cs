@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -10,31 +9,25 @@ namespace JalraTix.Tool.Tests
     [Collection("WinForms")]
     public class DialogTests
     {
-        private static readonly Assembly Plugin = Assembly.Load("JalraTixTool");
-
         [Fact]
         public void LayoutAdjustmentRefusesANegativeBufferAndAcceptsAPositiveOne()
         {
-            var type = Plugin.GetType("JalraTix.Tool.MvLayoutAdjustmentDialog", true);
-            var units = Enum.ToObject(Plugin.GetType("JalraTix.Tool.UnitSystem", true), 0);
-            var mode = Enum.ToObject(type.GetNestedType("Mode", BindingFlags.NonPublic), 0);
-            using (var dlg = (Form)Activator.CreateInstance(type, 40.0, 20.0, 50.0, 30.0, 600.0, 0.0, 40, 40, 1.0, units, mode))
+            using (var dlg = new MvLayoutAdjustmentDialog(40.0, 20.0, 50.0, 30.0, 600.0, 0.0, 40, 40, 1.0, UnitSystem.Imperial, MvLayoutAdjustmentDialog.Mode.Editing))
             {
                 dlg.Show();
-                var top = (TextBox)type.GetField("_txtTop", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+                var top = (TextBox)typeof(MvLayoutAdjustmentDialog).GetField("_txtTop", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
                 var next = Descendants(dlg).OfType<Button>().Single(b => b.Text == "Next");
-                Func<string> action = () => type.GetProperty("Action").GetValue(dlg).ToString();
 
                 top.Text = "-5";
                 next.PerformClick();
                 Assert.False(next.Enabled);
-                Assert.Equal("Cancelled", action());
+                Assert.Equal("Cancelled", dlg.Action.ToString());
 
                 top.Text = "10";
                 Assert.True(next.Enabled);
                 next.PerformClick();
-                Assert.Equal("Applied", action());
-                Assert.Equal(10.0, (double)type.GetProperty("BufferTop").GetValue(dlg));
+                Assert.Equal("Applied", dlg.Action.ToString());
+                Assert.Equal(10.0, dlg.BufferTop);
             }
         }
 
