@@ -16,7 +16,7 @@ namespace JalraTix.Tool.Tests
             {
                 dlg.Show();
                 var top = (TextBox)typeof(MvLayoutAdjustmentDialog).GetField("_txtTop", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
-                var next = Descendants(dlg).OfType<Button>().Single(b => b.Text == "Next");
+                var next = PickDialogTests.Descendants(dlg).OfType<Button>().Single(b => b.Text == "Next");
 
                 top.Text = "-5";
                 next.PerformClick();
@@ -30,8 +30,5 @@ namespace JalraTix.Tool.Tests
                 Assert.Equal(10.0, dlg.BufferTop);
             }
         }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) =>
-            c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
     }
 }

@@ -47,7 +47,7 @@ namespace JalraTix.Tool.Tests
                 Assert.Equal("region", d.SectorSource);
         }
 
-        private static IEnumerable<Control> Descendants(Control c) =>
+        internal static IEnumerable<Control> Descendants(Control c) =>
             c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
     }
 }
