@@ -17,8 +17,6 @@ namespace JalraTix.Tool.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
-            // A discovery folder set by an in-process pipe test must not be inherited by the host's own pipe host.
-            psi.EnvironmentVariables.Remove(JalraTix.Tool.Mcp.McpDiscoveryFile.DirectoryEnvVar);
             // A HOME of its own keeps what the host records (the registry and settings under HOME) to one test.
             if (home != null) psi.EnvironmentVariables["HOME"] = home;
             using (var p = Process.Start(psi))

@@ -20,25 +20,30 @@ namespace JalraTix.Tool.Tests
         private static JsonElement Call(string line, out string token)
         {
             string dir = Path.Combine(Path.GetTempPath(), "mcp-" + Guid.NewGuid().ToString("N"));
+            string previousDir = Environment.GetEnvironmentVariable(McpDiscoveryFile.DirectoryEnvVar);
             Environment.SetEnvironmentVariable(McpDiscoveryFile.DirectoryEnvVar, dir);
-            string pipeName = "sa-test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            token = McpPipeHost.NewToken();
-            using (var host = new McpPipeHost(pipeName, token, new Inline(), new McpToolDispatcher(new McpDocumentFacade())))
+            try
             {
-                host.Start(dir, System.Diagnostics.Process.GetCurrentProcess().Id, "1.0.0", "test");
-                var discovery = JsonDocument.Parse(File.ReadAllText(Directory.GetFiles(dir, "*.json")[0])).RootElement;
-                Assert.Equal(pipeName, discovery.GetProperty("pipeName").GetString());
-                Assert.Equal(1, discovery.GetProperty("protocol").GetInt32());
-                using (var pipe = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut))
+                string pipeName = "sa-test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                token = McpPipeHost.NewToken();
+                using (var host = new McpPipeHost(pipeName, token, new Inline(), new McpToolDispatcher(new McpDocumentFacade())))
                 {
-                    pipe.Connect(5000);
-                    var bytes = Encoding.UTF8.GetBytes(line.Replace("$TOKEN", token) + "\n");
-                    pipe.Write(bytes, 0, bytes.Length);
-                    pipe.Flush();
-                    var answer = new StreamReader(pipe, Encoding.UTF8).ReadLine();
-                    return JsonDocument.Parse(answer).RootElement;
+                    host.Start(dir, System.Diagnostics.Process.GetCurrentProcess().Id, "1.0.0", "test");
+                    var discovery = JsonDocument.Parse(File.ReadAllText(Directory.GetFiles(dir, "*.json")[0])).RootElement;
+                    Assert.Equal(pipeName, discovery.GetProperty("pipeName").GetString());
+                    Assert.Equal(1, discovery.GetProperty("protocol").GetInt32());
+                    using (var pipe = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut))
+                    {
+                        pipe.Connect(5000);
+                        var bytes = Encoding.UTF8.GetBytes(line.Replace("$TOKEN", token) + "\n");
+                        pipe.Write(bytes, 0, bytes.Length);
+                        pipe.Flush();
+                        var answer = new StreamReader(pipe, Encoding.UTF8).ReadLine();
+                        return JsonDocument.Parse(answer).RootElement;
+                    }
                 }
             }
+            finally { Environment.SetEnvironmentVariable(McpDiscoveryFile.DirectoryEnvVar, previousDir); }
         }
 
         [Fact]
