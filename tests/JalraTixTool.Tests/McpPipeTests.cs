@@ -17,7 +17,7 @@ namespace JalraTix.Tool.Tests
             public void Post(Func<Task> work, bool isWrite) => work();
         }
 
-        private static JsonElement Call(string line, out string token)
+        private static JsonElement Call(string line)
         {
             string dir = Path.Combine(Path.GetTempPath(), "mcp-" + Guid.NewGuid().ToString("N"));
             string previousDir = Environment.GetEnvironmentVariable(McpDiscoveryFile.DirectoryEnvVar);
@@ -25,7 +25,7 @@ namespace JalraTix.Tool.Tests
             try
             {
                 string pipeName = "sa-test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                token = McpPipeHost.NewToken();
+                string token = McpPipeHost.NewToken();
                 using (var host = new McpPipeHost(pipeName, token, new Inline(), new McpToolDispatcher(new McpDocumentFacade())))
                 {
                     host.Start(dir, System.Diagnostics.Process.GetCurrentProcess().Id, "1.0.0", "test");
@@ -49,7 +49,7 @@ namespace JalraTix.Tool.Tests
         [Fact]
         public void GetCapabilitiesComesBackFromThePlugInsRecord()
         {
-            var r = Call("{\"id\":\"a1\",\"token\":\"$TOKEN\",\"client\":\"test\",\"tool\":\"get_capabilities\",\"args\":{\"section\":\"commands\",\"id\":\"update_sheets\"}}", out _);
+            var r = Call("{\"id\":\"a1\",\"token\":\"$TOKEN\",\"client\":\"test\",\"tool\":\"get_capabilities\",\"args\":{\"section\":\"commands\",\"id\":\"update_sheets\"}}");
             Assert.True(r.GetProperty("ok").GetBoolean(), r.ToString());
             Assert.Equal("a1", r.GetProperty("id").GetString());
             Assert.Equal("SheetAgent", r.GetProperty("result").GetProperty("serverName").GetString());
@@ -60,7 +60,7 @@ namespace JalraTix.Tool.Tests
         public void LaneAutoIsNoExplicitLaneSoADrawingWithoutSheetAgentSheetsIsRefused()
         {
             Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Add("Mcp.dwg");
-            var r = Call("{\"id\":\"c3\",\"token\":\"$TOKEN\",\"tool\":\"list_sheets\",\"args\":{\"lane\":\"auto\"}}", out _);
+            var r = Call("{\"id\":\"c3\",\"token\":\"$TOKEN\",\"tool\":\"list_sheets\",\"args\":{\"lane\":\"auto\"}}");
             Assert.Equal("bad_request", r.GetProperty("error").GetString());
             Assert.Contains("pass an explicit lane", r.GetProperty("message").GetString());
         }
@@ -68,7 +68,7 @@ namespace JalraTix.Tool.Tests
         [Fact]
         public void AWrongTokenIsRefusedAsUnauthorized()
         {
-            var r = Call("{\"id\":\"b2\",\"token\":\"wrong\",\"tool\":\"get_capabilities\"}", out _);
+            var r = Call("{\"id\":\"b2\",\"token\":\"wrong\",\"tool\":\"get_capabilities\"}");
             Assert.False(r.GetProperty("ok").GetBoolean());
             Assert.Equal("unauthorized", r.GetProperty("error").GetString());
         }
