@@ -20,36 +20,34 @@ namespace JalraTix.Tool.Tests
 
         private static string RunHost(string home, params string[] typed) => HostStartTests.RunHost(string.Join("\n", typed) + "\nQUIT\n", home);
 
-        [Fact]
-        public void TheWorkbookIsLoadedAndReportedAndItsPathOutlivesTheHost()
+        /// <summary>Runs <paramref name="test"/> with a HOME of its own for the host, removed afterwards.</summary>
+        private static void WithTempHome(Action<string> test)
         {
             string home = Path.Combine(Path.GetTempPath(), "i8-" + Guid.NewGuid().ToString("N"));
-            string book = Data("standards.xlsx");
-            try
-            {
-                Assert.Contains("Company Standards loaded from " + book + ": 2 layers, 2 variables, 1 profiles.", RunHost(home, "JALRATIX_IMPORT_STANDARDS", book));
-                // Started again, the host offers the recorded workbook and Enter loads it.
-                string again = RunHost(home, "JALRATIX_IMPORT_STANDARDS", "");
-                Assert.Contains("Company Standards workbook <" + book + ">: ", again);
-                Assert.Contains("Company Standards loaded from " + book, again);
-            }
-            finally { Directory.Delete(home, true); }
+            try { test(home); }
+            finally { if (Directory.Exists(home)) Directory.Delete(home, true); }
         }
 
         [Fact]
-        public void AMissingFileAndAWorkbookWithoutTheStandardsTabsAreRefused()
+        public void TheWorkbookIsLoadedAndReportedAndItsPathOutlivesTheHost() => WithTempHome(home =>
         {
-            string home = Path.Combine(Path.GetTempPath(), "i8-" + Guid.NewGuid().ToString("N"));
+            string book = Data("standards.xlsx");
+            Assert.Contains("Company Standards loaded from " + book + ": 2 layers, 2 variables, 1 profiles.", RunHost(home, "JALRATIX_IMPORT_STANDARDS", book));
+            // Started again, the host offers the recorded workbook and Enter loads it.
+            string again = RunHost(home, "JALRATIX_IMPORT_STANDARDS", "");
+            Assert.Contains("Company Standards workbook <" + book + ">: ", again);
+            Assert.Contains("Company Standards loaded from " + book, again);
+        });
+
+        [Fact]
+        public void AMissingFileAndAWorkbookWithoutTheStandardsTabsAreRefused() => WithTempHome(home =>
+        {
             string missing = Data("missing.xlsx");
-            try
-            {
-                string output = RunHost(home, "JALRATIX_IMPORT_STANDARDS", missing, "JALRATIX_IMPORT_STANDARDS", Data("no-standards.xlsx"));
-                Assert.Contains("File not found: " + missing, output);
-                Assert.Contains("It has no Layers, Variables or Profiles tab with entries.", output);
-                Assert.DoesNotContain("Company Standards loaded", output);
-            }
-            finally { if (Directory.Exists(home)) Directory.Delete(home, true); }
-        }
+            string output = RunHost(home, "JALRATIX_IMPORT_STANDARDS", missing, "JALRATIX_IMPORT_STANDARDS", Data("no-standards.xlsx"));
+            Assert.Contains("File not found: " + missing, output);
+            Assert.Contains("It has no Layers, Variables or Profiles tab with entries.", output);
+            Assert.DoesNotContain("Company Standards loaded", output);
+        });
 
         [Fact]
         public void AKeptLicenceAnswerSayingAuthorizedIsStillNotAuthorized()
