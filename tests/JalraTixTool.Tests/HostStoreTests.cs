@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Autodesk.AutoCAD.DatabaseServices;
 using Xunit;
 
 namespace JalraTix.Tool.Tests
@@ -11,7 +10,7 @@ namespace JalraTix.Tool.Tests
         [Fact]
         public void XrefBaselineIsWrittenReadBackAndPrunedInTheDrawing()
         {
-            var db = new Database(true, true);
+            var db = PersistenceTests.NewDrawing();
             using (var tr = db.TransactionManager.StartTransaction())
             {
                 XrefBaselineStore.WriteMember(db, tr, "Base", "A|1");

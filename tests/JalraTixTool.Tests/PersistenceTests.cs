@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Xunit;
 
@@ -8,7 +7,8 @@ namespace JalraTix.Tool.Tests
     /// <summary>Project state and stores written to a stand-in drawing and read back from it.</summary>
     public class PersistenceTests
     {
-        private static Database NewDrawing() => Application.DocumentManager.Add("Persist.dwg").Database;
+        /// <summary>A drawing of its own for a store test: none of the stores reads the active document.</summary>
+        internal static Database NewDrawing() => new Database(true, true);
 
         [Fact]
         public void ProjectStateRoundTripsThroughTheDrawing()
