@@ -89,11 +89,8 @@ namespace JalraTix.Tool
 
         private void InitFrame()
         {
-            Font = SystemFonts.MessageBoxFont;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = MinimizeBox = false;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
+            DpiAutoScale.ApplyUiFont(this);
+            SheetAgentWindowStyle.ApplyDialog(this);
             CancelButton = BtnCancel;
         }
 
