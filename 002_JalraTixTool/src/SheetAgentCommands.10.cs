@@ -643,8 +643,6 @@ namespace JalraTix.Tool
         // close button = Cancel (decline the whole split). No matching
         // X button — SheetAgentDialogBase hides the title bar's X box
         // (file header).
-        private static readonly Font StageUiFont = new Font("Segoe UI", 10F);
-
         private sealed class ProfileSplitSyncDialog : SheetAgentDialogBase
         {
             internal ProfileSplitSyncChoice Choice { get; private set; } =
