@@ -25,7 +25,7 @@ namespace JalraTix.Tool
         protected readonly Button BtnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Width = 90, Height = 28 };
         protected Button BtnOK => OkButton;
         /// <summary>The host's UI font, for the small command-stage prompts.</summary>
-        protected static readonly Font StageUiFont = new Font("Segoe UI", 9f);
+        protected static readonly Font StageUiFont = SheetAgentStyle.Body;
         /// <summary>Carries the dialog font, for callers that size their own labels.</summary>
         protected readonly Label Label1 = new Label { Font = SystemFonts.MessageBoxFont };
         protected int LabelMaxWidth { get; set; } = 480;

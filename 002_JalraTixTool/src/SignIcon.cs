@@ -49,7 +49,7 @@ namespace JalraTix.Tool
                     using (var fill = new SolidBrush(Color.FromArgb(232, 160, 32)))
                         g.FillPolygon(fill, new[] { new PointF(px / 2f, 1), new PointF(px - 1, px - 2), new PointF(1, px - 2) });
                 else
-                    using (var fill = new SolidBrush(Color.FromArgb(0, 120, 212)))
+                    using (var fill = new SolidBrush(SheetAgentUi.Accent))
                         g.FillEllipse(fill, 1, 1, px - 2, px - 2);
                 g.DrawString(warning ? "!" : "i", font, Brushes.White, box, format);
             }

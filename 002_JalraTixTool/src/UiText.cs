@@ -19,11 +19,11 @@ namespace JalraTix.Tool
     internal static class UiThemeColors
     {
         public static readonly Color PrimaryButtonAltText = Color.White;
-        public static readonly Color PrimaryButtonAltBackground = Color.FromArgb(0, 120, 212);
-        public static readonly Color SecondaryButtonText = Color.FromArgb(32, 32, 32);
+        public static readonly Color PrimaryButtonAltBackground = SheetAgentUi.Accent;
+        public static readonly Color SecondaryButtonText = SheetLayout.Ink;
         public static readonly Color SecondaryButtonBackground = Color.FromArgb(225, 225, 225);
-        public static readonly Color OutputPrimary = Color.FromArgb(32, 32, 32);
-        public static readonly Color OutputSecondary = Color.FromArgb(96, 96, 96);
+        public static readonly Color OutputPrimary = SheetLayout.Ink;
+        public static readonly Color OutputSecondary = SheetAgentUi.TextSecondary;
     }
 
     internal static class SegoePreferredFont
@@ -104,9 +104,9 @@ namespace JalraTix.Tool
         public const string FontFamily = "Segoe UI";
         public static readonly Font Body = new Font(FontFamily, 9f);
         public static readonly Font FieldLabelFont = new Font(FontFamily, 9f, FontStyle.Bold);
-        public static readonly Font CheckFont = new Font(FontFamily, 9f);
+        public static readonly Font CheckFont = Body;
         public static readonly Color SurfaceElevated = Color.White;
-        public static readonly Color TextMuted = Color.FromArgb(96, 96, 96);
+        public static readonly Color TextMuted = SheetAgentUi.TextSecondary;
 
         public static Label SectionHeader(string text) => new Label { Text = text, AutoSize = true, Font = FieldLabelFont, ForeColor = SheetAgentUi.Accent, Margin = new Padding(DP.Scale(8), DP.Scale(8), DP.Scale(8), DP.Scale(4)) };
 
