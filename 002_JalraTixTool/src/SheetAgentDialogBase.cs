@@ -105,8 +105,7 @@ namespace JalraTix.Tool
                     Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown,
                     WrapContents = false, AutoScroll = true, Padding = new Padding(FormMargin)
                 };
-                var row = (Control)ButtonRow(OkButton, BtnCancel);
-                row.Dock = DockStyle.Bottom;
+                var row = BuildOkCancelRow();
                 Controls.Add(_contentColumn);
                 Controls.Add(row);
                 return _contentColumn;
