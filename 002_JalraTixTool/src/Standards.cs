@@ -6,7 +6,7 @@ namespace JalraTix.Tool;
 /// </summary>
 internal static class Standards
 {
-    public const string StorageNamespace = "JALRATIX";
+    public const string StorageNamespace = DictNames.Main;
     public const string StorageProfileScale = StorageNamespace + "_PROFILE_SCALE";
     public const string StoragePlanVpPaperH = StorageNamespace + "_PLAN_VP_PAPER_H";
     public const string StoragePlanVpMinPaperH = StorageNamespace + "_PLAN_VP_MIN_PAPER_H";
