@@ -105,7 +105,7 @@ internal static partial class PcProjectBackup
             var roots = new[] { ("%LocalAppData%", SystemPaths.LocalAppData),
                                 ("%UserProfile%", System.Environment.GetEnvironmentVariable("USERPROFILE")),
                                 ("%OneDrive%", System.Environment.GetEnvironmentVariable("OneDrive")),
-                                ("%Drawing%", System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ".")) };
+                                ("%Drawing%", DrawingFolder()) };
             foreach (var (token, root) in roots)
             {
                 // An unset variable (no OneDrive, no cached drawing) is skipped, not matched as an
@@ -122,6 +122,16 @@ internal static partial class PcProjectBackup
         catch { return folder; }
     }
 
+    /// <summary>Every <paramref name="token"/> in <paramref name="s"/> replaced by <paramref name="value"/>
+    /// (null as empty), ignoring case: net48's string.Replace takes no StringComparison. The token is
+    /// used as a regex pattern unescaped; the %Name% tokens passed hold no regex metacharacters.</summary>
+    internal static string ReplaceToken(string s, string token, string value)
+        => System.Text.RegularExpressions.Regex.Replace(s, token, _ => value ?? "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+
+    /// <summary>The folder %Drawing% stands for: the cached drawing's folder, or "" with none
+    /// cached ("." rather than "", since Path.GetDirectoryName("") throws on net48).</summary>
+    internal static string DrawingFolder() => System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ".");
+
     /// <summary>A folder as written by PortableFolder, or by a copy too old to have
     /// one. Defaults to LocalApplicationData, where every copy looks first.</summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -134,14 +144,13 @@ internal static partial class PcProjectBackup
                 SystemPaths.LocalAppData, PcProjectBackup.DefaultFolderName);
         // This is the reverse of PortableFolder. Tokens are replaced ignoring case, so
         // "%localappdata%" works too.
-        string Token(string s, string token, string value) => System.Text.RegularExpressions.Regex.Replace(s, token, _ => value ?? "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-        f = Token(Token(Token(Token(f, "%LocalAppData%", SystemPaths.LocalAppData),
+        f = ReplaceToken(ReplaceToken(ReplaceToken(ReplaceToken(f, "%LocalAppData%", SystemPaths.LocalAppData),
                      "%UserProfile%",
                      System.Environment.GetEnvironmentVariable("USERPROFILE") ?? ""),
                      "%OneDrive%",
                      System.Environment.GetEnvironmentVariable("OneDrive") ?? ""),
                      "%Drawing%",
-                     System.IO.Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? "."));
+                     DrawingFolder());
         // A relative folder is taken against the controls folder, so the same text can name
         // different folders for different controls.
         if (!System.IO.Path.IsPathRooted(f)) f = System.IO.Path.GetFullPath(System.IO.Path.Combine(controlDir ?? "", f));

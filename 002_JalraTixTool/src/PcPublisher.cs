@@ -37,11 +37,9 @@ internal static partial class PcPublisher
         // that step, unless such variables exist, and are replaced afterwards.
         string destFolder = string.IsNullOrWhiteSpace(publishFolder)
             ? projectFolder
-            : Path.GetFullPath(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(Environment.ExpandEnvironmentVariables(publishFolder),
-                "%Drawing%", _ => Path.GetDirectoryName(PathTracer.GetCachedDwgPath() ?? ".") ?? "",
-                         System.Text.RegularExpressions.RegexOptions.IgnoreCase),
-                "%DestinationFolder%", _ => Path.GetDirectoryName(dstPath) ?? "",
-                         System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+            : Path.GetFullPath(PcProjectBackup.ReplaceToken(PcProjectBackup.ReplaceToken(Environment.ExpandEnvironmentVariables(publishFolder),
+                "%Drawing%", PcProjectBackup.DrawingFolder()),
+                "%DestinationFolder%", Path.GetDirectoryName(dstPath)));
 
         // There are at most two attempts. Only errors whose text contains "used by another
         // process" are retried; any other failure returns at once.
