@@ -14,23 +14,19 @@ namespace JalraTix.Tool
         /// <summary>The parsed map, or null when the store or the entry is missing.</summary>
         public static T Read<T>(Database db, Transaction tr, string key, Func<string, T> parse) where T : class
         {
-            System.Text.Json.Nodes.JsonObject store = KeymapLabelSettingsStore.FindStore(HostStateFileStore.Load(db, tr));
-            string text = store != null ? HostStateTableStore.ReadInlineString(store, key) : null;
+            string text = KeymapLabelConfigStore.ReadString(db, tr, key);
             return text == null ? null : parse(text);
         }
 
         public static void Write(Database db, Transaction tr, string key, IReadOnlyDictionary<string, LabelBlockFieldPolicy.Election> map)
-            => Change(db, tr, store => HostStateTableStore.WriteInlineString(store, key, LabelBlockFieldPolicy.Serialize(map)));
+            => KeymapLabelConfigStore.WriteString(db, tr, key, LabelBlockFieldPolicy.Serialize(map));
 
         public static void Clear(Database db, Transaction tr, string key)
-            => Change(db, tr, store => store.Remove(key));
-
-        private static void Change(Database db, Transaction tr, Action<System.Text.Json.Nodes.JsonObject> change)
         {
             var root = HostStateFileStore.Load(db, tr);
             System.Text.Json.Nodes.JsonObject store = KeymapLabelSettingsStore.FindStore(root);
             if (store == null) return;
-            change(store);
+            store.Remove(key);
             HostStateFileStore.Save(db, tr, root);
         }
     }
