@@ -202,10 +202,10 @@ namespace JalraTix.Tool
                 _padBelow = input.BandsBelow * input.BandHeight;
                 _padAbove = input.WindowH - input.BandsAbove * input.BandHeight;
                 _step = input.DatumStep;
-                _matchlines = input.Matchlines ?? new double[0];
+                _matchlines = input.MatchlineStations ?? new double[0];
                 _margin = input.ProfileMargin;
-                _gradeBreaks = input.GradeBreaks ?? new double[0];
-                _round = input.SeamSnapFeet;
+                _gradeBreaks = input.GradeBreakStations ?? new double[0];
+                _round = input.StationRound;
                 Span = input.SegmentSpan;
                 // MinKeepFraction of the span is the shortest sheet a matchline or grade break may
                 // end. With a span of 400, no such seam lies closer than 200 to the sheet's start.

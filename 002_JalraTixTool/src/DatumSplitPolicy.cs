@@ -46,8 +46,7 @@ namespace JalraTix.Tool
         public double StationRound;
         public double MinSegmentLength;
         public int RequestedSegments;
-        public double BandHeight, BandsBelow, BandsAbove, BottomMargin, WindowH, ProfileMargin, SeamSnapFeet;
-        public IReadOnlyList<double> Matchlines, GradeBreaks;
+        public double BandHeight, BandsBelow, BandsAbove, BottomMargin, WindowH, ProfileMargin;
     }
 
     internal sealed class DatumSplitResult
