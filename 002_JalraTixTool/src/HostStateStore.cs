@@ -38,7 +38,7 @@ namespace JalraTix.Tool
     internal static class HostStateTableStore
     {
         public static string ReadJson(JsonObject root, string key) => ReadInlineString(root, key);
-        public static void WriteJson(JsonObject root, string key, string value) => root[key] = value;
+        public static void WriteJson(JsonObject root, string key, string value) => WriteInlineString(root, key, value);
         public static void DeleteJson(JsonObject root, string key) => root.Remove(key);
 
         /// <summary>The entry's text, or null when it is absent or not a string.</summary>
@@ -71,10 +71,7 @@ namespace JalraTix.Tool
         }
 
         public static (ObjectId Id, string Value) ReadRecordEntry(Transaction tr, ObjectId id)
-        {
-            TypedValue[] data = (tr.GetObject(id, OpenMode.ForRead) as Xrecord)?.Data?.AsArray();
-            return (id, data == null || data.Length == 0 ? null : data[0].Value as string);
-        }
+            => (id, NodPersistence.ReadFirstValue(tr, id) as string);
     }
 
     internal static class KeymapStateStateStore

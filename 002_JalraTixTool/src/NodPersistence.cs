@@ -99,7 +99,14 @@ namespace JalraTix.Tool
         {
             DBDictionary dict = TryGetDict(db, tr, dictName);
             if (dict == null || !dict.Contains(recordName)) return null;
-            TypedValue[] data = (tr.GetObject(dict.GetAt(recordName), OpenMode.ForRead) as Xrecord)?.Data?.AsArray();
+            return ReadFirstValue(tr, dict.GetAt(recordName));
+        }
+
+        /// <summary>The first value of the Xrecord <paramref name="id"/>, or <c>null</c> when it is not an
+        /// Xrecord or holds no data.</summary>
+        internal static object ReadFirstValue(Transaction tr, ObjectId id)
+        {
+            TypedValue[] data = (tr.GetObject(id, OpenMode.ForRead) as Xrecord)?.Data?.AsArray();
             return data == null || data.Length == 0 ? null : data[0].Value;
         }
 
