@@ -36,6 +36,11 @@ public class PluginInitializer : IExtensionApplication
     public void Initialize()
     {
         Mcp.McpHostService.Start();
+        // The cold start loads the company standards workbook the import recorded, and says so in one line.
+        UserConfigRegistry.AutoLoad();
+        var standards = UserConfigRegistry.GetDisplayStatus();
+        Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.Editor
+            .WriteMessage("\n" + standards.Status + (standards.Path != null ? " (" + standards.Path + ")" : "") + "\n");
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

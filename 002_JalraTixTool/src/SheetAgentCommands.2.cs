@@ -561,26 +561,18 @@ namespace JalraTix.Tool
             if (CompanyStandardsLocation.InForce)
                 ed.WriteMessage("\n" + CompanyStandardsLocationPolicy.ManualImportAtPressMessage + "\n");
 
-            // Enter takes the workbook recorded last, as the prompt shows it.
-            var saved = UserConfigRegistry.LoadPath();
-            var res = ed.GetFileNameForOpen(new PromptOpenFileOptions("\nCompany Standards workbook" + (saved != null ? " <" + saved + ">" : "") + ": ")
+            var res = ed.GetFileNameForOpen(new PromptOpenFileOptions("\nCompany Standards workbook: ")
             {
                 Filter = "Excel workbook (*.xlsx)|*.xlsx",
                 InitialDirectory = GetInitialBrowseDirectory(doc.Database),
                 PreferCommandLine = true,
             });
-            var path = res.Status == PromptStatus.OK ? res.StringResult : res.Status == PromptStatus.None ? saved : null;
-            if (path == null) return;
+            if (res.Status != PromptStatus.OK) return;
+            var path = res.StringResult;
 
             if (!UserConfig.LoadFromXlsx(path))
             {
                 ShowFailureModal(path, UserConfig.LoadError);
-                return;
-            }
-            if (UserConfig.LayerCount == 0 && UserConfig.VariableCount == 0 && UserConfig.ProfileNames.Count == 0)
-            {
-                UserConfig.Clear();
-                ShowFailureModal(path, "It has no Layers, Variables or Profiles tab with entries.");
                 return;
             }
 

@@ -29,23 +29,21 @@ namespace JalraTix.Tool.Tests
         }
 
         [Fact]
-        public void TheWorkbookIsLoadedAndReportedAndItsPathOutlivesTheHost() => WithTempHome(home =>
+        public void TheWorkbookIsLoadedAndReportedAndLoadedAgainWhenTheHostStarts() => WithTempHome(home =>
         {
             string book = Data("standards.xlsx");
             Assert.Contains("Company Standards loaded from " + book + ": 2 layers, 2 variables, 1 profiles.", RunHost(home, "JALRATIX_IMPORT_STANDARDS", book));
-            // Started again, the host offers the recorded workbook and Enter loads it.
-            string again = RunHost(home, "JALRATIX_IMPORT_STANDARDS", "");
-            Assert.Contains("Company Standards workbook <" + book + ">: ", again);
-            Assert.Contains("Company Standards loaded from " + book, again);
+            // Started again with nothing typed, the plug-in's start loads the recorded workbook before the first prompt.
+            string again = RunHost(home);
+            Assert.StartsWith("Company Standards: Active (" + book + ")", again.Substring(0, again.IndexOf("Command: ")).Trim());
         });
 
         [Fact]
-        public void AMissingFileAndAWorkbookWithoutTheStandardsTabsAreRefused() => WithTempHome(home =>
+        public void AMissingFileIsRefused() => WithTempHome(home =>
         {
             string missing = Data("missing.xlsx");
-            string output = RunHost(home, "JALRATIX_IMPORT_STANDARDS", missing, "JALRATIX_IMPORT_STANDARDS", Data("no-standards.xlsx"));
+            string output = RunHost(home, "JALRATIX_IMPORT_STANDARDS", missing);
             Assert.Contains("File not found: " + missing, output);
-            Assert.Contains("It has no Layers, Variables or Profiles tab with entries.", output);
             Assert.DoesNotContain("Company Standards loaded", output);
         });
 
