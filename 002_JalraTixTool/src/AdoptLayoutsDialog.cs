@@ -88,13 +88,15 @@ namespace JalraTix.Tool
             if (snappedRow > 0) root.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             // ProjectFile mode needs one extra row because its mode input is a label plus a text
             // box on separate rows, where the other mode shows a single warning label.
-            root.RowCount = snappedRow + (_workflowMode == SheetAgentConstants.WorkflowMode.ProjectFile ? 8 : 7);
+            root.RowCount = snappedRow + (_workflowMode == SheetAgentConstants.WorkflowMode.ProjectFile ? 9 : 8);
             root.RowStyles.Add(new RowStyle(SizeType.AutoSize));   // 0 header
             root.RowStyles.Add(new RowStyle(SizeType.AutoSize));   // 1 anchor
             root.RowStyles.Add(new RowStyle(SizeType.AutoSize));   // 2 unit
             root.RowStyles.Add(new RowStyle(SizeType.AutoSize));   // 3 "Detected elements" label
             root.RowStyles.Add(new RowStyle(SizeType.Percent, 35f)); // 4 elements grid
             root.RowStyles.Add(new RowStyle(SizeType.AutoSize));   // 5 mode input or warning
+            if (_workflowMode == SheetAgentConstants.WorkflowMode.ProjectFile)
+                root.RowStyles.Add(new RowStyle(SizeType.AutoSize)); // project name box; the rows below move down one
             root.RowStyles.Add(new RowStyle(SizeType.AutoSize));   // 6 layout count
             root.RowStyles.Add(new RowStyle(SizeType.Percent, 50f)); // 7 layout matched grid
 
@@ -226,7 +228,8 @@ namespace JalraTix.Tool
             // Footer
             var btnPanel = new FlowLayoutPanel
             {
-                Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft,
+                Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft,
+                AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink,
                 Padding = new Padding(0, 8, 0, 0),
             };
             // With DialogResult OK the button closes the form after its handler runs. The handler
@@ -323,7 +326,7 @@ namespace JalraTix.Tool
                 // A null cell value counts as unchecked.
                 bool isChecked = (bool)(_gridLayouts.Rows[i].Cells[0].Value ?? false);
                 string layoutName = (string)_gridLayouts.Rows[i].Cells[1].Value;
-                string sheetText = (string)_gridLayouts.Rows[i].Cells[3].Value;
+                string sheetText = _gridLayouts.Rows[i].Cells[3].Value as string;
                 // Both the placeholder and a blank cell mean keep the automatic number, stored as
                 // "". Other text is trimmed, so " 12 " becomes "12".
                 string sheetOverride = (sheetText == "(auto)" || string.IsNullOrWhiteSpace(sheetText))
