@@ -181,7 +181,8 @@ namespace JalraTix.Tool
             var btnCancel = new Button { Text = "Cancel", Width = 110, Height = 32, DialogResult = DialogResult.Cancel };
             this.AcceptButton = btnAdopt; this.CancelButton = btnCancel;
             btns.Controls.Add(btnAdopt); btns.Controls.Add(btnCancel);
-            this.Controls.Add(root); this.Controls.Add(btns);
+            root.Controls.Add(btns, 0, r);
+            this.Controls.Add(root);
         }
 
         /// <summary>
