@@ -416,8 +416,12 @@ namespace JalraTix.Tool
                 if (btr == null) { skip ??= "layout BTR missing"; matched = false; }
                 else
                 {
+                    // The first entry of the layout's viewport list is the overall paper-space viewport.
+                    var layoutVpIds = layout.GetViewports();
+                    ObjectId overallVpId = layoutVpIds != null && layoutVpIds.Count > 0 ? layoutVpIds[0] : ObjectId.Null;
                     foreach (ObjectId entId in btr)
                     {
+                        if (entId == overallVpId) continue;
                         if (!(tr.GetObject(entId, OpenMode.ForRead) is Viewport vpEnt)) continue;
                         // Zero-height viewports never become AdditionalVpInfo entries.
                         if (vpEnt.Height == 0) continue;

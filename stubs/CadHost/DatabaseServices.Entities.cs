@@ -260,6 +260,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public string LayoutName { get; set; }
         public ObjectId BlockTableRecordId { get; internal set; }
+
+        // Layouts here are never activated, so none holds an overall paper-space viewport and the
+        // list is empty, as the host gives for a layout that was never initialized.
+        public ObjectIdCollection GetViewports() => new ObjectIdCollection();
     }
 
     public sealed class LayoutManager { }

@@ -43,6 +43,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         private readonly List<ObjectId> _ids = new List<ObjectId>();
 
+        public int Count => _ids.Count;
+        public ObjectId this[int index] => _ids[index];
         public IEnumerator<ObjectId> GetEnumerator() => _ids.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
