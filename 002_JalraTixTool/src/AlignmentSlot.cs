@@ -222,6 +222,6 @@ namespace JalraTix.Tool
         /// <c>vpMinY + profileH</c>. Pass stackedBottom=0 for alignments without charts.
         /// </summary>
         internal static double PlanSlotBottom(double vpMinY, double stackedBottom, double profileH, double stackedGap)
-            => vpMinY + Math.Max(vpMinY, Math.Min(vpMinY + profileH, stackedBottom + profileH + stackedGap));
+            => vpMinY + Math.Max(0.0, Math.Min(profileH, stackedBottom + profileH + stackedGap));
     }
 }
