@@ -60,11 +60,11 @@ namespace JalraTix.Tool
             }
 
             var rowCands = new List<(double ly, int first)>();
-            var sortedByLy = Enumerable.Range(0, tiles.Count).OrderBy(i => localY[i]).ToList();
+            var sortedByLy = Enumerable.Range(0, tiles.Count).OrderByDescending(i => localY[i]).ToList();
             for (int k = 0; k < sortedByLy.Count; k++)
             {
                 int i = sortedByLy[k];
-                if (rowCands.Count == 0 || localY[i] - rowCands[^1].ly > 0.01)
+                if (rowCands.Count == 0 || rowCands[^1].ly - localY[i] > 0.01)
                     rowCands.Add((localY[i], i));
             }
 
@@ -74,7 +74,7 @@ namespace JalraTix.Tool
                 var placedTest = new List<TileOut>();
                 bool ok = false;
                 for (int r = 0; r < tiles.Count && !ok; r++)
-                for (int c = 0; c < tiles.Count; c++)
+                for (int c = 0; c < colCands.Count; c++)
                 {
                     double targetLocalX = colCands[cs].lx + c * finalStride;
                     // Rows step toward smaller local Y, so each new row sits below the start row.
