@@ -90,7 +90,7 @@ namespace JalraTix.Tool
             // A seam whose two bands share nothing is no seam: no tile repeats
             // there, so the pair is one picture cut by the paper.
             for (int i = s.Count - 1; i >= 0; i--)
-                if (!DatumAlgorithm.BandsApart(s[i], input.BandsBelow, input.BandHeight,
+                if (DatumAlgorithm.BandsApart(s[i], input.BandsBelow, input.BandHeight,
                                                input.BottomMargin))
                     s.RemoveAt(i);
 
