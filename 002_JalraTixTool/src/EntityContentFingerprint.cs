@@ -80,7 +80,7 @@ namespace JalraTix.Tool
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private static string H(AC.ObjectId id) => HandleTextAccess.Of(id);
 
-            protected override void Dispose(bool disposing) { if (disposing) _hash.Dispose(); }
+            protected override void Dispose(bool disposing) { if (disposing) _hash.Dispose(); base.Dispose(disposing); }
 
             #region IDwgFiler — fold every value through the digest; hand back zeros.
             public override Autodesk.AutoCAD.Runtime.ErrorStatus FilerStatus { get; set; }
