@@ -149,7 +149,7 @@ internal static class McpActionTable
         if (string.Equals(category, "Managed project", StringComparison.OrdinalIgnoreCase) &&
             HealthTools.SeverityRank(severity) >= HealthTools.SeverityRank("FAIL"))
         {
-            return Fix("structure.remap", "Repair structure");
+            return Fix("structure.remap");
         }
 
         // The switch compares the category exactly and case-sensitively, unlike the ignore-case
