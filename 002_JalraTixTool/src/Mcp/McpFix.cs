@@ -31,6 +31,6 @@ internal sealed class McpFix
         capabilityId = _capabilityId,
         button = _button,
         tab = _tab,
-        ActionId = OfferedActionId
+        actionId = OfferedActionId
     };
 }
