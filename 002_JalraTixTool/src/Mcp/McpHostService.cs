@@ -82,8 +82,14 @@ namespace JalraTix.Tool.Mcp
         {
             lock (Gate)
             {
-                // In this state nothing starts and _enabled is left as it was.
-                if (AcadIntegration.ActionGuard.State == "DisabledInsecure") { _host = null; _scheduler = null; return; }
+                // In this state nothing runs: a running host is released, and _enabled is left as it
+                // was, so a later Start builds it again.
+                if (AcadIntegration.ActionGuard.State == "DisabledInsecure")
+                {
+                    try { _scheduler?.Dispose(); } catch { }
+                    try { _host?.Dispose(); } catch { }
+                    _host = null; _scheduler = null; return;
+                }
                 // When already running, this only re-enables and rewires. Hook skips documents
                 // already hooked, so repeated calls add no second handler.
                 if (_host != null && _host.Running) { _enabled = true; WireCommandHooks(); return; }
