@@ -182,8 +182,10 @@ internal static class McpSeamSolver
                 // Both bounds reduce to edge + width/2 ± 2 unless minLen pushes lo higher.
                 // Example: edge 100, width 50, minLen 10 gives lo = max(110, 123) = 123 and hi =
                 // 127. Once minLen reaches width/2 + 2 the window is empty.
-                lo = Math.Max(e + minLen, e + (width2 - 2) / 2 - 1);
-                hi = Math.Max(e + (width2 + 2) / 2 + 1, e + width2 - (width2 - 2) / 2 + 1);
+                // The first seam's envelope is measured from its sheet edge, not its own station.
+                double b = plan.Seams.Count == 0 ? s.Edge : e;
+                lo = Math.Max(e, Math.Max(b + minLen, b + (width2 - 2) / 2 - 1));
+                hi = Math.Max(b + (width2 + 2) / 2 + 1, b + width2 - (width2 - 2) / 2 + 1);
                 p.Why = $"page can slide (response width={width2:0})";
             }
             else
@@ -197,12 +199,14 @@ internal static class McpSeamSolver
             // Lattice points come first. With no lattice, Candidates yields nothing and the
             // fallback below always runs.
             double? chosen = Choose(Candidates(lattice, origin, lo, hi, current), current, c.Avoid, out int considered);
+            if (chosen is { } onGrid && !Candidates(lattice, origin, lo, hi, current).Contains(onGrid)) chosen = null;
             if (chosen is null && (lattice is null || c.MayRelax.Contains("lattice")))
             {
                 // Current is tried first, then the band edges. Relaxed is recorded only when a
                 // real lattice was given up.
                 chosen = Choose(ClearPoints(c.Avoid, lo, hi).Prepend(current), current, c.Avoid, out int more);
                 considered += more;
+                if (chosen is { } cr && cr != current && (cr < lo || cr > hi || Hits(c.Avoid, cr).Any())) chosen = null;
                 if (chosen is not null && lattice is not null) p.Relaxed.Add("lattice");
             }
             if (chosen is null)
