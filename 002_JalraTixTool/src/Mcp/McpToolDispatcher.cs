@@ -696,7 +696,7 @@ internal sealed partial class McpToolDispatcher
             layouts = view.Layouts.Select(e => new
             {
                 sheetName = e.LayoutName,
-                impacted = e.Active,
+                impacted = ImpactReasons(e).Count > 0,
                 isEmpty = e.IsEmpty,
                 exclusionStatus = e.ExclusionStatus,
                 reasons = ImpactReasons(e),
@@ -786,18 +786,18 @@ internal sealed partial class McpToolDispatcher
     // parameter_invalid refusal rather than an exception escaping to stderr.
     // JSON numbers parse into double (never decimal) — fractional inches ride
     // through as plain raw number(double) (ADR-0072).
-    private static bool TryPoint(McpRequest req, string xName, string yName, out McpPoint p)
+    private static bool TryPoint(McpRequest req, string objectName, out McpPoint p)
     {
         p = default!;
         // Every field is required with its exact JSON kind. missingColumn accepts only literal
         // true or false, so "true" or 1 are rejected. On any failure p stays default and the
         // caller refuses.
-        if (!req.TryNamed("point", out var el) || el.ValueKind != JsonValueKind.Object) return false;
+        if (!req.TryNamed(objectName, out var el) || el.ValueKind != JsonValueKind.Object) return false;
         if (!el.TryGetProperty("unit", out var u) || u.ValueKind != JsonValueKind.String) return false;
         if (!el.TryGetProperty("designator", out var d) || d.ValueKind != JsonValueKind.String) return false;
         if (!el.TryGetProperty("missingColumn", out var mc) || (mc.ValueKind != JsonValueKind.True && mc.ValueKind != JsonValueKind.False)) return false;
-        if (!el.TryGetProperty(xName, out var x) || x.ValueKind != JsonValueKind.Number) return false;
-        if (!el.TryGetProperty(yName, out var y) || y.ValueKind != JsonValueKind.Number) return false;
+        if (!el.TryGetProperty("x", out var x) || x.ValueKind != JsonValueKind.Number) return false;
+        if (!el.TryGetProperty("y", out var y) || y.ValueKind != JsonValueKind.Number) return false;
         p = new McpPoint(x.GetDouble(), y.GetDouble(), u.GetString()!, d.GetString()!, mc.GetBoolean());
         return true;
     }
@@ -812,7 +812,7 @@ internal sealed partial class McpToolDispatcher
             "Exactly one of 'designator' (a 0-9 slot) or 'sheet' (a sheet NAME) is required.");
         // X and Y are unwrapped to plain doubles here. A point whose coordinates come back null is
         // refused with the same message as a malformed one.
-        if (!TryPoint(req, "x", "y", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
+        if (!TryPoint(req, "point", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
             return McpResponse.Refusal(McpRefusal.ParameterInvalid,
                 "'point' is required as {x, y, unit, designator, missingColumn}; x and y must be JSON numbers (decimal inches allowed) and 'missingColumn' must be true or false.");
         var frames = _f.GetSheetFramesAsync(lane).GetAwaiter().GetResult();
@@ -835,9 +835,8 @@ internal sealed partial class McpToolDispatcher
         var target = JigTargetParser.Parse(req);
         if (target == null) return McpResponse.Refusal(McpRefusal.ParameterInvalid,
             "Exactly one of 'designator' (a 0-9 slot) or 'sheet' (a sheet NAME) is required.");
-        // The anchor is read through the same TryPoint parser, with anchorX and anchorY as the
-        // coordinate names.
-        if (!TryPoint(req, "anchorX", "anchorY", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
+        // The anchor is read through the same TryPoint parser, from the 'anchor' object.
+        if (!TryPoint(req, "anchor", out var pt) || (double?)pt.X is not { } px || (double?)pt.Y is not { } py)
             return McpResponse.Refusal(McpRefusal.ParameterInvalid,
                 "'anchor' is required as a JSON-number point ({x, y, unit, designator, missingColumn}; decimal inches allowed).");
         if (!req.TryNamed("textWidth", out var tw) || tw.ValueKind != JsonValueKind.Number)
