@@ -601,7 +601,7 @@ internal class MvProfileVpLabelDialog : SheetAgentDialogBase {
 		ScaleLayout     = _radScaleInline.Checked ? ScaleLayoutChoice.Inline : ScaleLayoutChoice.Stacked;
 		Connector       = _radConnEquals.Checked ? ConnectorChoice.Equals : ConnectorChoice.Colon;
 		Separator       = _radSepSlash.Checked ? SeparatorChoice.Slash : SeparatorChoice.Dash;
-		CapitalizeNames = _chkCapitalize?.Checked ?? false;
+		CapitalizeNames = _chkCapitalize?.Checked ?? _capitalizeNames;
 	}
 
 	// ==========================================
