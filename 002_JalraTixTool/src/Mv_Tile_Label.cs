@@ -36,7 +36,7 @@ namespace JalraTix.Tool
         /// readonly fixes only the list reference. Entries can still be added, removed or replaced.
         /// </summary>
         public readonly List<(MText Mt, TileLabelPolicy.Candidate Cand)> Items;
-        public int Count => 0;
+        public int Count => Items?.Count ?? 0;
         /// <summary>
         /// Same as Items: the set reference is fixed, but its contents are not.
         /// </summary>
