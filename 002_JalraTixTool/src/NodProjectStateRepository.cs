@@ -506,7 +506,7 @@ namespace JalraTix.Tool
         {
             NodDocumentState nd = NodDocumentState.For(db);
             var names = new List<string>();
-            foreach (string suffix in SupportVpScaleForCollection.Keys(nd))
+            foreach (string suffix in SupportVpDefsCollection.Keys(nd))
                 names.Add(suffix);
             return names;
         }
