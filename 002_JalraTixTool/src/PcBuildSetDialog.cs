@@ -1027,7 +1027,7 @@ namespace JalraTix.Tool
                     "plots it on several sheets.\r\n\r\n" +
                     "Check the pattern or source filenames, then build again.",
                     "Build Sheet Set",
-                    MessageBoxButtons.OK,
+                    MessageBoxButtons.OKCancel,
                     MessageBoxIcon.Information)
                 == DialogResult.Cancel)
             {
