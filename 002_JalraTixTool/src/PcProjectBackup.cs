@@ -261,6 +261,7 @@ internal static partial class PcProjectBackup
             // CreateDirectory does nothing when the folder already exists.
             Directory.CreateDirectory(dir);
             var path = System.IO.Path.Combine(dir, name);
+            var stamped = PcProjectBackup.WithOwner(json, myPortableFolder);
 
             // Prune copies that are no longer any different from the KEPT copy's
             // LATEST revision. Comparing against the base file alone found nothing
@@ -288,7 +289,7 @@ internal static partial class PcProjectBackup
                         // A copy is deleted when it matches either the text about to be written or
                         // the kept copy. This includes another control's copy in the same folder
                         // with identical text.
-                        if (oldText == json || oldText == keepText)
+                        if (oldText == stamped || oldText == keepText)
                             System.IO.File.Delete(old);
                     }
                     catch
@@ -301,7 +302,7 @@ internal static partial class PcProjectBackup
 
             // The write comes after the prune, so a copy at this same path that was deleted above
             // as a duplicate is written again here.
-            WdText.WriteOrDiscard(path, json, "project backup " + path);
+            WdText.WriteOrDiscard(path, stamped, "project backup " + path);
             try { Reminders.Instance.NoteWrite(path); } catch { }
         }
         catch(System.Exception e)
