@@ -149,7 +149,7 @@ internal static class PcTablePolicy
                         // The first sighting of a sheet/suffix key becomes its owner.
                         if (!owner.TryGetValue(key, out var prev))
                         {
-                            owner[key] = (no, k);
+                            owner[key] = (no, suf);
                             continue;
                         }
                         if (string.Equals(prev.suf, suf, StringComparison.OrdinalIgnoreCase))
@@ -158,7 +158,7 @@ internal static class PcTablePolicy
                                           ? $"{suf!.Trim()} and {prev.suf} differ only in case; "
                                           : "";
                         r.Errors.Add($"clash: sheet {no} appears under suffixes '{prev.suf}' and '{suf.Trim()}' "
-                                   + $"({coll}(-> {PcPaths.ChainKey(prev.no, prev.suf)} and {PcPaths.ChainKey(no, k)}, "
+                                   + $"({coll}(-> {PcPaths.ChainKey(prev.no, TableAllocationIndex.SuffixKey(prev.suf))} and {PcPaths.ChainKey(no, k)}, "
                                    + $"same imports.csv key)");
                     }
                 }
@@ -223,11 +223,11 @@ internal static class PcTablePolicy
             }
             if (owned)
             {
-                // Intro index = images already enumerated. Iterating subsets
+                // Candidates are grouped by their discipline/variant pair. Iterating subsets
                 // outermost makes this project-wide order ACROSS collision
                 // lines, so clash[0] stays the first owning image in the
                 // candidate manifest — names coalesce per line downstream.
-                string sequence = pair + "|" + introduced.Values.Sum(v => v.Count);
+                string sequence = pair;
                 if (!introduced.TryGetValue(sequence, out var list))
                     introduced.Add(sequence, list = new List<PcSubset>());
                 list.Add(sub);
@@ -241,7 +241,7 @@ internal static class PcTablePolicy
             string disc = PcSequencing.OriginalDiscipline(s);
             string key = disc + "|" + (s.VariantGroup ?? "");
             if (!introduced.TryGetValue(key, out var introducedList)
-                || !introducedList.Contains(s))
+                || introducedList.Count == 0)
                 continue;
             // Every non-blank sheet number in the split subset's entries becomes one clash row
             // under that subset's discipline.
