@@ -69,9 +69,9 @@ internal static class PcTwinCoveragePolicy
     {
         start = 0; end = 0;
         string s = (raw ?? "").Trim();
-        // The first hyphen wins, and the en dash is tried only when there is no hyphen. A leading
-        // minus on start puts the separator at index 0, so the record is rejected.
-        int i = s.IndexOf('-');
+        // The first hyphen after the first character wins, and the en dash is tried only when there
+        // is no such hyphen. A leading minus on start is kept as part of the start value.
+        int i = s.Length > 1 ? s.IndexOf('-', 1) : -1;
         if (i < 0) i = s.IndexOf('–');
         if (i <= 0) return false;
         return double.TryParse(s.Substring(0, i).Trim(), NumberStyles.Float,
