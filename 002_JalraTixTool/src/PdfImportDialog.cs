@@ -420,7 +420,7 @@ namespace JalraTix.Tool
             int n = _pageCount;
             if (_radRange.Checked && int.TryParse(_txtStart.Text, out int a)
                 && int.TryParse(_txtEnd.Text, out int b)) n = Math.Max(0, b - a + 1);
-            else if (_radPick.Checked) n = PdfImportText.ParsePages(_txtPick.Text).Count;
+            else if (_radPick.Checked) n = PdfImportText.ParsePages(_txtPick.Text).Count(p => p >= 1 && p <= _pageCount);
 
             string prefix = _txtNamePrefix.Text.Trim();
             string sep = _txtNameSep.Text;
@@ -550,7 +550,8 @@ namespace JalraTix.Tool
             }
             else
             {
-                _selectedPages = PdfImportText.ParsePages(_txtPick.Text);
+                _selectedPages = PdfImportText.ParsePages(_txtPick.Text)
+                    .Where(p => p >= 1 && p <= _pageCount).ToList();
                 if (_selectedPages.Count == 0)
                 {
                     Warn(T.Lit("pdfNoValidPage").Fmt(_pageCount));
