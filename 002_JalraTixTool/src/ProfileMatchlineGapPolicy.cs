@@ -41,6 +41,11 @@ internal static class ProfileMatchlineGapPolicy
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string DescribeIfCurrent(string @record, double profileStart, double profileEnd)
     {
+        var recorded = Decode(@record);
+        if (recorded != null)
+            foreach (var g in recorded)
+                if (System.Math.Abs(g.ProfileStart - profileStart) > CurrentTolerance || System.Math.Abs(g.ProfileEnd - profileEnd) > CurrentTolerance)
+                    return null;
         string obligation = ProfileMatchlineGapPolicy.Describe(@record);
 
         return obligation;
