@@ -310,6 +310,8 @@ namespace JalraTix.Tool
 
             pnl.Controls.Add(_grid);
             pnl.Controls.Add(btnRow);
+            // The Fill grid docks last so it only takes the space left by the other panels.
+            pnl.Controls.SetChildIndex(_grid, 0);
 
             _cmbSectors.Enabled = _regionCount > 1 && (_drawnSectors.Count > 0 || _alignmentSectors.Count > 0);
         }
