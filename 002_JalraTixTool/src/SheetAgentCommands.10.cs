@@ -414,7 +414,7 @@ namespace JalraTix.Tool
                     {
                         ProfileViewHandle = d["ProfileViewHandle"],
                         SourceDrawingPath = d["SourceDrawingPath"],
-                        IsXRef = TextUtilitiesService.TryParseBoolValue(d["IsXRef"], out _),
+                        IsXRef = TextUtilitiesService.TryParseBoolValue(d["IsXRef"], out bool isXRef) && isXRef,
                         OriginX = double.Parse(d["OriginX"], System.Globalization.CultureInfo.InvariantCulture),
                         OriginY = double.Parse(d["OriginY"], System.Globalization.CultureInfo.InvariantCulture),
                         OriginZ = double.Parse(d["OriginZ"], System.Globalization.CultureInfo.InvariantCulture),
