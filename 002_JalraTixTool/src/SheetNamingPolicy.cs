@@ -133,7 +133,7 @@ namespace JalraTix.Tool
             prefix = ""; separator = "";
             // The lazy prefix leaves every trailing -, _, ., space or colon to the separator.
             // "C-12" gives "C" and "-".
-            var m = new Regex(@"^\s*(.*?)\s*([-_. :]*)\d+[A-Za-z]?\s*$").Match(sheetNo ?? "");
+            var m = new Regex(@"^\s*(.*?)([-_. :]*)\d+[A-Za-z]?\s*$").Match(sheetNo ?? "");
             if (!m.Success) return false;
             prefix = m.Groups[1].Value.Trim();
             separator = m.Groups[2].Value;
