@@ -58,6 +58,7 @@ namespace JalraTix.Tool
 
             var sectionVars = MakeSectionLabel("ENVIRONMENT VARIABLES WITH CONFLICTS");
             _gridVariables = MakeReadOnlyGrid();
+            _gridVariables.ReadOnly = false;
             
             _colApply = new DataGridViewCheckBoxColumn();
             _colApply.HeaderText = "Apply";
@@ -140,14 +141,13 @@ namespace JalraTix.Tool
                 Controls.Add(cbAccurate);
                 yy = cbAccurate.Bottom + Gap;
 
-                // Measured from the provisional 300-pixel height, not from the controls above.
-                // With a 13-pixel default font this is 300 - 49 - 20 = 231.
-                int btnY = ClientSize.Height - (28 + Control.DefaultFont.Height + 8) - 20;
+                // The button row sits directly below the checkbox.
+                int btnY = yy;
                 
-                // Each grid keeps at least 30 pixels. With btnY at 231, the variables grid (top
-                // 164) would get 231 - 164 - 60 = 7, so it is clamped to 30.
-                _gridVariables.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, btnY - _gridVariables.Top - 60));
-                _gridLayers.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, btnY - _gridLayers.Top - 40));
+                // Each grid keeps its laid-out height, at least 30 pixels, so it stays above the
+                // controls placed below it.
+                _gridVariables.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, _gridVariables.Height));
+                _gridLayers.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, _gridLayers.Height));
 
                 // MakeBtn fixes the button widths at creation, so they can be read before the
                 // buttons are added. Standardize sits 8 pixels right of Ignore, which puts its
@@ -204,18 +204,19 @@ namespace JalraTix.Tool
                 Controls.Add(heading);
                 int yy = heading.Bottom + Gap;
 
-                // Unlike the dirty branch, the button sits directly under the heading instead of
-                // being measured up from the window height.
+                // The button sits directly under the heading.
                 int btnY = yy;
 
-                _gridVariables.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, btnY - _gridVariables.Top - 40));
-                _gridLayers.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, btnY - _gridLayers.Top - 20));
+                _gridVariables.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, _gridVariables.Height));
+                _gridLayers.Size = new System.Drawing.Size(ClientSize.Width - PadX * 2, Math.Max(30, _gridLayers.Height));
 
                 // Single-button row; the button's tooltip explains what it does.
                 btnStandardize.Text = "Ignore";
-                // Only the caption changes. The click still runs OnApply, so this button collects
-                // selections and reports Applied with DialogResult.Yes.
-                btnStandardize.DialogResult = DialogResult.Yes;
+                // The click runs OnIgnore instead of OnApply, so this button reports Dismissed
+                // with DialogResult.Ignore.
+                btnStandardize.Click -= OnApply;
+                btnStandardize.Click += OnIgnore;
+                btnStandardize.DialogResult = DialogResult.Ignore;
                 // Lifts the Dirty gate set when the button was created, since this is the only
                 // button added in the clean branch.
                 btnStandardize.Enabled = true;
