@@ -69,7 +69,7 @@ namespace JalraTix.Tool
 
         private static DiagnosticResult CheckDrawingHealth()
         {
-            if (!SupportDrawingChecks.TryCheck("doc_open", out _))
+            if (!SupportDrawingChecks.TryCheck("doc_open", out bool open) || !open)
                 return new DiagnosticResult("Drawing", DiagStatus.Warn, "No active drawing - open one to read drawing health.");
             // A warning needs the fact to be both readable and set. A fact that cannot be read
             // falls through, so an unreadable drawing can still end as Ok. Only the first matching
