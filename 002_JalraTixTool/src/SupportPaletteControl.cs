@@ -209,10 +209,10 @@ namespace JalraTix.Tool
         }
 
         /// <summary>
-        /// Returning true reports every command key as handled, so none of them reaches the base
-        /// control or the parent form's own command-key processing.
+        /// Command keys are passed on to the base control and the parent form's own command-key
+        /// processing.
         /// </summary>
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => true;
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData) => base.ProcessCmdKey(ref msg, keyData);
 
         private void SubmitQuery()
         {
