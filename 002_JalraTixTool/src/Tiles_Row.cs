@@ -156,9 +156,9 @@ namespace JalraTix.Tool
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public (double From, double To) Segment(int i)
         {
-            // With zero or one seam, every index gets the full window. Seams must be non-null; a
+            // With zero seams, every index gets the full window. Seams must be non-null; a
             // null list throws here.
-            if (Seams.Count <= 1) return (WindowStart, WindowEnd);
+            if (Seams.Count == 0) return (WindowStart, WindowEnd);
             // Piece 0 starts at WindowStart, and every later piece starts exactly on the seam
             // before it.
             double from = i == 0 ? WindowStart : Seams[i - 1];
