@@ -136,7 +136,7 @@ namespace JalraTix.Tool
         public static bool LoadFromXlsx(string path)
         {
             // These early returns record an error but leave any previously loaded standards in
-            // force. An exception during parsing below empties the base dictionaries instead.
+            // force. An exception during parsing below empties the standards and profiles instead.
             if (string.IsNullOrWhiteSpace(path))
             {
                 _loadError = "Path is empty.";
@@ -197,6 +197,9 @@ namespace JalraTix.Tool
                 {
                     _layers = new Dictionary<string, LayerProps>(StringComparer.OrdinalIgnoreCase);
                     _variables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                    _profiles = new List<StandardsProfile>();
+                    _mergedLayers = new Dictionary<string, Dictionary<string, LayerProps>>(StringComparer.OrdinalIgnoreCase);
+                    _mergedVariables = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
                     _loadError = ex.Message;
                     _loaded = false;
                     _loadedFrom = path;
