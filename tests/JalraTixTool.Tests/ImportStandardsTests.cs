@@ -48,6 +48,21 @@ namespace JalraTix.Tool.Tests
         });
 
         [Fact]
+        public void AWorkbookThatFailsToReadLeavesNoProfileOfTheOneBefore()
+        {
+            string junk = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            File.WriteAllText(junk, "not a workbook");
+            try
+            {
+                Assert.True(UserConfig.LoadFromXlsx(Data("standards.xlsx")));
+                Assert.NotEmpty(UserConfig.ProfileNames);
+                Assert.False(UserConfig.LoadFromXlsx(junk));
+                Assert.Empty(UserConfig.ProfileNames);
+            }
+            finally { UserConfig.Clear(); File.Delete(junk); }
+        }
+
+        [Fact]
         public void AKeptLicenceAnswerSayingAuthorizedIsStillNotAuthorized()
         {
             string path = LicenseClient.CachePath;

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -45,6 +47,35 @@ namespace JalraTix.Tool.Tests
         {
             using (var d = new ProjectControlTableDialog(40, "A", new List<PcSubset>(), 10, 3, true, false, 2, "Alignment"))
                 Assert.Equal("region", d.SectorSource);
+        }
+
+        [Fact]
+        public void AdoptDialogsKeepTheirButtonsClickableAndAClearedSheetCellKeepsTheAutoNumber()
+        {
+            var matches = new List<AdoptionScanner.LayoutMatchResult> { new AdoptionScanner.LayoutMatchResult { LayoutName = "L1", Status = AdoptionScanner.MatchStatus.NewMatch } };
+            using (var d = new AdoptLayoutsDialog(SheetAgentConstants.WorkflowMode.LayoutBased, new AdoptionScanner.AnchorState(), 1.0, new AdoptionScanner.DetectedElements(), matches, ""))
+            {
+                d.Show();
+                var adopt = Descendants(d).OfType<Button>().Single(b => b.Text == "Adopt");
+                Assert.Same(adopt, TopmostAt(d, adopt));
+                Descendants(d).OfType<DataGridView>().Single(g => g.ColumnCount == 4 && g.Columns[3].HeaderText == "Sheet #").Rows[0].Cells[3].Value = DBNull.Value;
+                adopt.PerformClick();
+                Assert.Equal(new[] { "" }, d.SheetNumberOverrides);
+            }
+            using (var d = new AdoptProfileSourceDialog("AL-1", new List<string> { "/p/a.dwg" }, ""))
+            {
+                d.Show();
+                var ok = Descendants(d).OfType<Button>().Single(b => b.Text == "OK");
+                Assert.Same(ok, TopmostAt(d, ok));
+            }
+        }
+
+        /// <summary>The control a click at <paramref name="target"/>'s centre lands on.</summary>
+        private static Control TopmostAt(Control c, Control target)
+        {
+            Point p = c.PointToClient(target.PointToScreen(new Point(target.Width / 2, target.Height / 2)));
+            Control child = c.GetChildAtPoint(p);
+            return child == null ? c : TopmostAt(child, target);
         }
 
         internal static IEnumerable<Control> Descendants(Control c) =>
