@@ -10,7 +10,7 @@ using Autodesk.AutoCAD.Geometry;
 namespace JalraTix.Tool
 {
     /// <summary>
-    /// Classify dialog + Step 5D applier for the Adoption flow.
+    /// Classify dialog + applier for the Adoption flow.
     /// </summary>
     internal static class AdoptionClassifyOrchestrator
     {
@@ -195,7 +195,7 @@ namespace JalraTix.Tool
         private static int CountExistingSupportVps(Database db, Transaction tr) => 0;
 
         /// <summary>
-        /// Step 5E — propagate the canonical structure to the other matched layouts.
+        /// Propagate the canonical structure to the other matched layouts.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static List<SheetIndexEntry> PropagateToOtherLayouts(

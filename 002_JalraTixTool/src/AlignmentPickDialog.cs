@@ -6,7 +6,7 @@ using System.Linq;
 namespace JalraTix.Tool
 {
     /// <summary>
-    /// Item 28 v2: native WinForms modal for alignment selection. Replaces the
+    /// Native WinForms modal for alignment selection. Replaces the
     /// v1 RichTextBox+keyboard-prompt flow which silently truncated the
     /// alignment list. RadioButton list with no cap, exposes <see cref="Action"/> with
     /// Applied / PickRequested / Cancelled so the "Pick on Map" handoff

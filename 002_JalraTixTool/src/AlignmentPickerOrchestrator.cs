@@ -10,7 +10,7 @@ using Autodesk.Civil.DatabaseServices;
 namespace JalraTix.Tool
 {
     /// <summary>
-    /// Item 28 v2: dialog-only alignment picker orchestration. Surfaces an
+    /// Dialog-only alignment picker orchestration. Surfaces an
     /// <see cref="AlignmentPickDialog"/>, handles the OK / Cancel / Pick on Map
     /// states, and dispatches the canvas-pick path back through
     /// <see cref="AlignmentPickDialog.Action"/>.

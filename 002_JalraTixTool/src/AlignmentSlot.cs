@@ -4,12 +4,12 @@ using Autodesk.AutoCAD.DatabaseServices;
 namespace JalraTix.Tool
 {
     /// <summary>
-    /// Item 28 (v2.3.7 Pass R-A.1): single source of truth for per-alignment viewport slot
+    /// Single source of truth for per-alignment viewport slot
     /// geometry. Used by every site that creates a scale-bar/clone pair, recovers one after a
     /// soft-clear, or runs the template audit — so a given (alignment, viewport height)
     /// always resolves to the same slot, regardless of which command produced it.
     ///
-    /// Rule (Item 28 G3): plan gets a floor. When the profile is too tall for both planH and
+    /// Rule: plan gets a floor. When the profile is too tall for both planH and
     /// profileH to fit the stacked column, shrink profileH rather than planH.
     /// </summary>
     internal static class AlignmentSlot
@@ -30,7 +30,7 @@ namespace JalraTix.Tool
 
         /// <summary>
         /// Collision-avoidance policy when the free space above the host cannot fit the stored
-        /// pair at all. Per Item 28: when collision forces a change, SHRINK THE PROFILE — never
+        /// pair at all. When collision forces a change, SHRINK THE PROFILE — never
         /// the plan. <see cref="KeepPair"/> is the inert default (AutoPlacePlan-creation path).
         /// </summary>
         internal enum ShortBudgetPolicy
@@ -138,7 +138,7 @@ namespace JalraTix.Tool
         /// HEAL a restored/derived pair that does not fit the available room. Idempotent — a
         /// pair already within <paramref name="availH"/> passes through unchanged, so the
         /// creation path is unaffected.
-        /// <para>Policy <see cref="ShortBudgetPolicy.ShrinkProfile"/>: per Item 28, when
+        /// <para>Policy <see cref="ShortBudgetPolicy.ShrinkProfile"/>: when
         /// collision forces a change, the profile — never the plan — is what must give. Plan
         /// is preserved, the profile fills the remaining room down to its own floor; only when
         /// profile is at its own floor does plan get whatever is left.</para>
@@ -214,7 +214,7 @@ namespace JalraTix.Tool
         }
 
         /// <summary>
-        /// Plan slot bottom anchored above the PROFILE — Item 28 stacked column. The profile
+        /// Plan slot bottom anchored above the PROFILE in the stacked column. The profile
         /// occupies the LOWER part of the host viewport and the plan slot sits ABOVE it.
         /// <c>stackedBottom</c> denotes the BOTTOM EDGE of the stacked column in page units
         /// (= chart-area floor); the plan slot's bottom edge is measured up from

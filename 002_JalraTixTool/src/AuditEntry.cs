@@ -5,7 +5,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 namespace JalraTix.Tool
 {
     /// <summary>
-    /// Item 43: Single-entry audit log record.
+    /// Single-entry audit log record.
     /// </summary>
     internal class AuditEntry
     {

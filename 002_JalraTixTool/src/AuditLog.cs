@@ -7,7 +7,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 namespace JalraTix.Tool
 {
     /// <summary>
-    /// Item 43: Persistent Audit Trail stored in the drawing.
+    /// Persistent Audit Trail stored in the drawing.
     /// Single-responsibility module. Reuses NativeSchemaManager for NOD access.
     /// </summary>
     internal static class AuditLog
@@ -33,7 +33,7 @@ namespace JalraTix.Tool
         }
 
         /// <summary>
-        /// Item 45: log a sheet's state transition with its from-state, to-state and reason.
+        /// Log a sheet's state transition with its from-state, to-state and reason.
         /// </summary>
         public static void LogStateTransition(Database db, Transaction tr, string sheetGuid,
             string fromState, string toState, string reason)
@@ -46,7 +46,7 @@ namespace JalraTix.Tool
         }
 
         /// <summary>
-        /// Item 45: log an operation that was blocked, with the reason.
+        /// Log an operation that was blocked, with the reason.
         /// </summary>
         public static void LogHardBlock(Database db, Transaction tr, string operation,
             string reason)

@@ -1,6 +1,6 @@
 namespace JalraTix.Tool
 {
-    /// <summary>Setup 共享对话框（PC-01）的模式记录 ↔ 强类型模式字符串。
+    /// <summary>Setup 共享对话框的模式记录 ↔ 强类型模式字符串。
     /// 记录形如 "SHEET:S-100/项目|SHT-001|ELEC" 或 "CANVAS|PAGE-001|MECH"——
     /// 模式字母大小写不敏感地参与比较（SHEET/sheet），不做大小写归一化。</summary>
     internal static class ModeRecord

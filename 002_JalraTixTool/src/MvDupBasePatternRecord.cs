@@ -1,6 +1,6 @@
 namespace JalraTix.Tool
 {
-    /// <summary>MvDupBasePattern ↔ 记录值文本（PC-03 DUP 视口阵列记录）。
+    /// <summary>MvDupBasePattern ↔ 记录值文本（DUP 视口阵列记录）。
     /// 成员名即记录值：MAIN / TILT / CRISS_CROSS（与 MvTileModeRecord 风格一致）。</summary>
     internal static class MvDupBasePatternRecord
     {

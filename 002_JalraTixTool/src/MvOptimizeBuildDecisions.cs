@@ -39,8 +39,8 @@ namespace JalraTix.Tool
         public bool KeepUserAnnotations(int foundCount) => true;
 
         // Silent tile loss (DELETED CSV tiles NO LONGER HERE) is a HALT, not a
-        // plan: renumber would consume the missing positions' row (2026-07-28
-        // U5 field: a deleted W5 was solved away by a 2 -> 1 renumber). So the
+        // plan: renumber would consume the missing positions' row (a
+        // deleted W5 was solved away by a 2 -> 1 renumber). So the
         // prompt offers exactly RENUMBER / ABORT, never "remove from CSV".
         public bool RenumberOnDeletedTiles(int deletedCount, int baselineCount, int currentCount) => true;
 
@@ -48,7 +48,7 @@ namespace JalraTix.Tool
         // an error) -- no continue/replace prompt at all.
         public bool ContinueOnManualLayoutCollision(IReadOnlyList<string> conflictNames) => true;
 
-        // The MISSING SELECTION PROMPT (2026-07-12 clarification) -- one place,
+        // The MISSING SELECTION PROMPT -- one place,
         // one contract: a command that can act without its command-line keyword
         // opens a keyword menu here instead of printing a usage banner. An empty
         // reply is the caller's default; "Upd" marks a reported or healable

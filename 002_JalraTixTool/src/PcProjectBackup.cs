@@ -11,7 +11,7 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 
 /// <summary>
-/// v2.4.1 G4: per-project backups, named by control.
+/// Per-project backups, named by control.
 ///
 /// Each control's copy of a project file is written into a backup folder under a
 /// name that carries a short hash of the project id. The copy also records the
@@ -336,7 +336,7 @@ internal static partial class PcProjectBackup
 }
 
 /// <summary>The build settings a control carries once it is built off a project
-/// published by the Publish tool (G1): one sidecar file per project, read and
+/// published by the Publish tool: one sidecar file per project, read and
 /// written only under the drawing lock. Schema version 1.</summary>
 internal sealed class PcSharedBuildSettings
 {
@@ -486,7 +486,7 @@ internal static class PcProjectSettings
     }
 
     /// <summary>True when any shared build setting differs from this control's own --
-    /// the condition for offering to adopt (spec D3). Folder settings compare by the
+    /// the condition for offering to adopt. Folder settings compare by the
     /// folder they name; sheet-name/pattern strings compare verbatim.</summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static bool Differs(PcSharedBuildSettings s, PcSharedBuildSettings own)

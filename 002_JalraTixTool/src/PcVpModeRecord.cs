@@ -1,10 +1,10 @@
 namespace JalraTix.Tool
 {
-    /// <summary>PcVpMode ↔ 记录值文本（PC-01/02），成员名 = 记录值：
-    /// ELEC / MECH / FIRE / FPM / ELSU。ELSU（2026-07-09 设计放行）= 一级系统图专属的
+    /// <summary>PcVpMode ↔ 记录值文本，成员名 = 记录值：
+    /// ELEC / MECH / FIRE / FPM / ELSU。ELSU = 一级系统图专属的
     /// 强电系统图视口（SBAD_VIEW_ELSU，L_ELSU 电力绝缘层组 + SB_EL_MAIN_LAYER），
     /// 与 ELEC 共用 AECC_VIEW_ELEC 中间件视口 + booFalse（实测证实 false 合法）。
-    /// gem-015：∉ {ELEC, MECH, FIRE, FPM, ELSU} 的记录值解析为默认 ELEC（向后兼容：未知值落默认）。</summary>
+    /// ∉ {ELEC, MECH, FIRE, FPM, ELSU} 的记录值解析为默认 ELEC（向后兼容：未知值落默认）。</summary>
     internal static class PcVpModeRecord
     {
         /// <summary>

@@ -673,7 +673,7 @@ namespace JalraTix.Tool
 
         /// <summary>In-place twist correction for a placed NA block reference matching BOTH the
         /// palette value (keymap pair) and the FULL clone invariant (block-def snapshot pair) —
-        /// so a real content change still takes the hard rebuild path (CLONE.md §1.2), and a
+        /// so a real content change still takes the hard rebuild path, and a
         /// drifted definition refresh cannot be papered over here.</summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void RotateKeymapNaClone(BlockReference br, double twist, Editor ed)

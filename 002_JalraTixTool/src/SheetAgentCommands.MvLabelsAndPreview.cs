@@ -362,7 +362,7 @@ namespace JalraTix.Tool
             return null;
         }
 
-        // Phase 5: Update Sheets
+        // Update Sheets
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [CommandMethod("JALRATIX_MV_UPDATE_SHEETS")]
@@ -375,7 +375,7 @@ namespace JalraTix.Tool
         {
         }
 
-        // Phase 6: Data I/O
+        // Data I/O
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void StampStandardTileXData(Database db, Transaction tr, Polyline tile,

@@ -14,17 +14,17 @@ using System.Security.Cryptography;
 
 namespace JalraTix.Tool
 {
-    // ── Datum-line split sheets (see PDF_P3_MvOptimize_Map_Audit.md) ──
+    // ── Datum-line split sheets ──
     // One model segment is rendered and plan-sliced, then the finished
     // CLIPPED profile graph is split along the datum level itself: the same
     // profile above and below every seam, shifted straight up/down so both
     // pieces read at the shared datum. A junction SYMBOL (PNL, no changebar)
     // marks each fold, the neighbouring sheet's number sits in the break, and
     // each piece carries its own updating tile label and mini key map.
-    // Re-assignment (statement affirmative 2026-06-22) never trusts a post-clip
+    // Re-assignment never trusts a post-clip
     // paper measurement: the style's recorded paper-down-per-model-foot ratio
     // gives a profile's model extent directly. Reassignment ALSO never mixes
-    // keying conventions (statement negative, same date): the estimate decides
+    // keying conventions: the estimate decides
     // how MANY sheets the part takes, then the part is re-pieced from SOURCE
     // at that count -- assignment is all-even or all-odd, never inherited from
     // a mixed result. Every CHECK resolves against LIVE geometry: reloads
@@ -72,7 +72,7 @@ namespace JalraTix.Tool
         // Never edited directly, unlike UserDatums.
         // Overflow now means only TWO fixed seam lines fit tile geometry but
         // are not both in the path, or overflow is disabled by M-0 -- not the
-        // normal single-trim-seam case, which is legal (AKLPEIAALLB).
+        // normal single-trim-seam case, which is legal.
         public List<(double Start, double End)> Overflows;
         public bool NoSeams;
         /// <summary>
@@ -130,7 +130,7 @@ namespace JalraTix.Tool
         }
 
         // Snap every user datum onto SegmentDatums(...)[Scale] (the sheet's
-        // established matchline pitch -- never a hardcoded 0.5, per P3-9:
+        // established matchline pitch -- never a hardcoded 0.5:
         // "Snap to the sheet's established matchline pitch when one exists;
         // otherwise use 0.5"). The targets are asserted intentional by every
         // prior datum edit (pins), so nothing may re-absorb them into MSA
@@ -190,7 +190,7 @@ namespace JalraTix.Tool
         public double Span;
         public double VExag, ModelPerStation;           // PV Stationing4 = vE/ps, Stationing8 = 1/ps, same per-sheet aspect
         public double SourceWidth, SourceHeight, RowGap, BandsBelow, LeftReserve, RightReserve, AboveGraph;
-        public string PadSource;       // P3-16/AKLPDALLD right scale input
+        public string PadSource;       // right scale input
         public double PadBelow, PadAbove;
         public PvStyleFacts SegmentFacts, LearnedFacts;
         public double ReservedPaperH;

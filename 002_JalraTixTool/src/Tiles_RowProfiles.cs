@@ -14,7 +14,7 @@ namespace JalraTix.Tool
 {
     // Shared XRef coordinate record implementation (static kernel) — valid ONLY
     // inside the SheetAgent kernel DLL (JALRATIX_NORTH_ARROW). Extracted into the
-    // kernel by the Option A kernel-cleanup chain (PDF_Reference_Extraction_Plan.md);
+    // kernel by the kernel-cleanup chain;
     // the managed payload must exclude it (excluded in SpmPlugin.csproj EXCLUDED).
     internal class XRefCoordinateRecord
     {
@@ -170,7 +170,7 @@ namespace JalraTix.Tool
 
     // Shared north-arrow record implementation (static kernel) — valid ONLY inside
     // the SheetAgent kernel DLL (JALRATIX_NORTH_ARROW). Extracted into the kernel by
-    // the Option A kernel-cleanup chain (PDF_Reference_Extraction_Plan.md); the
+    // the kernel-cleanup chain; the
     // managed payload must exclude it (excluded in SpmPlugin.csproj EXCLUDED).
     internal class NorthArrowRecord
     {

@@ -3,7 +3,7 @@ using System.Text.Json;
 
 namespace JalraTix.Tool
 {
-    #region PC-05—副本仅携带元素（图纸集 PaperSpace Elements Carried）
+    #region 副本仅携带元素（图纸集 PaperSpace Elements Carried）
 
     /// <summary>「图面选取」记录值的一个板：句柄 + 可读标签（句柄不可读，标签仅用于直观复验）。
     /// 句柄 16 位稳定十六进制（同 @ID 机制 BlockReferenceIdentity）；标签来自 TileNames 解析结果。</summary>
@@ -19,7 +19,7 @@ namespace JalraTix.Tool
         public string Handle;
     }
 
-    /// <summary>图纸集记录「image-sheet-pickup」的记录值结构（单记录，PC-05）：
+    /// <summary>图纸集记录「image-sheet-pickup」的记录值结构（单记录）：
     /// 选取的图纸板（句柄 + 标签）+ 穿透候选的排除列表 = 这次选取实际要携带的板。
     /// 序列化为一行 JSON；
     /// <see cref="Election"/> 为派生视图（随板清单刷新重选），不进记录。</summary>
@@ -49,7 +49,7 @@ namespace JalraTix.Tool
             set { }
         }
 
-        /// <summary>记录是否已创建（区分「key 不存在」与「解析归空」，PC-05）。</summary>
+        /// <summary>记录是否已创建（区分「key 不存在」与「解析归空」）。</summary>
         public bool Exists;
 
         /// <summary>The object the record is written on (its owner); ObjectId.Null for the global record.</summary>
@@ -76,7 +76,7 @@ namespace JalraTix.Tool
         }
     }
 
-    /// <summary>图纸集记录「Carried」的记录值结构（单记录，PC-05）：定额放置实体的指纹库
+    /// <summary>图纸集记录「Carried」的记录值结构（单记录）：定额放置实体的指纹库
     /// （Handle -> 内容指纹）+ 当前目标的放置戳记（"C" 复合目标 / "L" 当前选取）。
     /// 序列化为一行 JSON。</summary>
     internal sealed class PaperElementsCarried

@@ -6,7 +6,7 @@ using SheetAgent.Mcp.Bridge;
 namespace SheetAgent.Mcp.Tools;
 
 /// <summary>
-/// Second cut: matchline planning, model-space verification (sheet frames,
+/// Matchline planning, model-space verification (sheet frames,
 /// locate point, is-label-safe) and the guarded actions.
 /// <see cref="RunAction"/> and <see cref="ApplyMatchlines"/> change the drawing
 /// and do nothing without confirm=true; <see cref="RunAction"/> also needs an

@@ -12,7 +12,7 @@ internal static class AcadIntegration
     }
 }
 
-/// <summary>A host command the assistant queued; nothing in this slice queues one.</summary>
+/// <summary>A host command the assistant queued; nothing queues one.</summary>
 internal sealed class McpQueuedCommand
 {
     public string Nonce { get; set; }
@@ -37,7 +37,7 @@ internal static class McpCommandQueue
 
 internal enum TrustVerdict { Unverified = 0, Trusted = 1 }
 
-/// <summary>The session-integrity checks: none is verified in this slice, so the latch stays false.</summary>
+/// <summary>The session-integrity checks: none is verified, so the latch stays false.</summary>
 internal sealed class TrustState
 {
     public TrustVerdict Verdict { get; private set; }

@@ -640,7 +640,7 @@ internal sealed partial class McpToolDispatcher
         recent = lines.Count == 0 ? Array.Empty<string>() : lines.Skip(Math.Max(0, lines.Count - HealthClassifier.DigestRecentCap)).ToArray(),
         // Ordinal stable sort: identical inputs always group and summarize
         // identically, never in the ordinal-ignore-case pair flips a
-        // path-like token would otherwise produce (review.md §5).
+        // path-like token would otherwise produce.
         groups = HealthClassifier.GroupForDigest(lines).OrderBy(g => g.Summary, StringComparer.Ordinal).Select(g => (object)new
         {
             summary = g.Summary,
