@@ -97,19 +97,19 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
         base.ClientSize = new Size(720, 460);
         base.MinimumSize = new Size(720, 460);
         Control root = BuildTargetSection();
-        Control control = BuildLeftColumn();
-        Control control2 = BuildPreviewPanel();
+        Control leftColumn = BuildLeftColumn();
+        Control previewPanel = BuildPreviewPanel();
         // These values override the position and size given in BuildPreviewPanel. The preview sits
         // 10 px below the target section and is anchored on all four sides, so it grows with the
         // dialog.
-        control2.Top = root.Bottom + 10;
-        control2.Left = 10;
-        control2.Width = 700;
-        control2.Height = 380;
-        control2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom;
+        previewPanel.Top = root.Bottom + 10;
+        previewPanel.Left = 10;
+        previewPanel.Width = 700;
+        previewPanel.Height = 380;
+        previewPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom;
         base.SheetContentColumn.Controls.Add(root);
-        base.SheetContentColumn.Controls.Add(control);
-        base.SheetContentColumn.Controls.Add(control2);
+        base.SheetContentColumn.Controls.Add(leftColumn);
+        base.SheetContentColumn.Controls.Add(previewPanel);
         base.AcceptButton = base.BtnOK;
         base.CancelButton = base.BtnCancel;
         base.BtnOK.Click += OnOkClick;
@@ -191,7 +191,7 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
         val.SelectedItem = _selectedPattern;
         val.SelectedIndexChanged += OnPatternSelected;
         val.DoubleClick += OnPatternDoubleClick;
-        FlowLayoutPanel flowLayoutPanel2 = new FlowLayoutPanel
+        FlowLayoutPanel scaleAngleRow = new FlowLayoutPanel
         {
             FlowDirection = FlowDirection.TopDown,
             WrapContents = false,
@@ -199,7 +199,7 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
             AutoSizeMode = AutoSizeMode.GrowAndShrink,
             Padding = new Padding(4)
         };
-        flowLayoutPanel2.Controls.Add(MakeFieldLabel("Scale"));
+        scaleAngleRow.Controls.Add(MakeFieldLabel("Scale"));
         // The range is 0.01 to 1000. The initial value is clamped because NumericUpDown throws if
         // Value is outside Minimum and Maximum. For example, an initial scale of 0 shows as 0.01
         // and 5000 shows as 1000. The initial value must be finite, because the decimal(double)
@@ -215,8 +215,8 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
         };
         // Attached after Value is set, so building the control does not trigger a refresh.
         _numScale.ValueChanged += OnScaleChanged;
-        flowLayoutPanel2.Controls.Add(_numScale);
-        flowLayoutPanel2.Controls.Add(MakeFieldLabel("Angle (deg)"));
+        scaleAngleRow.Controls.Add(_numScale);
+        scaleAngleRow.Controls.Add(MakeFieldLabel("Angle (deg)"));
         // The range is -360 to 360 degrees. For example, an initial angle of 400 is clamped to
         // 360.
         _numAngle = new NumericUpDown
@@ -229,9 +229,9 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
             Width = 120
         };
         _numAngle.ValueChanged += OnAngleChanged;
-        flowLayoutPanel2.Controls.Add(_numAngle);
+        scaleAngleRow.Controls.Add(_numAngle);
         flowLayoutPanel.Controls.Add(val);
-        flowLayoutPanel.Controls.Add(flowLayoutPanel2);
+        flowLayoutPanel.Controls.Add(scaleAngleRow);
         col.Controls.Add(flowLayoutPanel);
         _chkSaveDefault = new CheckBox
         {

@@ -147,7 +147,7 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
         flowLayoutPanel.Controls.Add(_radTargetB);
         flowLayoutPanel.Controls.Add(_radTargetBoth);
         _radTargetBoth.Visible = _hasBoth;
-        FlowLayoutPanel flowLayoutPanel2 = new FlowLayoutPanel
+        FlowLayoutPanel sourceRow = new FlowLayoutPanel
         {
             FlowDirection = FlowDirection.LeftToRight,
             WrapContents = false,
@@ -156,7 +156,7 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
             Padding = new Padding(4),
             Margin = new Padding(0, 4, 0, 6)
         };
-        flowLayoutPanel2.Controls.Add(MakeFieldLabel("Source"));
+        sourceRow.Controls.Add(MakeFieldLabel("Source"));
         _radAuto = new RadioButton
         {
             Text = "Auto (extract from DWG)",
@@ -178,10 +178,10 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
             AutoSize = true
         };
         _btnPickBlock.Click += OnPickBlockClick;
-        flowLayoutPanel2.Controls.Add(_radAuto);
-        flowLayoutPanel2.Controls.Add(_radSelect);
-        flowLayoutPanel2.Controls.Add(_btnPickBlock);
-        FlowLayoutPanel flowLayoutPanel3 = new FlowLayoutPanel
+        sourceRow.Controls.Add(_radAuto);
+        sourceRow.Controls.Add(_radSelect);
+        sourceRow.Controls.Add(_btnPickBlock);
+        FlowLayoutPanel textPropertiesRow = new FlowLayoutPanel
         {
             FlowDirection = FlowDirection.LeftToRight,
             WrapContents = false,
@@ -190,7 +190,7 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
             Padding = new Padding(4),
             Margin = new Padding(0, 4, 0, 6)
         };
-        flowLayoutPanel3.Controls.Add(MakeFieldLabel("Text Properties"));
+        textPropertiesRow.Controls.Add(MakeFieldLabel("Text Properties"));
         _cmbStyle = new ComboBox
         {
             Width = 260,
@@ -227,20 +227,20 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
             AutoSize = true,
             AutoSizeMode = AutoSizeMode.GrowAndShrink
         };
-        flowLayoutPanel3.Height = 100;
+        textPropertiesRow.Height = 100;
         tableLayoutPanel.Controls.Add(MakeFieldLabel("Text Style:"), 0, 0);
         tableLayoutPanel.Controls.Add(_cmbStyle, 1, 0);
         tableLayoutPanel.Controls.Add(MakeFieldLabel("Title Height:"), 0, 1);
         tableLayoutPanel.Controls.Add(_txtTitleHeight, 1, 1);
         tableLayoutPanel.Controls.Add(MakeFieldLabel("Scale Height:"), 0, 2);
         tableLayoutPanel.Controls.Add(_txtScaleHeight, 1, 2);
-        flowLayoutPanel3.Controls.Add(tableLayoutPanel);
+        textPropertiesRow.Controls.Add(tableLayoutPanel);
         panel.Controls.Add(flowLayoutPanel, 0, 0);
         flowLayoutPanel.Dock = DockStyle.Top;
-        panel.Controls.Add(flowLayoutPanel2, 0, 1);
-        flowLayoutPanel2.Dock = DockStyle.Top;
-        panel.Controls.Add(flowLayoutPanel3, 0, 2);
-        flowLayoutPanel3.Dock = DockStyle.Top;
+        panel.Controls.Add(sourceRow, 0, 1);
+        sourceRow.Dock = DockStyle.Top;
+        panel.Controls.Add(textPropertiesRow, 0, 2);
+        textPropertiesRow.Dock = DockStyle.Top;
         // This filler row takes the leftover height so the three sections stay at the top.
         panel.Controls.Add(new Panel
         {
@@ -293,13 +293,13 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
             MessageBox.Show("Please select a text style.", "Validation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             return false;
         }
-        if (!double.TryParse(_txtTitleHeight?.Text, out var result) || result <= 0.0)
+        if (!double.TryParse(_txtTitleHeight?.Text, out var titleHeight) || titleHeight <= 0.0)
         {
             MessageBox.Show("Title Height must be a positive number.", "Validation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             _txtTitleHeight?.Focus();
             return false;
         }
-        if (!double.TryParse(_txtScaleHeight?.Text, out var result2) || result2 <= 0.0)
+        if (!double.TryParse(_txtScaleHeight?.Text, out var scaleHeight) || scaleHeight <= 0.0)
         {
             MessageBox.Show("Scale Height must be a positive number.", "Validation", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             _txtScaleHeight?.Focus();
@@ -308,8 +308,8 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
         Target = (_radTargetB?.Checked ?? false) ? KeymapTarget.B : ((_radTargetBoth?.Checked ?? false) ? KeymapTarget.Both : KeymapTarget.A);
         Source = (_radSelect?.Checked ?? false) ? LabelSource.Select : LabelSource.Auto;
         TextStyle = selectedItem;
-        TitleHeight = result;
-        ScaleHeight = result2;
+        TitleHeight = titleHeight;
+        ScaleHeight = scaleHeight;
         Action = ActionType.Applied;
         return true;
     }
@@ -326,8 +326,8 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
         Target = tag;
         Source = (_radSelect?.Checked ?? false) ? LabelSource.Select : LabelSource.Auto;
         TextStyle = (_cmbStyle?.SelectedItem as string ?? "KEYMAP TITLE STYLE");
-        TitleHeight = ((double.TryParse(_txtTitleHeight?.Text, out var result) && result > 0.0) ? result : 20.0);
-        ScaleHeight = ((double.TryParse(_txtScaleHeight?.Text, out var result2) && result2 > 0.0) ? result2 : 15.0);
+        TitleHeight = ((double.TryParse(_txtTitleHeight?.Text, out var titleHeight) && titleHeight > 0.0) ? titleHeight : 20.0);
+        ScaleHeight = ((double.TryParse(_txtScaleHeight?.Text, out var scaleHeight) && scaleHeight > 0.0) ? scaleHeight : 15.0);
     }
 
     private void OnOkClick(object s, EventArgs e)

@@ -489,21 +489,21 @@ namespace JalraTix.Tool
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Capture()
         {
-            bool b1_sel = _radSelect != null && _radSelect.Checked;
-            bool b2_stc = _chkStations.Checked;
+            bool selectSource = _radSelect != null && _radSelect.Checked;
+            bool withStations = _chkStations.Checked;
 
-            Source =  b1_sel ? LabelSource.Select : LabelSource.Auto;
+            Source =  selectSource ? LabelSource.Select : LabelSource.Auto;
             // A Select source overrides the checkbox: stations are reported off and the format
             // None, whatever is checked.
-            IncludeStations = b2_stc && !b1_sel;
-            StationFormat = b2_stc && !b1_sel
+            IncludeStations = withStations && !selectSource;
+            StationFormat = withStations && !selectSource
                    ? (_radStacked.Checked ? StationFormatChoice.Stacked
                       : StationFormatChoice.Inline)
                    : StationFormatChoice.None;
 
             // Typed titles only apply when the label is built, not copied.
-            Vp1Title = (!b1_sel) ? _txtVp1.Text.Trim() : "";
-            Vp2Title = (!b1_sel) ? _txtVp2.Text.Trim() : "";
+            Vp1Title = (!selectSource) ? _txtVp1.Text.Trim() : "";
+            Vp2Title = (!selectSource) ? _txtVp2.Text.Trim() : "";
         }
 
         // -- small helpers -------------------------------------------------

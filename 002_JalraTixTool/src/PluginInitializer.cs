@@ -70,12 +70,12 @@ public class PluginInitializer : IExtensionApplication
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void HookFiledaGuard()
+    internal static void HookFilediaGuard()
     {
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static void HookFiledaGuard(Document d)
+    private static void HookFilediaGuard(Document d)
     {
     }
 

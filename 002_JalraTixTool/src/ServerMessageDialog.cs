@@ -121,7 +121,7 @@ internal sealed class ServerMessageDialog : SheetAgentDialogBase
         // The width is the text width plus Pad on each side. For example, Pad 16 and TextWidth 360
         // give 392.
         int frameW = Pad + TextWidth + Pad;
-        Size = SheetLayout.SizeForText(frameW, frame.FixedH, frame.HanumanCaption, CreateGraphics);
+        Size = SheetLayout.SizeForText(frameW, frame.FixedH, frame.CaptionHeight, CreateGraphics);
         FitToText();
 
         // Fit again on Load, once the form has its window, so the final measurement uses the shown

@@ -97,7 +97,7 @@ internal sealed class SettingsDialog : SheetAgentDialogBase
         int frameW = frame.FlowSpan + 2;
 
         // Size to fit the widest note.
-        Size = SheetLayout.SizeForText(frameW, frame.FixedH, frame.HanumanCaption,
+        Size = SheetLayout.SizeForText(frameW, frame.FixedH, frame.CaptionHeight,
             CreateGraphics);
     }
 

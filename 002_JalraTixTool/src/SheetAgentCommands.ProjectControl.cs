@@ -41,7 +41,7 @@ namespace JalraTix.Tool
         internal static void PcAssertFiledia() { }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool FiledaHoldLive() => true;
+        internal static bool FilediaHoldLive() => true;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static IDisposable PcPausePressClock() => null;

@@ -65,7 +65,7 @@ namespace JalraTix.Tool
             /// Get-only static auto-properties can be assigned only by a static initializer or a
             /// static constructor, so callers share one fixed value.
             /// </summary>
-            public static AlignmentSnapshotPolicy AdoptStep3b { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
+            public static AlignmentSnapshotPolicy Adoption { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
             public static AlignmentSnapshotPolicy UpdateHealCopy { [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] get; }
         }
 

@@ -26,7 +26,7 @@ namespace JalraTix.Tool
             /// <summary>The client height the content needs.</summary>
             public int FixedH;
             /// <summary>The height of the window caption.</summary>
-            public int HanumanCaption;
+            public int CaptionHeight;
         }
 
         /// <summary>Headings, ON/OFF rows and notes in reading order, then OK and Cancel.</summary>
@@ -70,7 +70,7 @@ namespace JalraTix.Tool
             var panel = new Panel { Dock = DockStyle.Fill, BackColor = Color.White };
             var close = new Button { Text = "×", FlatStyle = FlatStyle.Flat, Size = new Size(28, 28), Location = new Point(span - 30, 2), DialogResult = DialogResult.Cancel, TabStop = false };
             close.FlatAppearance.BorderSize = 0;
-            return new Frame { Panel = panel, Close = close, FlowSpan = span, FixedH = content.Height + 2 * pad, HanumanCaption = SystemInformation.CaptionHeight };
+            return new Frame { Panel = panel, Close = close, FlowSpan = span, FixedH = content.Height + 2 * pad, CaptionHeight = SystemInformation.CaptionHeight };
         }
 
         /// <summary>The window size for a client area of the given width and height, at the screen's dpi.</summary>

@@ -1000,7 +1000,7 @@ namespace JalraTix.Tool
             int scale    = ParseScaleText();
             // A null result means the start text passed the width check. Any message it returns
             // takes priority over the notes below.
-            string issue = SheetNameStem.IsValidStartNumberWidth(_txtStart.Text, used);
+            string issue = SheetNameStem.StartNumberWidthIssue(_txtStart.Text, used);
 
             // An unparsable or zero scale stops here, so the overlap note is shown only for a
             // valid ratio.

@@ -124,7 +124,7 @@ internal static class SupportVpCarriedStore
                 string name = entry.Key.Substring(ownPrefix.Length,
                     entry.Key.Length - ownPrefix.Length - suffix.Length);
                 // Only names still in the held set are returned. The returned set ignores case.
-                if (!Support2ecStamping.held.Contains(name)) continue;
+                if (!SupportVpStamping.held.Contains(name)) continue;
                 own.Add(name);
             }
         }
@@ -158,10 +158,10 @@ internal static class SupportVpCarriedStore
 
             // No record is written unless the viewport already has a stamp or gets one here. A
             // null result from stamping aborts.
-            string stamp = ReadString(tr, vp, Support2ecStamping.StampKey);
+            string stamp = ReadString(tr, vp, SupportVpStamping.StampKey);
             if (stamp.Length == 0)
             {
-                stamp = Support2ecStamping.Stamp(vp, Support2ecStamping.StampProbePrefix);
+                stamp = SupportVpStamping.Stamp(vp, SupportVpStamping.StampProbePrefix);
                 if (stamp is null) return false;
             }
 
@@ -186,7 +186,7 @@ internal static class SupportVpCarriedStore
             foreach (string name in names)
                 RXFacts.SetString(dict, tr, db, ownPrefix + name
                         + (fileTail.Length > 0 ? "_" + fileTail : ""),
-                    Support2ecStamping.held.FromControl(name, fromControl));
+                    SupportVpStamping.held.FromControl(name, fromControl));
 
             return true;
         }
@@ -253,13 +253,13 @@ internal sealed class SupportVpCarried
     // instead of inheriting someone else's carry.
     public string Serialize()
     {
-        // Only held names declared in Sheet2ShortCircuit are written, in held order. Example: fps
+        // Only held names declared in HeldNameFingerprints are written, in held order. Example: fps
         // ["a","b"], own "b", here "1" gives "Road|b|1|0:a|1:b"; when not here it gives
         // "Road|b|0|0:|1:". Stamp is not written.
-        var shortCirc = CivilContext.Support.Sheet2ShortCircuit;
-        return string.Join(";", Support2ecStamping.held.Where(shortCirc.ContainsKey).Select(name =>
+        var declared = CivilContext.Support.HeldNameFingerprints;
+        return string.Join(";", SupportVpStamping.held.Where(declared.ContainsKey).Select(name =>
         {
-            List<string> fps = shortCirc[name];
+            List<string> fps = declared[name];
             string proof = string.Join("&", fps.Where((f, i) =>
                 Fingerprints.TryGetValue(name, out string own) && string.Equals(own, f, StringComparison.Ordinal)));
             // Only an exact "1" counts as here.
@@ -275,16 +275,16 @@ internal sealed class SupportVpCarried
         var c = new SupportVpCarried { Stamp = string.IsNullOrWhiteSpace(stored) ? string.Empty : stored };
         if (string.IsNullOrWhiteSpace(stored)) return c;
 
-        var shortCirc = CivilContext.Support.Sheet2ShortCircuit;
+        var declared = CivilContext.Support.HeldNameFingerprints;
         foreach (string segment in stored.Split(';'))
         {
             // Split always returns at least one part, so parts[0] exists.
             string[] parts = segment.Split('|');
-            if (parts[0].Length == 0 || !shortCirc.ContainsKey(parts[0])) continue;   // undeclared
+            if (parts[0].Length == 0 || !declared.ContainsKey(parts[0])) continue;   // undeclared
             // Any declared fingerprint listed in the '&' field is taken. When several match, the
             // last in declared order wins.
             if (parts.Length > 1)
-                foreach (string fp in shortCirc[parts[0]])
+                foreach (string fp in declared[parts[0]])
                     if (parts[1].Split('&').Contains(fp, StringComparer.Ordinal))
                         c.Fingerprints[parts[0]] = fp;
             // Element-wise like proofs: a payload missing one held name still
@@ -294,7 +294,7 @@ internal sealed class SupportVpCarried
                 // Index entries count only when the here field is exactly "1". Bare "i:" entries
                 // never enter byIndex, so they never match.
                 bool here = parts[2] == "1";
-                string[] allowed = shortCirc[parts[0]].ToArray();
+                string[] allowed = declared[parts[0]].ToArray();
                 var byIndex = new Dictionary<int, string>();
                 if (parts.Length > 3)
                     foreach (string kv in parts.Skip(3))

@@ -34,7 +34,7 @@ internal static class ModelSpaceViewportCarriedStore
     public static ObjectId FindViewportByFileSuffix(Database db, Transaction tr, string fileTail) => ObjectId.Null;
 }
 
-internal static class Support2ecStamping
+internal static class SupportVpStamping
 {
     public const string StampKey = Standards.StorageNamespace + "_SUP_VP_STAMP";
     public const string StampProbePrefix = "PROBE_";
@@ -80,6 +80,6 @@ internal static class CivilContext
     internal sealed class SupportContext
     {
         /// <summary>Held name → its declared fingerprints, in sheet order.</summary>
-        public Dictionary<string, List<string>> Sheet2ShortCircuit { get; } = new(StringComparer.OrdinalIgnoreCase);
+        public Dictionary<string, List<string>> HeldNameFingerprints { get; } = new(StringComparer.OrdinalIgnoreCase);
     }
 }

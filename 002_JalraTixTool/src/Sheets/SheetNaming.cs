@@ -17,7 +17,7 @@ namespace JalraTix.Tool.Sheets
         /// Null when the typed start number has as many digits as the numbers already used (or
         /// nothing is used yet); otherwise the note to show.
         /// </summary>
-        public static string IsValidStartNumberWidth(string startText, IReadOnlyList<string> used)
+        public static string StartNumberWidthIssue(string startText, IReadOnlyList<string> used)
         {
             string start = (startText ?? "").Trim();
             var widths = (used ?? new string[0]).Where(u => u.Length > 0 && u.All(char.IsDigit)).Select(u => u.Length).Distinct().ToList();
