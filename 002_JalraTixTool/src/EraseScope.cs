@@ -51,12 +51,10 @@ namespace JalraTix.Tool
 
         internal static EraseScope Layer(string name)
         {
-            var n = name;
-            var x = new EraseScope
+            return new EraseScope
             {
-                LayerTest = l => string.Equals(l, n, StringComparison.OrdinalIgnoreCase)
+                LayerTest = l => string.Equals(l, name, StringComparison.OrdinalIgnoreCase)
             };
-            return x;
         }
 
         internal static EraseScope Layers(IEnumerable<string> names)
@@ -70,12 +68,11 @@ namespace JalraTix.Tool
 
         internal static EraseScope LayerPrefix(params string[] prefixes)
         {
-            var p = prefixes;
             var x = new EraseScope();
             // With no prefixes, no layer matches. An empty prefix matches every layer.
             x.LayerTest = l =>
             {
-                foreach (var pre in p)
+                foreach (var pre in prefixes)
                 {
                     if (l.StartsWith(pre, StringComparison.OrdinalIgnoreCase))
                         return true;
@@ -113,21 +110,19 @@ namespace JalraTix.Tool
 
         internal EraseScope OfType<T>() where T : Entity
         {
-            var x = this;
             // Entity filters are ANDed: each new test runs only after every earlier one has
             // passed.
-            var prev = x.Where;
-            x.Where = e => prev(e) && e is T;
+            var prev = Where;
+            Where = e => prev(e) && e is T;
             return this;
         }
 
         internal EraseScope WithStamp(Func<string, string, string, bool> sheetIdSheetNoRoleTest)
         {
-            var x = this;
-            var prev = x.Where;
+            var prev = Where;
             // An entity with no readable stamp never matches, so the test only ever sees stamped
             // entities.
-            x.Where = e => prev(e) && e.TryReadSheetStamp(
+            Where = e => prev(e) && e.TryReadSheetStamp(
                                out var sid, out var sno, out var role)
                            && sheetIdSheetNoRoleTest(sid, sno, role);
             return this;
@@ -135,9 +130,8 @@ namespace JalraTix.Tool
 
         internal EraseScope WithRole(params string[] roles)
         {
-            var rs = roles;
             // This is an exact, case-sensitive match on the role as read from the stamp.
-            return WithStamp((sid, sno, role) => rs.Contains(role));
+            return WithStamp((sid, sno, role) => roles.Contains(role));
         }
 
         internal EraseScope WithRoleOrdinal(params string[] roles)
@@ -151,27 +145,23 @@ namespace JalraTix.Tool
 
         internal EraseScope WhereEntity(Func<Entity, bool> filter)
         {
-            var x = this;
-            var prev = x.Where;
-            x.Where = e => prev(e) && filter(e);
+            var prev = Where;
+            Where = e => prev(e) && filter(e);
             return this;
         }
 
         internal EraseScope Keeping(Func<ObjectId, bool> keep)
         {
-            var x = this;
-            var prev = x.KeepTest;
+            var prev = KeepTest;
             // Keep tests are ORed, so any single one of them spares the id.
-            x.KeepTest = id => prev(id) || keep(id);
+            KeepTest = id => prev(id) || keep(id);
             return this;
         }
 
         internal EraseScope Keeping(ObjectId one)
         {
-            var id1 = one;
-            var x = this;
-            var prev = x.KeepTest;
-            x.KeepTest = id => prev(id) || id == id1;
+            var prev = KeepTest;
+            KeepTest = id => prev(id) || id == one;
             return this;
         }
 

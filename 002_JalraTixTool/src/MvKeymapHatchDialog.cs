@@ -207,10 +207,10 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
         _numScale = new NumericUpDown
         {
             DecimalPlaces = 3,
-            Minimum = new decimal(0.01),
-            Maximum = new decimal(1000),
-            Increment = new decimal(0.1),
-            Value = ClampDec(new decimal(_initScale), new decimal(0.01), new decimal(1000)),
+            Minimum = 0.01m,
+            Maximum = 1000m,
+            Increment = 0.1m,
+            Value = ClampDec(new decimal(_initScale), 0.01m, 1000m),
             Width = 120
         };
         // Attached after Value is set, so building the control does not trigger a refresh.
@@ -222,10 +222,10 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
         _numAngle = new NumericUpDown
         {
             DecimalPlaces = 2,
-            Minimum = new decimal(-360),
-            Maximum = new decimal(360),
-            Increment = new decimal(1),
-            Value = ClampDec(new decimal(_initAngle), new decimal(-360), new decimal(360)),
+            Minimum = -360m,
+            Maximum = 360m,
+            Increment = 1m,
+            Value = ClampDec(new decimal(_initAngle), -360m, 360m),
             Width = 120
         };
         _numAngle.ValueChanged += OnAngleChanged;
@@ -322,19 +322,18 @@ internal class MvKeymapHatchDialog : SheetAgentDialogBase
             return;
         }
         _preview.Pattern = _selectedPattern ?? "SOLID";
-        _preview.Scale = (double)(_numScale?.Value ?? new decimal(1));
-        _preview.AngleDegrees = (double)(_numAngle?.Value ?? new decimal(45));
+        _preview.Scale = (double)(_numScale?.Value ?? 1m);
+        _preview.AngleDegrees = (double)(_numAngle?.Value ?? 45m);
     }
 
     private void Capture()
     {
         // A checked B wins, then Both. If neither is checked, the target is A, which also covers
         // the case where no radio button is checked.
-        KeymapTarget tag = (_radTargetB?.Checked ?? false) ? KeymapTarget.B : ((_radTargetBoth?.Checked ?? false) ? KeymapTarget.Both : KeymapTarget.A);
-        Target = tag;
+        Target = (_radTargetB?.Checked ?? false) ? KeymapTarget.B : ((_radTargetBoth?.Checked ?? false) ? KeymapTarget.Both : KeymapTarget.A);
         Pattern = _selectedPattern ?? "SOLID";
-        Scale = (double)(_numScale?.Value ?? new decimal(1));
-        AngleDegrees = (double)(_numAngle?.Value ?? new decimal(45));
+        Scale = (double)(_numScale?.Value ?? 1m);
+        AngleDegrees = (double)(_numAngle?.Value ?? 45m);
         SaveAsDefault = _chkSaveDefault?.Checked ?? true;
         // Set last, after every value has been stored.
         Action = ActionType.Applied;

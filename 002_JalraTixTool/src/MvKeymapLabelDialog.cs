@@ -322,8 +322,7 @@ internal class MvKeymapLabelDialog : SheetAgentDialogBase
     /// </summary>
     private void Capture()
     {
-        KeymapTarget tag = (_radTargetB?.Checked ?? false) ? KeymapTarget.B : ((_radTargetBoth?.Checked ?? false) ? KeymapTarget.Both : KeymapTarget.A);
-        Target = tag;
+        Target = (_radTargetB?.Checked ?? false) ? KeymapTarget.B : ((_radTargetBoth?.Checked ?? false) ? KeymapTarget.Both : KeymapTarget.A);
         Source = (_radSelect?.Checked ?? false) ? LabelSource.Select : LabelSource.Auto;
         TextStyle = (_cmbStyle?.SelectedItem as string ?? "KEYMAP TITLE STYLE");
         TitleHeight = ((double.TryParse(_txtTitleHeight?.Text, out var titleHeight) && titleHeight > 0.0) ? titleHeight : 20.0);

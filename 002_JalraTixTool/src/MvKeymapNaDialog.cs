@@ -99,8 +99,7 @@ internal class MvKeymapNaDialog : SheetAgentDialogBase
     private void Capture()
     {
         // A checked B wins, then Both, otherwise A.
-        KeymapTarget tag = (_radTargetB?.Checked ?? false) ? KeymapTarget.B : ((_radTargetBoth?.Checked ?? false) ? KeymapTarget.Both : KeymapTarget.A);
-        Target = tag;
+        Target = (_radTargetB?.Checked ?? false) ? KeymapTarget.B : ((_radTargetBoth?.Checked ?? false) ? KeymapTarget.Both : KeymapTarget.A);
         Action = ActionType.Applied;
     }
 

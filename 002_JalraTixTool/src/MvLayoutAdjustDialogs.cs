@@ -698,7 +698,7 @@ namespace JalraTix.Tool
                     g.FillRectangle(bandFill,
                         sheetX + 1, sheetY + sheetH - 1 - scaledMargin,
                         sheetW - 2, Math.Max(1.0f, scaledMargin));
-                    g.DrawRectangle(blankPen, sheetX + 2, (float)(sheetY + 2.0f),
+                    g.DrawRectangle(blankPen, sheetX + 2, sheetY + 2.0f,
                         sheetW - 4, Math.Max(2.0f, sheetH - 4.0f));
                     DrawCentered(g, "TOP", titleFont, Color.FromArgb(80, 80, 80),
                         sheetX, (int)(sheetY + 3.0f * scale), sheetW, 6);
@@ -711,7 +711,7 @@ namespace JalraTix.Tool
                     // Badge B sits 5 × scale (1.5) above planBottom, at 48.5.
                     DrawBadge(g, "B",
                         sheetX - 20,
-                        (float)(planBottom) - B_LETTER_OFFSET_MM * (float)scale);
+                        planBottom - B_LETTER_OFFSET_MM * scale);
                     DrawBadge(g, "C",
                         sheetX - 20,
                         profileTop + profileRect.Height / 2.0f - 5);
@@ -719,18 +719,18 @@ namespace JalraTix.Tool
                         sheetX - 20,
                         sheetY + sheetH - scaledMargin - 10);
 
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 12), sheetY + 2.0f,
+                    DrawVerticalDim(g, sheetX + sheetW + 12, sheetY + 2.0f,
                         startY, "TopMargin");
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 27), startY, planBottom,
+                    DrawVerticalDim(g, sheetX + sheetW + 27, startY, planBottom,
                         "Plan heightTop - HeightVP - TopMargin - BufEnd");
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 42), planBottom, profileTop,
+                    DrawVerticalDim(g, sheetX + sheetW + 42, planBottom, profileTop,
                         "BufEnd");
                     // Both of the last two dimensions use the same clamped profile bottom, so they
                     // meet with no overlap or gap.
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 57), profileTop,
+                    DrawVerticalDim(g, sheetX + sheetW + 57, profileTop,
                         Math.Min(profileTop + profileRect.Height, sheetY + sheetH - scaledMargin),
                         "Profile heightTop - HeightVP - DrwBoundsHeight");
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 72),
+                    DrawVerticalDim(g, sheetX + sheetW + 72,
                         Math.Min(profileTop + profileRect.Height, sheetY + sheetH - scaledMargin),
                         sheetY + sheetH,
                         "BottomMargin");
@@ -1199,11 +1199,11 @@ namespace JalraTix.Tool
                         sheetX + 1, sheetY + 1 + 6 * scale,
                         sheetW - 2, Math.Max(2, planTop - (sheetY + 1 + 6 * scale)));
 
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 12),
+                    DrawVerticalDim(g, sheetX + sheetW + 12,
                         sheetY + 2, planTop, "TopMargin");
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 18), planTop, planBot,
+                    DrawVerticalDim(g, sheetX + sheetW + 18, planTop, planBot,
                         "Plan/Profile");
-                    DrawVerticalDim(g, (float)(sheetX + sheetW + 30), planBot, sheetY + sheetH,
+                    DrawVerticalDim(g, sheetX + sheetW + 30, planBot, sheetY + sheetH,
                         "Gap");
                 }
             }

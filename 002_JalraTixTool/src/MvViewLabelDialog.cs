@@ -212,7 +212,6 @@ internal class MvViewLabelDialog : SheetAgentDialogBase {
 	}
 
 	private string BuildSheetExample(string fmt, string mode, int sheetIndex) {
-		string result = MvProfileCommands.ComputeViewDesignation(fmt, mode, sheetIndex);
-		return result;
+		return MvProfileCommands.ComputeViewDesignation(fmt, mode, sheetIndex);
 	}
 }

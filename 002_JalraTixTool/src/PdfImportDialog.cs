@@ -403,13 +403,11 @@ namespace JalraTix.Tool
 
         private static Label NameLbl(string text)
         {
-            var l = new Label { Text = text, AutoSize = true, BackColor = Color.Transparent };
-            return l;
+            return new Label { Text = text, AutoSize = true, BackColor = Color.Transparent };
         }
         private static Label NameHint(string text)
         {
-            var l = new Label { Text = text, AutoSize = false, ForeColor = DialogMetrics.MutedInk };
-            return l;
+            return new Label { Text = text, AutoSize = false, ForeColor = DialogMetrics.MutedInk };
         }
 
         private void UpdateNamingPreview()

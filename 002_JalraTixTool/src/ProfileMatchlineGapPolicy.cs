@@ -46,9 +46,7 @@ internal static class ProfileMatchlineGapPolicy
             foreach (var g in recorded)
                 if (System.Math.Abs(g.ProfileStart - profileStart) > CurrentTolerance || System.Math.Abs(g.ProfileEnd - profileEnd) > CurrentTolerance)
                     return null;
-        string obligation = ProfileMatchlineGapPolicy.Describe(@record);
-
-        return obligation;
+        return ProfileMatchlineGapPolicy.Describe(@record);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

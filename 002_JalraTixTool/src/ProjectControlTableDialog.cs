@@ -408,8 +408,7 @@ namespace JalraTix.Tool
 
         private static Button MakeBtn(string text, DialogResult result)
         {
-            var b = new Button { Text = text, DialogResult = result, Anchor = AnchorStyles.Right };
-            return b;
+            return new Button { Text = text, DialogResult = result, Anchor = AnchorStyles.Right };
         }
 
         internal const string TabTitle = "Project Control Sheet Index";

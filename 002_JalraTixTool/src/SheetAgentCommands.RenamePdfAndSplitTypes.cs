@@ -391,8 +391,7 @@ namespace JalraTix.Tool
                                     rs.End.ToString("R", System.Globalization.CultureInfo.InvariantCulture)))
                     }
                 };
-                string json = JsonSerializer.Serialize(d);
-                return json;
+                return JsonSerializer.Serialize(d);
             }
 
             public static ProfileViewScanRecord TryParse(string s)
@@ -760,7 +759,7 @@ namespace JalraTix.Tool
 
             internal static Button Btn(string caption)
             {
-                var b = new Button
+                return new Button
                 {
                     Text = caption,
                     Size = new Size(100, 30),
@@ -768,7 +767,6 @@ namespace JalraTix.Tool
                     UseVisualStyleBackColor = true,
                     UseMnemonic = false,
                 };
-                return b;
             }
         }
 

@@ -187,8 +187,7 @@ namespace JalraTix.Tool
 
         internal static Button MakeStripButton(string text)
         {
-            var b = new Button { Text = text, AutoSize = true, MinimumSize = new System.Drawing.Size(90, 30) };
-            return b;
+            return new Button { Text = text, AutoSize = true, MinimumSize = new System.Drawing.Size(90, 30) };
         }
 
         public void RefreshRows()
