@@ -5,7 +5,6 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 using AcadDb = Autodesk.AutoCAD.DatabaseServices;
 using AcadDoc = Autodesk.AutoCAD.ApplicationServices.Document;
 using AcadEd = Autodesk.AutoCAD.EditorInput.Editor;
-using AcadEnts = Autodesk.AutoCAD.Internal.Utility;
 using AcadLayout = Autodesk.AutoCAD.DatabaseServices.Layout;
 using AcadLay = Autodesk.AutoCAD.DatabaseServices.LayoutManager;
 using AcadPt2 = Autodesk.AutoCAD.Geometry.Point2d;

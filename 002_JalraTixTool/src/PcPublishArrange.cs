@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
-using Vector2 = Autodesk.AutoCAD.Geometry.Vector2d;
 
 
 /// <summary>
