@@ -119,7 +119,7 @@ internal static class HealthClassifier
     }
 }
 
-/// <summary>search_help's facets (ADR-0050 §2.2), passed through raw.</summary>
+/// <summary>search_help's facets, passed through raw.</summary>
 internal sealed class HelpFacets
 {
     public string Lane { get; }
@@ -169,7 +169,7 @@ internal static class JigTargetParser
     }
 }
 
-/// <summary>The measurement sensors (ADR-0058) over the lane's sheet frames.</summary>
+/// <summary>The measurement sensors over the lane's sheet frames.</summary>
 internal static class JigQuery
 {
     public const double DefaultSafetyBorder = 0;

@@ -5,7 +5,7 @@ using JalraTix.Tool.Mcp;
 
 namespace JalraTix.Tool.App.Matchline;
 
-/// <summary>A point of a sheet slot, in the slot's unit (ADR-0072: plain doubles).</summary>
+/// <summary>A point of a sheet slot, in the slot's unit (plain doubles).</summary>
 internal sealed class MatchlinePoint
 {
     public double X { get; }
@@ -24,7 +24,7 @@ internal sealed class MatchlinePoint
     }
 }
 
-/// <summary>The matchline pass (ADR-0067): plateau proposals over the described seams.</summary>
+/// <summary>The matchline pass: plateau proposals over the described seams.</summary>
 internal static class MatchlineChainPlanner
 {
     public const double DefaultGapTolerance = 0;

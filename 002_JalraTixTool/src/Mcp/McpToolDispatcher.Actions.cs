@@ -70,7 +70,7 @@ internal sealed partial class McpToolDispatcher
 
     private static string LaneWireName(McpLane lane) => lane switch { McpLane.Classic => "classic", McpLane.Mv => "mv", McpLane.Pdf => "pdf", _ => null };
 
-    // A measurement sensor's answer (ADR-0058): where the point falls, per sheet row, with the
+    // A measurement sensor's answer: where the point falls, per sheet row, with the
     // unit's calibration when the geometry ledger holds one.
     private static object SnapView(McpSnapView view, string calibration) => new
     {

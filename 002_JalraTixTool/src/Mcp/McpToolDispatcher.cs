@@ -12,11 +12,11 @@ namespace JalraTix.Tool.Mcp;
 
 /// <summary>
 /// Routes a <c>tools/call</c> to the facade, confirming the intended drawing's
-/// identity first and on the drawings' own thread (ADR-0008). On a wrong
+/// identity first and on the drawings' own thread. On a wrong
 /// drawing it returns a needs_repair refusal carrying the repair-and-retry
 /// observation — it never moves or deletes anything.
 ///
-/// One disposition, client-chosen (ADR-0019): transport faults raise fail-fast;
+/// One disposition, client-chosen: transport faults raise fail-fast;
 /// execution faults surface in <c>result</c> with <c>isError</c>. The facade's
 /// typed preconditions are converted into that same result disposition, not
 /// left to leak as raised faults.
@@ -25,7 +25,7 @@ internal sealed partial class McpToolDispatcher
 {
     private readonly IMcpDocumentFacade _f;
     private readonly Action<string>? _onError;
-    // Diagnostics only (ADR-0059): null in tests and until startup wiring; the
+    // Diagnostics only: null in tests and until startup wiring; the
     // server already swallows telemetry faults, the null-conditional invocation
     // avoids even constructing a throwaway event.
     private readonly Action<McpTelemetryEvent>? _track;
@@ -88,7 +88,7 @@ internal sealed partial class McpToolDispatcher
     /// <summary>Pre-call confirmation: provenance of the targeted drawing first.</summary>
     private async Task<McpResponse> ExecuteCoreAsync(McpRequest req)
     {
-        // Always-on observability (ADR-0059): every tools/call is timed and
+        // Always-on observability: every tools/call is timed and
         // recorded as an event with its outcome — never which file it touched.
         var clock = Stopwatch.StartNew();
         // lane stays null for tools that take no lane. Track then records the call under
@@ -129,7 +129,7 @@ internal sealed partial class McpToolDispatcher
         resp ??= req.Tool switch
         {
             "get_capabilities" => GetCapabilities(req),
-            // Guide tools (ADR-0051) are like get_capabilities: read-only and free
+            // Guide tools are like get_capabilities: read-only and free
             // of any lane — guide_next_step is a pure advisor over the cached probe,
             // list_actions/run_action run over whichever runtime is open right now.
             "guide_next_step" => GuideNextStep(req),
@@ -143,10 +143,10 @@ internal sealed partial class McpToolDispatcher
             "_help_topic" => HelpTopic(req),
             "get_sheet_frames" => GetSheetFrames(req, out lane),
             "list_actions" => ListActions(req, out lane),
-            // Measurement sensors (ADR-0058): lane-gated, read-only, never write.
+            // Measurement sensors: lane-gated, read-only, never write.
             "locate_point" => LocatePoint(req, out lane),
             "is_label_safe" => IsLabelSafe(req, out lane),
-            // Matchline pass (ADR-0067): propose is read-only; apply commits one
+            // Matchline pass: propose is read-only; apply commits one
             // agent trail via the owning editor, one mover at a time.
             "get_matchline_plan" => GetMatchlinePlan(req, out lane),
             "propose_matchlines" => ProposeMatchlines(req, out lane),
@@ -162,8 +162,8 @@ internal sealed partial class McpToolDispatcher
     }
 
     /// <summary>
-    /// One row per tools/call into the attempted product path's appendix
-    /// (ADR-0059 §1.1). The lane handed back is the one the observed call
+    /// One row per tools/call into the attempted product path's appendix.
+    /// The lane handed back is the one the observed call
     /// actually targeted — never the chattiest lane that happens to be open.
     /// </summary>
     private void Track(McpRequest req, Stopwatch clock, string status, string? lane, string? action, string? exType)
@@ -175,7 +175,7 @@ internal sealed partial class McpToolDispatcher
     }
 
     // ---------------------------------------------------------------------
-    // Lane resolution (ADR-0043 §3)
+    // Lane resolution
     // ---------------------------------------------------------------------
 
     /// <summary>
@@ -219,7 +219,7 @@ internal sealed partial class McpToolDispatcher
 
     /// <summary>
     /// Maps a probed lane to its resolved lane, or the specific refusal
-    /// (disposition per ADR-0044 §2.1: a missing session module on an
+    /// (disposition: a missing session module on an
     /// otherwise-open drawing is a transport-class fault, thrown out of the
     /// awaited facade call and caught by <c>OnMessage</c>'s outer handler,
     /// never reaching here).
@@ -265,9 +265,9 @@ internal sealed partial class McpToolDispatcher
         return McpResponse.Success(new { query = q, count = hits.Length, topics = hits });
     }
 
-    // A search hit, in summary form (ADR-0050 §2.2): identity, lane, summary and
+    // A search hit, in summary form: identity, lane, summary and
     // tier — deliberately without bodies. The facade's topic matching is already
-    // entity-aware (ADR-0049), so a hit on "mv-crop-view" is the MV-CROP-VIEW
+    // entity-aware, so a hit on "mv-crop-view" is the MV-CROP-VIEW
     // topic itself, not a substring coincidence.
     private static object TopicView(McpHelpTopic t)
         => new { slug = t.Slug, title = t.Title, category = t.Category,
@@ -275,7 +275,7 @@ internal sealed partial class McpToolDispatcher
             runtimeAvailability = t.RuntimeAvailability, summary = t.Summary, commandRef = t.CommandRef,
             diagnosticClass = t.DiagnosticClass, relatedTopics = t.RelatedTopics };
 
-    // Why this situation, and what is safe, politely (ADR-0050): the
+    // Why this situation, and what is safe, politely: the
     // deterministic, situation-grounded companion to guide_next_step. Read-only.
     private McpResponse ExplainSituation(McpRequest req)
     {
@@ -365,7 +365,7 @@ internal sealed partial class McpToolDispatcher
         // A pure projection of the facade's capability record, with nothing refused. This keeps
         // the tool usable before any drawing is confirmed.
         var c = _f.GetCapabilitiesAsync().GetAwaiter().GetResult();
-        // The lane is implied by the entrypoint/state (ADR-0042): the anchor
+        // The lane is implied by the entrypoint/state: the anchor
         // refuses nothing automatically anywhere, so clients derive how to
         // derive the bearing entrypoint from it.
         return McpResponse.Success(new
@@ -394,7 +394,7 @@ internal sealed partial class McpToolDispatcher
     /// <summary>
     /// Workflow predicates: the corrigible-license / release gate and the
     /// matched-interior record. Missing or unknown facts read as unverified,
-    /// so no degraded fact set can fake a gate (ADR-0070).
+    /// so no degraded fact set can fake a gate.
     /// </summary>
     private static bool OnMultiVpSide(McpWorkflowInfo w) =>
         w.PlacementMode == MultiViewportPlacement.OnMultipleSheet;
@@ -512,7 +512,7 @@ internal sealed partial class McpToolDispatcher
     };
 
     // ---------------------------------------------------------------------
-    // Health and diagnostics (ADR-0060)
+    // Health and diagnostics
     // ---------------------------------------------------------------------
 
     private McpResponse GetHealth(McpRequest req)
@@ -625,7 +625,7 @@ internal sealed partial class McpToolDispatcher
 
     /// <summary>
     /// Combines raw log fact lines into operator-text groups for the sidebar's
-    /// semantic log (ADR-0080): the same fault repeated every timer tick is one
+    /// semantic log: the same fault repeated every timer tick is one
     /// operator fact with a count, never N identical lines (the SourceAgent
     /// pane lesson). The MCP fault-event fields ride along per group, so the
     /// exception class, message, and the COM code/name stay queryable from an
@@ -658,7 +658,7 @@ internal sealed partial class McpToolDispatcher
     };
 
     /// <summary>
-    /// Why a sheet is restated (ADR-0067 §1.5) — a pure function of the wire
+    /// Why a sheet is restated — a pure function of the wire
     /// row: the flag matchline_sync_blocks is set on, or the exclusion
     /// endpoints disagreeing, named in prose. Read-only derivation.
     /// </summary>
@@ -705,7 +705,7 @@ internal sealed partial class McpToolDispatcher
         });
     }
 
-    // One ViewportFrame entry (ADR-0073): a plain-number rectangle with the
+    // One ViewportFrame entry: a plain-number rectangle with the
     // artifact's unit declared right beside it.
     private static object FrameSummaryView(McpViewportFrame f, McpUnitsInfo u) => new
     {
@@ -735,7 +735,7 @@ internal sealed partial class McpToolDispatcher
     };
 
     // ---------------------------------------------------------------------
-    // Measurement sensors (ADR-0058)
+    // Measurement sensors
     // ---------------------------------------------------------------------
 
     private McpResponse GetSheetFrames(McpRequest req, out string laneName)
@@ -785,7 +785,7 @@ internal sealed partial class McpToolDispatcher
     // Point shape is validated here at the boundary too, so a bad call is a
     // parameter_invalid refusal rather than an exception escaping to stderr.
     // JSON numbers parse into double (never decimal) — fractional inches ride
-    // through as plain raw number(double) (ADR-0072).
+    // through as plain raw number(double).
     private static bool TryPoint(McpRequest req, string objectName, out McpPoint p)
     {
         p = default!;
@@ -942,7 +942,7 @@ internal sealed partial class McpToolDispatcher
     }
 
     // ---------------------------------------------------------------------
-    // Matchline pass tools (ADR-0067)
+    // Matchline pass tools
     // ---------------------------------------------------------------------
 
     private static object SeamView(McpSeamInfo s, string unit) => new
@@ -987,7 +987,7 @@ internal sealed partial class McpToolDispatcher
         });
     }
 
-    // 'full' (ADR-0074): when the call depends on defaulted clearance values,
+    // 'full': when the call depends on defaulted clearance values,
     // the effective values are named so an audit never has to read site code.
     private static McpSeamConstraints ReadConstraints(McpRequest req)
     {
@@ -1062,7 +1062,7 @@ internal sealed partial class McpToolDispatcher
             unit,
             why = p.Why
         }).ToArray(),
-        // Single source of truth (ADR-0073 §1.2, ADR-0074): the effective
+        // Single source of truth: the effective
         // clearance values the planner applied, named so a captured response
         // never leaves the auditor reconstructing behavior from code. A
         // defaulted clearance is also native-loaded when the host still holds
@@ -1108,7 +1108,7 @@ internal sealed partial class McpToolDispatcher
         return McpResponse.Success(PlanView(plan, unit, laneName, c));
     }
 
-    // Native apply (ADR-0066): one mover at a time, committing its whole plateau
+    // Native apply: one mover at a time, committing its whole plateau
     // set under one agent trail via the owning editor; responses carry the
     // per-move observation ('simulated: false' means a real move happened).
     private async Task<(McpResponse, string)> ApplyMatchlinesAsync(McpRequest req)
