@@ -198,8 +198,9 @@ internal static class McpSeamSolver
 
             // Lattice points come first. With no lattice, Candidates yields nothing and the
             // fallback below always runs.
-            double? chosen = Choose(Candidates(lattice, origin, lo, hi, current), current, c.Avoid, out int considered);
-            if (chosen is { } onGrid && !Candidates(lattice, origin, lo, hi, current).Contains(onGrid)) chosen = null;
+            var onLattice = Candidates(lattice, origin, lo, hi, current).ToList();
+            double? chosen = Choose(onLattice, current, c.Avoid, out int considered);
+            if (chosen is { } onGrid && !onLattice.Contains(onGrid)) chosen = null;
             if (chosen is null && (lattice is null || c.MayRelax.Contains("lattice")))
             {
                 // Current is tried first, then the band edges. Relaxed is recorded only when a
