@@ -100,7 +100,6 @@ namespace JalraTix.Tool
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void Record(AC.Database db, AC.Transaction tr, string guid, string source, long handle)
         {
-            WriteGuidByName(db, tr, KeymapCandidateParser.AlignRecordName(handle), guid);
             WriteGuidByName(db, tr, KeymapCandidateParser.AlignerRecordName(handle),
                 KeymapCandidateParser.AlignerBindingValue(source));
             // Removes every host-state record whose value equals this GUID, ignoring case.
@@ -108,7 +107,8 @@ namespace JalraTix.Tool
                 if (string.Equals(HostStateTableStore.ReadRecordEntry(tr, record.Value).Value, guid,
                     StringComparison.OrdinalIgnoreCase))
                     HostStateTableStore.DeleteRecord(db, tr, record.Key);
-            // Written after the sweep so it is not removed by it.
+            // Both GUID records are written after the sweep so they are not removed by it.
+            WriteGuidByName(db, tr, KeymapCandidateParser.AlignRecordName(handle), guid);
             WriteGuidByName(db, tr, ByHandleKey(source, handle), guid);
         }
     }

@@ -51,6 +51,9 @@ namespace JalraTix.Tool.Tests
                 Assert.Equal(-1, PerAlignmentStore.ReadPlanVpPaperH(db, tr, "g2", -1));
                 Assert.Equal(new[] { "g1", "g2" }, PerAlignmentStore.ReadAlignmentGuidList(db, tr));
                 Assert.Equal(250, PerAlignmentStore.ReadProfileScale(db, tr, "g1", 250));
+
+                AlignmentIdentityStore.Record(db, tr, "g1", AlignmentIdentityStore.HostSource, 42);
+                Assert.Equal("g1", AlignmentIdentityStore.ReadGuidByName(db, tr, KeymapCandidateParser.AlignRecordName(42)));
             }
         }
 
