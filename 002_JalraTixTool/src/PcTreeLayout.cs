@@ -153,8 +153,8 @@ internal static partial class PcTreeLayout
                 {
                     bool dCaps = d.FileNameCapitalizations?.Count > 0;
                     bool dText = File.Exists(Path.Combine(d.BaseDir, "text_overrides.csv"));
-                    string img = (dText ? "*" : "") + (dCaps ? "^" : "");
-                    // Prefixes stack in front, so all four flags render as "%!*^".
+                    string img = (dText ? "*" : "") + (dCaps ? "^" : "") + "YES";
+                    // Prefixes stack in front, so all four flags render as "%!*^YES".
                     if (disciplinePdf) img = "!" + img;
                     if (d.ProfileBreaks?.Count > 0) img = "%" + img;
                     parentNode.Children.Add(new PcTreeNode
@@ -465,7 +465,7 @@ internal static partial class PcTreeLayout
                         string name = tpl.FileName;
                         parentNode.Children.Add(new PcTreeNode
                         {
-                            Text = "· seed " + name + "  [template PID profile " + seedTemplateRanges.ViewDir + "]"
+                            Text = "· seed " + name + "  [template PID profile " + tpl.ViewDir + "]"
                                    + "  (Generate assignments.csv for " + (xmlRanges.Count > 0 ? xmlRanges[0].FileName : name)
                                    + "; then mirror selected profile(s) + recorded breaks)",
                             Level = 1
@@ -496,7 +496,7 @@ internal static partial class PcTreeLayout
                                    + (allSeqRanges.Count > 1 ? "  (tables split)" : ""),
                             Level = 1
                         });
-                        AddSeedPipeline("FILES", d.FileName + ".xml", seedTemplateRanges.ViewDir);
+                        AddSeedPipeline("FILES", d.FileName + ".xml", seedTemplateRanges?.ViewDir);
                     }
                     // Visibility breaks count only when there is at least one ordinary profile
                     // label.
