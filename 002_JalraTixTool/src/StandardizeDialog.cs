@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -241,9 +242,9 @@ namespace JalraTix.Tool
             }
 
             // Tooltips drawn from live content.
-            var keyList = string.Join(", ", _selectedKeys);
-            // The tooltip texts are fixed here from _selectedKeys as it stands while the dialog is
-            // built. Ticking Apply boxes later does not update them.
+            var keyList = string.Join(", ", _div.VariableDiffs.Select(diff => diff.Key));
+            // The tooltip texts are fixed here from the divergent variables, all ticked while the
+            // dialog is built. Ticking Apply boxes later does not update them.
             string betaText;
             if (_div.Dirty)
             {
@@ -302,9 +303,9 @@ namespace JalraTix.Tool
 
             // One value per column: Apply, Variable, Key, Current, Standard.
             _gridVariables.Rows.Clear();
-            foreach (var key in _selectedKeys)
+            foreach (var diff in _div.VariableDiffs)
             {
-                _gridVariables.Rows.Add(true, key, key, string.Empty, string.Empty);
+                _gridVariables.Rows.Add(true, diff.Key, diff.Key, diff.CurrentDisplay, diff.TargetDisplay);
             }
             // An empty layer grid is made read-only. With rows it keeps the editable state set in
             // BuildLayout.
