@@ -551,9 +551,9 @@ internal static class PcProjectSettings
     /// settings -- what a dialog about a shared-settings difference says to the
     /// user, in their terms.</summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static string DescribeShared(PcSharedBuildSettings s, string ownControlName)
+    internal static string DescribeShared(PcSharedBuildSettings s, ProjectControlDefinition ownControl)
     {
-        var own = CaptureFrom(new ProjectControlDefinition { Name = ownControlName });
+        var own = CaptureFrom(ownControl);
         var parts = new List<string>();
         // These use plain ==, so unlike Differs every spelling difference, blanks included, is
         // listed.
