@@ -12,10 +12,10 @@ namespace JalraTix.Tool
     internal class RenumberSheetsDialog : SheetAgentDialogBase
     {
         /// <summary>
-        /// Action stays Cancelled unless an apply button runs. In that case Capture never runs, and
-        /// the New* values keep their defaults (null or 0).
+        /// Action stays Cancelled unless the apply or sync button runs. In that case Capture never
+        /// runs, and the New* values keep their defaults (null or 0).
         /// </summary>
-        internal enum ActionType { Cancelled, Applied }
+        internal enum ActionType { Cancelled, Applied, Synced }
 
         /// <summary>用户最终选择</summary>
         public ActionType Action { get; private set; } = ActionType.Cancelled;
@@ -180,9 +180,8 @@ namespace JalraTix.Tool
                     BackColor = UiThemeColors.PrimaryButtonAltBackground
             };
             btnSync.FlatAppearance.BorderSize = 0;
-            // Does exactly what the apply button does, so the caller cannot tell which of the two
-            // was pressed.
-            btnSync.Click += (_, _) => { Action = ActionType.Applied; Capture(); DialogResult = DialogResult.OK; Close(); };
+            // Captures like the apply button but reports Synced, so the caller can tell the two apart.
+            btnSync.Click += (_, _) => { Action = ActionType.Synced; Capture(); DialogResult = DialogResult.OK; Close(); };
 
             var btnCancel = new Button
             {
